@@ -1,0 +1,44 @@
+// Stand-in for the outside Logger library (not served by any registry): a small working
+// replacement that appends each call, with a time stamp, to a log file named after the logger
+// in the system's temp folder.
+using System;
+using System.IO;
+
+namespace Logger
+{
+    public class ExceptionLogger
+    {
+        private static readonly object s_lock = new object();
+
+        public string LogFilePath { get; }
+
+        public ExceptionLogger(string name)
+        {
+            foreach (char c in Path.GetInvalidFileNameChars()) name = name.Replace(c, '_');
+            LogFilePath = Path.Combine(Path.GetTempPath(), name + ".log");
+        }
+
+        public void LogError(string className, string methodName, Exception ex)
+        {
+            Write("ERROR", className + " " + methodName + " " + ex);
+        }
+
+        public void LogError(string className, string methodName, string message)
+        {
+            Write("ERROR", className + " " + methodName + " " + message);
+        }
+
+        public void LogInformation(string message)
+        {
+            Write("INFO", message);
+        }
+
+        private void Write(string level, string text)
+        {
+            lock (s_lock)
+            {
+                File.AppendAllText(LogFilePath, DateTime.Now.ToString("s") + " " + level + " " + text + Environment.NewLine);
+            }
+        }
+    }
+}
