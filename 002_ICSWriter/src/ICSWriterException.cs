@@ -1,4 +1,3 @@
-using SysMessagingItems;
 using System;
 using System.Collections.Concurrent;
 using System.IO;

@@ -87,7 +87,7 @@ namespace MailMigrationWizard
             this.tableLayoutPanel_Main.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tableLayoutPanel_Main.Controls.Add(this.panel_Top, 0, 0);
             this.tableLayoutPanel_Main.Controls.Add(this.panel_Bottom, 0, 2);
-            this.tableLayoutPanel_Main.Controls.Add(this.tableLayoutPanel1, 2, 1);
+            this.tableLayoutPanel_Main.Controls.Add(this.tableLayoutPanel1, 0, 1);
             this.tableLayoutPanel_Main.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel_Main.Location = new System.Drawing.Point(0, 0);
             this.tableLayoutPanel_Main.Margin = new System.Windows.Forms.Padding(0);

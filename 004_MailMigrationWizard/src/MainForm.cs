@@ -94,7 +94,7 @@ namespace MailMigrationWizard
             }
         }
         /// <summary>
-        /// Only the Notes source adds a first-step view. With any other SourceType, panel_Main
+        /// Only the PST source adds a first-step view. With any other SourceType, panel_Main
         /// stays empty until Home is clicked.
         /// </summary>
         private void Init()
@@ -103,7 +103,7 @@ namespace MailMigrationWizard
             {
                 switch (SourceType)
                 {
-                    case Classes.Source.Notes:
+                    case Classes.Source.PST:
                         m_objFirstStepUsrCntrl = new View.NSFSourceView(this, m_IsDemoVersion);
                         m_objFirstStepUsrCntrl.Dock = DockStyle.Fill;
                         panel_Main.Controls.Add(m_objFirstStepUsrCntrl);
@@ -360,7 +360,7 @@ namespace MailMigrationWizard
                 {
                     // Built from ApplicationData\BRASATRO\APP_NAME\TEMP_FOLDER_NAME and deleted
                     // recursively.
-                    string strTargetFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\CDTPL\" + MailMigrationWizard.Classes.ResourceFile.APP_NAME + @"\" + MailMigrationWizard.Classes.ResourceFile.TEMP_FOLDER_NAME;
+                    string strTargetFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\BRASATRO\" + ResourceFile.APP_NAME + @"\" + ResourceFile.TEMP_FOLDER_NAME;
                     if (Directory.Exists(strTargetFilePath))
                         Directory.Delete(strTargetFilePath, true);
                 }

@@ -7,7 +7,6 @@ using System.IO;
 using Microsoft.Win32;
 using System.Xml.XPath;
 using log4net;
-using DAL.Base;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Reflection;
@@ -18,7 +17,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Security;
 using System.Security.Cryptography;
-using PrinoVex.Web.CustomerManagement.Client;
+using SysTools.Web.CustomerManagement.Client;
 
 namespace MailMigrationWizard
 {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using log4net;
 using SysFramework.Tools;
+using System.Windows.Threading;
 
 
 namespace MailMigrationWizard
@@ -112,6 +113,7 @@ namespace MailMigrationWizard
                 // the instance check and before Application.Run.
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
+                Application.Idle += PumpDispatcher;
                 Application.Run(new MainForm());
             }
             catch (Exception exp)
@@ -120,6 +122,17 @@ namespace MailMigrationWizard
                 // normally.
                 m_objLogFile.Error("MailMigrationWizard.Program", exp);
             }
+        }
+        /// <summary>
+        /// The licence check and the activation dialog are queued on the WPF dispatcher, which the
+        /// Windows Forms loop does not pump: each idle turn runs the queued work, up to a
+        /// Background-priority item that ends the frame.
+        /// </summary>
+        internal static void PumpDispatcher(object sender, EventArgs e)
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => frame.Continue = false));
+            Dispatcher.PushFrame(frame);
         }
         /// <summary>
         /// This Function checks If Process is Already running or not.

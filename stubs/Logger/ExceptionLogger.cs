@@ -28,6 +28,11 @@ namespace Logger
             Write("ERROR", className + " " + methodName + " " + message);
         }
 
+        public void LogError(string className, string methodName, string message, Exception ex)
+        {
+            Write("ERROR", className + " " + methodName + " " + message + " " + ex);
+        }
+
         public void LogInformation(string message)
         {
             Write("INFO", message);

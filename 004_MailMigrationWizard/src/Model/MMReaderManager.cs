@@ -15,7 +15,6 @@ using TORTEZA.LocalLibrary;
 using SysTools.Web.CustomerManagement.Client.Models;
 using System.Collections.Generic;
 using System.Linq;
-using Aspose.Email.Mime;
 
 
 namespace MailMigrationWizard.Model

@@ -1,4 +1,3 @@
-using TORTEZA.DXL.Library;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.SysMessagingItems;

@@ -366,7 +366,7 @@ namespace MailMigrationWizard.Presenter
         /// <summary>
         /// To generate the Export Report in CSV format.
         /// </summary>
-        private void CreateExportReport()
+        public void CreateExportReport()
         {
             // Without a destination folder, the report goes into ExportReport beside the
             // executable. The file name carries the local date and time with unpadded parts, so

@@ -14,7 +14,7 @@ using TORTEZA.MessagingHelper;
 
 namespace TORTEZA.NSFWriter 
 {
-    class LN8_5Writer : NSFWriter
+    class LN8_5Writer : TORTEZA.Writer.NSFWriter
     {
 
         public delegate void ExportDriveFullInfo();
@@ -370,7 +370,7 @@ namespace TORTEZA.NSFWriter
                                 {
                                     l_Folder = "Drafts Mail";
                                 }
-                                string[] foldersToVerify = l_Folder.Split(System.IO.Path.DirectorySeparatorChar);
+                                string[] foldersToVerify = l_Folder.Split('\\');
 
                                 foreach (var folder in foldersToVerify)
                                 {
@@ -378,11 +378,11 @@ namespace TORTEZA.NSFWriter
                                     if (bytes.Length > 64)
                                     {
                                         var tempFolder = Encoding.UTF8.GetString(bytes, 0, 62);
-                                        strfoldercompletePath = strfoldercompletePath + System.IO.Path.DirectorySeparatorChar + tempFolder;
+                                        strfoldercompletePath = strfoldercompletePath + '\\' + tempFolder;
                                     }
                                     else
                                     {
-                                        strfoldercompletePath = strfoldercompletePath + System.IO.Path.DirectorySeparatorChar + folder;
+                                        strfoldercompletePath = strfoldercompletePath + '\\' + folder;
                                     }
                                 }
                                 byte[] bytes1 = Encoding.UTF8.GetBytes(strfoldercompletePath);
@@ -539,7 +539,7 @@ namespace TORTEZA.NSFWriter
                 // example, a 70-byte segment becomes 62 bytes, so the cut can split a multi-byte
                 // character.
                 f_Folder = f_Folder.TrimStart('\\');
-                string[] foldersToVerify = f_Folder.Split(System.IO.Path.DirectorySeparatorChar);
+                string[] foldersToVerify = f_Folder.Split('\\');
 
                 foreach (var folder in foldersToVerify)
                 {
@@ -547,11 +547,11 @@ namespace TORTEZA.NSFWriter
                     if (bytes.Length > 64)
                     {
                         var tempFolder = Encoding.UTF8.GetString(bytes, 0, 62);
-                        l_strFolder = l_strFolder + System.IO.Path.DirectorySeparatorChar + tempFolder;
+                        l_strFolder = l_strFolder + '\\' + tempFolder;
                     }
                     else
                     {
-                        l_strFolder = l_strFolder + System.IO.Path.DirectorySeparatorChar + folder;
+                        l_strFolder = l_strFolder + '\\' + folder;
                     }
 
                 }
@@ -573,7 +573,7 @@ namespace TORTEZA.NSFWriter
                         f_objItemInfo.FolderPath = "";
                         f_objItemInfo.ReaderID = "";
                         f_objItemInfo.FolderPath = l_objlMail.m_strFolderPath;
-                        f_objItemInfo.ReaderID = l_objlMail.m_objMail_ID.m_objFolderID.m_objMailboxId.m_strReaderID;
+                        f_objItemInfo.ReaderID = l_objlMail.m_objMailID.m_objFolderID.m_objMailboxId.m_strReaderID;
                         if (l_objlMail.HTMLBody != null)
                             l_objlMail.Body = l_objlMail.HTMLBody;
                         // Mails without an EML file are written from their fields using the
@@ -734,18 +734,18 @@ namespace TORTEZA.NSFWriter
                                 try
                                 {
 
-                                    string[] foldersToVerify = l_Folder.Split(System.IO.Path.DirectorySeparatorChar);
+                                    string[] foldersToVerify = l_Folder.Split('\\');
                                     foreach (var folder in foldersToVerify)
                                     {
                                         var bytes = Encoding.UTF8.GetBytes(folder);
                                         if (bytes.Length > 64)
                                         {
                                             var tempFolder = Encoding.UTF8.GetString(bytes, 0, 62);
-                                            strfoldercompletePath = strfoldercompletePath + System.IO.Path.DirectorySeparatorChar + tempFolder;
+                                            strfoldercompletePath = strfoldercompletePath + '\\' + tempFolder;
                                         }
                                         else
                                         {
-                                            strfoldercompletePath = strfoldercompletePath + System.IO.Path.DirectorySeparatorChar + folder;
+                                            strfoldercompletePath = strfoldercompletePath + '\\' + folder;
                                         }
                                     }
 
@@ -839,24 +839,24 @@ namespace TORTEZA.NSFWriter
             {
                 if (m_LotusNotesSession != null)
                 {
-                    Marshal.ReleaseComObject(m_LotusNotesSession);
+                    if (Marshal.IsComObject(m_LotusNotesSession)) Marshal.ReleaseComObject(m_LotusNotesSession);
                     m_LotusNotesSession = null;
                 }
 
                 if (m_MailNotesDatabase != null)
                 {
-                    Marshal.ReleaseComObject(m_MailNotesDatabase);
+                    if (Marshal.IsComObject(m_MailNotesDatabase)) Marshal.ReleaseComObject(m_MailNotesDatabase);
                     m_MailNotesDatabase = null;
                 }
                 if (m_NamesNotesDatabase != null)
                 {
-                    Marshal.ReleaseComObject(m_NamesNotesDatabase);
+                    if (Marshal.IsComObject(m_NamesNotesDatabase)) Marshal.ReleaseComObject(m_NamesNotesDatabase);
                     m_NamesNotesDatabase = null;
                 }
 
                 if (m_JornalNotesDatabase != null)
                 {
-                    Marshal.ReleaseComObject(m_JornalNotesDatabase);
+                    if (Marshal.IsComObject(m_JornalNotesDatabase)) Marshal.ReleaseComObject(m_JornalNotesDatabase);
                     m_JornalNotesDatabase = null;
                 }
             }
@@ -893,7 +893,7 @@ namespace TORTEZA.NSFWriter
                 if (p_strFolder.Length > 120)
                 {
                     string l_folderpath = parts[0] + "\\" + parts[1];
-                    p_strFolder = l_folderpath + System.IO.Path.DirectorySeparatorChar + "LongPath";
+                    p_strFolder = l_folderpath + '\\' + "LongPath";
                 }
                 if (!string.IsNullOrEmpty(p_strEMLPath) && !string.IsNullOrEmpty(p_strFolder))
                 {
@@ -902,7 +902,7 @@ namespace TORTEZA.NSFWriter
 
                         l_objMailManipulator = new MailManipulator();
                         AttachFilterOptions l_objattachFilterOption = new AttachFilterOptions();
-                        l_objMailManipulator.m_objMail.m_objMail_ID = p_objMail.m_objMail_ID;
+                        l_objMailManipulator.m_objMail.m_objMailID = p_objMail.m_objMailID;
                         string cwd3 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                         b_result = l_objMailManipulator.MailHeaderPropertiesMapping(p_strEMLPath, p_strFolder, cwd3, l_objattachFilterOption);
                         if (b_result)
@@ -3463,10 +3463,10 @@ namespace TORTEZA.NSFWriter
                 }
                 // The document and its attachment objects are released here because each COM
                 // wrapper holds a native handle until it is released.
-                Marshal.ReleaseComObject(CalDoc);
-                if (obj != null)
+                if (Marshal.IsComObject(CalDoc)) Marshal.ReleaseComObject(CalDoc);
+                if (obj != null && Marshal.IsComObject(obj))
                     Marshal.ReleaseComObject(obj);
-                if (item != null)
+                if (item != null && Marshal.IsComObject(item))
                     Marshal.ReleaseComObject(item);
 
             }

@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MailMigrationWizard;
+using MailMigrationWizard.Classes;
+using MailMigrationWizard.Model;
+using MailMigrationWizard.View;
+using Microsoft.Win32;
+using TORTEZA.SysMessagingItems;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The wizard's two steps and the run, driven as the user drives them, with each message box
+    /// answered and its text kept.
+    /// </summary>
+    [Collection("NotesRegistry")]
+    public class WizardStepsTests
+    {
+        private static string NewFolder()
+        {
+            string strPath = Path.Combine(Path.GetTempPath(), "wizsteps_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strPath);
+            return strPath;
+        }
+
+        /// <summary>
+        /// Answers every message box shown on this thread with p_answer and keeps its text.
+        /// </summary>
+        private sealed class DialogAnswerer : IDisposable
+        {
+            public readonly List<string> Messages = new List<string>();
+            public DialogResult Answer = DialogResult.OK;
+            private readonly Timer m_timer = new Timer { Interval = 100 };
+
+            public DialogAnswerer()
+            {
+                m_timer.Tick += delegate
+                {
+                    foreach (Form objForm in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        FieldInfo objText = objForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        // Only this thread's boxes: other tests may show their own at the same time.
+                        if (objText == null || !objForm.Visible || objForm.InvokeRequired) continue;
+                        Messages.Add((string)objText.GetValue(objForm));
+                        objForm.DialogResult = ((MessageBoxButtons)objForm.GetType().GetField("msgbox_buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objForm)) == MessageBoxButtons.OK ? DialogResult.OK : Answer;
+                    }
+                };
+                m_timer.Start();
+            }
+
+            public void Dispose()
+            {
+                m_timer.Stop();
+                m_timer.Dispose();
+            }
+        }
+
+        private static void PumpUntil(Func<bool> p_condition, int p_iSeconds)
+        {
+            Stopwatch objWatch = Stopwatch.StartNew();
+            while (!p_condition() && objWatch.Elapsed.TotalSeconds < p_iSeconds)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void Steps_run_report_and_home()
+        {
+            string strSource = NewFolder();
+            string strDest = NewFolder();
+            string strPst1 = Path.Combine(strSource, "first.pst");
+            string strPst2 = Path.Combine(strSource, "second.pst");
+            File.WriteAllBytes(strPst1, new byte[] { 1, 2, 3 });
+            File.WriteAllBytes(strPst2, new byte[] { 4, 5, 6 });
+
+            using (DialogAnswerer objAnswerer = new DialogAnswerer())
+            using (MainForm objMain = new MainForm())
+            {
+                objMain.Show();
+                Application.DoEvents();
+                objAnswerer.Messages.Clear();
+                // Demo mode, as the licence check leaves it here.
+                NSFSourceView objStep1 = new NSFSourceView(objMain, true);
+                objMain.m_objFirstStepUsrCntrl = objStep1;
+                objMain.panel_Main.Controls.Clear();
+                objMain.panel_Main.Controls.Add(objStep1);
+                Application.DoEvents();
+
+                // Step 1: Next with nothing selected and a file added twice are refused.
+                Assert.False(objStep1.ShowNextStep());
+                objStep1.AddFiles(new[] { strPst1, strPst2, strPst1 });
+                PumpUntil(() => objAnswerer.Messages.Count == 2, 5);
+                Assert.Equal(new[] { ResourceFile.SELECT_PST_FILE, ResourceFile.NSF_FILE_ALREADY_ADDED }, objAnswerer.Messages);
+                Assert.Equal(2, objStep1.m_objSelNsfDataTable.Rows.Count);
+
+                // Next opens step 2 with the ticked files.
+                Assert.True(objStep1.ShowNextStep());
+                SecondStepUserControl objStep2 = objMain.m_objSecondStepUsrCntrl;
+                Assert.Same(objStep2, objMain.panel_Main.Controls[0]);
+                Assert.Equal(2, objStep2.m_objSelNSFDataTable.Rows.Count);
+
+                // Step 2 refuses no item type and a missing destination.
+                objAnswerer.Messages.Clear();
+                foreach (CheckBox objCheck in new[] { objStep2.chkMail, objStep2.chkContact, objStep2.chkCalendar, objStep2.chkTask, objStep2.chkJournal, objStep2.chkNote })
+                    objCheck.Checked = false;
+                Assert.False(objStep2.StartConversion());
+                objStep2.chkMail.Checked = true;
+                objStep2.txtDestination.Text = Path.Combine(strDest, "missing");
+                Assert.False(objStep2.StartConversion());
+                Assert.Equal(new[] { ResourceFile.SELECT_ATLEAST_ONE_OPTION, ResourceFile.SELECT_VALID_DESTINATION_PATH }, objAnswerer.Messages);
+
+                // The run: one row a file, each ending in the error state (no reader can be
+                // named), progress 100, then OK and Save Report.
+                objAnswerer.Messages.Clear();
+                objStep2.txtDestination.Text = strDest;
+                Assert.True(objStep2.StartConversion());
+                PumpUntil(() => objStep2.btnOk.Enabled && objAnswerer.Messages.Contains(ResourceFile.MIGRATION_COMPLETED_SUCCESSFULLY), 60);
+                DataGridView objGrid = objStep2.m_objExpReport.dtGrdVwFinalReport;
+                Assert.Equal(new[] { strPst1, strPst2 }, objGrid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["FinalRepFilePath"].Value));
+                Assert.All(objGrid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal("Error", r.Cells["FinalReportStatus"].Value));
+                Assert.Equal(100, objStep2.m_objExpReport.FinalProgress.Value);
+                Assert.Equal("100 %", objStep2.m_objExpReport.lblPercent.Text);
+                Assert.True(objStep2.btnSaveReport.Visible);
+                Assert.False(objStep2.btnStop.Visible);
+                Assert.Equal(ResourceFile.DEMO_VERSION_LIMITATION, objAnswerer.Messages[0]);
+
+                // Save Report writes the grid as CSV in the destination and says so.
+                objAnswerer.Messages.Clear();
+                objStep2.m_objPresenter.CreateExportReport();
+                string strCsv = Directory.GetFiles(strDest, "Export_Report_*.csv").Single();
+                string[] strLines = File.ReadAllLines(strCsv);
+                Assert.Equal("File Path,Mails,Contacts,Calendars,Tasks,Journals,Notes,Size,Duration,Status", strLines[0]);
+                Assert.Equal(3, strLines.Length);
+                Assert.StartsWith(strPst1 + ",0,", strLines[1]);
+                Assert.EndsWith(",Error", strLines[2]);
+                Assert.Equal(new[] { ResourceFile.REPORT_SAVED_SUCCESSFULLY }, objAnswerer.Messages);
+
+                // Stop asks first; No leaves the run as it is.
+                objAnswerer.Answer = DialogResult.No;
+                objStep2.m_objPresenter.StopExportProcess();
+                Assert.Equal(ResourceFile.STOP_EXPORTING_PROCESS, objAnswerer.Messages.Last());
+                Assert.Equal("Error", objGrid.Rows[1].Cells["FinalReportStatus"].Value);
+
+                // OK goes home: step 1 comes back as it was.
+                objStep2.btnOk.PerformClick();
+                Assert.Same(objStep1, objMain.panel_Main.Controls[0]);
+                Assert.Equal(2, objStep1.m_objSelNsfDataTable.Rows.Count);
+                Assert.False(objMain.HomeToolStripBtn.Enabled);
+
+                objMain.m_bIsCancel = true;
+            }
+        }
+        /// <summary>
+        /// The writer side of a run, through the Manager's own calls as the reader's events make
+        /// them: the Manager opens the NSF writer through MMWriterManager, then a folder and a mail
+        /// found by the reader are written on the Domino stand-in.
+        /// </summary>
+        [Fact]
+        public void Manager_writes_folder_and_mail_through_MMWriterManager()
+        {
+            using (RegistryKey objKey = Registry.ClassesRoot.CreateSubKey(@"Lotus.NotesSession\CurVer"))
+            {
+                if (objKey.GetValueNames().Length == 0)
+                    objKey.SetValue("", "Lotus.NotesSession.8");
+            }
+            string strDest = NewFolder();
+            Manager objManager = new Manager(Source.PST, Target.NSF, true);
+            Type objType = typeof(Manager);
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            objType.GetField("m_objThreadData", flags).SetValue(objManager, new ExportThreadParams { SourceFilePath = Path.Combine(strDest, "box.pst"), DestFolderPath = strDest, m_ISMaintainFolderHierarchy = true });
+            objType.GetField("m_objStopWatch", flags).SetValue(objManager, Stopwatch.StartNew());
+            List<string> objCounts = new List<string>();
+            objManager.eUpdateCount += (count, column, path, seconds) => objCounts.Add(column + "=" + count);
+
+            Assert.True((bool)objType.GetMethod("InitializeWriter", flags).Invoke(objManager, null));
+            MMWriterManager objWriterMgr = (MMWriterManager)objType.GetField("m_objWriterMgr", flags).GetValue(objManager);
+            Assert.NotNull(objWriterMgr.m_WriterObj);
+
+            FolderID objFolderID = new FolderID { m_strFolderID = "F1", m_objMailboxId = new MailboxID { m_strReaderID = "R1", m_strfileID = "box.pst" } };
+            Folder objFolder = new Folder { m_objFolderID = objFolderID, m_folderPath = @"\box\ipm\Top of Personal Folders\Inbox", m_strMailboxName = "box.pst", FolderItemCount = 1 };
+            objType.GetMethod("m_objReaderMgr_eveFolderFound", flags).Invoke(objManager, new object[] { objFolder });
+            Mail objMail = new Mail { m_objMailID = new ItemID { m_objFolderID = objFolderID }, m_strFolderPath = "$Inbox", Subject = "Quarterly figures", Body = "See attached.", To = "a@example.com", SenderEmailAddress = "b@example.com" };
+            objType.GetMethod("m_objReaderMgr_eveItemFound", flags).Invoke(objManager, new object[] { objMail });
+            objWriterMgr.Release();
+
+            Assert.Equal(new[] { "FinalRepMails=1" }, objCounts);
+            Assert.Null(objWriterMgr.m_WriterObj);
+            string strNsf = File.ReadAllText(Directory.GetFiles(strDest, "box.nsf", SearchOption.AllDirectories).Single());
+            Assert.Contains("$Inbox", strNsf);
+            Assert.Contains("Quarterly figures", strNsf);
+        }
+    }
+}
