@@ -20,6 +20,7 @@ namespace Tests.LotusNotesInteropReaderTests
             string exe = Path.Combine(dir, "LotusNotesInteropReader.exe");
             File.Copy(System.Reflection.Assembly.Load("LotusNotesInteropReader").Location, exe);
 
+            object userVersion = Registry.GetValue(@"HKEY_CLASSES_ROOT\Lotus.NotesSession\CurVer", "", null);
             Registry.ClassesRoot.DeleteSubKeyTree(@"Lotus.NotesSession\CurVer", false);
             if (registeredVersion != null)
                 using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"Lotus.NotesSession\CurVer"))
@@ -34,6 +35,7 @@ namespace Tests.LotusNotesInteropReaderTests
             finally
             {
                 Registry.ClassesRoot.DeleteSubKeyTree(@"Lotus.NotesSession\CurVer", false);
+                if (userVersion != null) Registry.SetValue(@"HKEY_CLASSES_ROOT\Lotus.NotesSession\CurVer", "", userVersion);
                 Directory.Delete(dir, true);
             }
         }
