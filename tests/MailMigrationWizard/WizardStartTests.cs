@@ -75,31 +75,46 @@ namespace Tests.Wizard
         }
 
         [Fact]
-        public void StartsToTheMainWindowInDemoModeAndAsksBeforeClosing()
+        public void StartsThroughMainToTheDemoAndAsksBeforeClosing()
         {
-            var form = new MainForm();
+            // A timer on this thread waits for the main window's licence check (run by the dispatcher
+            // pump that Main registers), notes what it shows, then closes it twice: No, then Yes.
+            string title = null;
+            bool licenceDetails = true, stepOne = false, keptOnNo = false;
+            var asked = new List<string>();
+            DateTime deadline = DateTime.Now.AddSeconds(30);
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    if (box.DialogResult != DialogResult.None) continue;
+                    asked.Add(Field<string>(box, "msgbox_text"));
+                    box.DialogResult = asked.Count == 1 ? DialogResult.No : DialogResult.Yes;
+                }
+                MainForm form = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
+                if (title != null || form == null || !form.Visible || (!form.Text.EndsWith("Demo Version") && DateTime.Now < deadline)) return;
+                title = form.Text;
+                licenceDetails = Field<ToolStripButton>(form, "ToolStripBtn_Lic_Details").Enabled;
+                stepOne = form.panel_Main.Controls.OfType<NSFSourceView>().Any() && !form.HomeToolStripBtn.Enabled;
+                form.BeginInvoke(new Action(() => { form.Close(); keptOnNo = !form.IsDisposed && form.Visible; form.Close(); }));
+            };
+            timer.Start();
             try
             {
-                Answering(DialogResult.OK, () => { form.Show(); Application.DoEvents(); });
-
-                Assert.Equal(ResourceFileText("APP_TITLE") + " - Demo Version", form.Text);
-                Assert.False(Field<ToolStripButton>(form, "ToolStripBtn_Lic_Details").Enabled);
-                Assert.True(form.m_IsDemoVersion);
-                Assert.Single(form.panel_Main.Controls.OfType<NSFSourceView>());
-                Assert.False(form.HomeToolStripBtn.Enabled);
-
-                List<string> asked = Answering(DialogResult.No, form.Close);
-                Assert.Equal(new[] { "Are you sure you want to close the application?" }, asked);
-                Assert.False(form.IsDisposed);
-                Assert.True(form.Visible);
-
-                Answering(DialogResult.Yes, form.Close);
-                Assert.True(form.IsDisposed);
+                typeof(MainForm).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
             }
             finally
             {
-                if (!form.IsDisposed) { form.m_bIsCancel = true; form.Close(); }
+                timer.Dispose();
             }
+
+            Assert.Equal(ResourceFileText("APP_TITLE") + " - Demo Version", title);
+            Assert.False(licenceDetails);
+            Assert.True(stepOne);
+            Assert.True(keptOnNo);
+            Assert.Equal(new[] { "Are you sure you want to close the application?", "Are you sure you want to close the application?" }, asked);
+            Assert.Empty(Application.OpenForms.OfType<MainForm>());
         }
 
         private static string ResourceFileText(string key)
