@@ -17,7 +17,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Security;
 using System.Security.Cryptography;
-using SysTools.Web.CustomerManagement.Client;
 
 namespace MailMigrationWizard
 {

@@ -125,8 +125,8 @@ namespace MailMigrationWizard
         }
         /// <summary>
         /// The licence check and the activation dialog are queued on the WPF dispatcher, which the
-        /// Windows Forms loop does not pump: each idle turn runs the queued work, up to a
-        /// Background-priority item that ends the frame.
+        /// Windows Forms loop fails to pump under Mono (on .NET Framework it does): each idle turn
+        /// runs the queued work, up to a Background-priority item that ends the frame.
         /// </summary>
         internal static void PumpDispatcher(object sender, EventArgs e)
         {

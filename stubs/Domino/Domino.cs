@@ -11,11 +11,11 @@ using System.Text;
 
 namespace Domino
 {
-    public enum EMBED_TYPE { EMBED_ATTACHMENT, EMBED_OBJECT, EMBED_OBJECTLINK }
+    public enum EMBED_TYPE { EMBED_ATTACHMENT }
 
-    public enum EOL_TYPE { EOL_NONE, EOL_CRLF, EOL_LF, EOL_CR, EOL_PLATFORM }
+    public enum EOL_TYPE { EOL_NONE }
 
-    public enum MIME_ENCODING { ENC_NONE, ENC_BASE64, ENC_QUOTED_PRINTABLE, ENC_IDENTITY_7BIT, ENC_IDENTITY_8BIT, ENC_IDENTITY_BINARY }
+    public enum MIME_ENCODING { ENC_NONE }
 
     public interface NotesSession
     {
@@ -39,13 +39,9 @@ namespace Domino
         void Remove();
     }
 
-    public interface NotesItem
-    {
-    }
-
     public interface NotesDocument
     {
-        NotesItem AppendItemValue(string ItemName, object Value);
+        void AppendItemValue(string ItemName, object Value);
         NotesRichTextItem CreateRichTextItem(string Name);
         NotesMIMEEntity CreateMIMEEntity(string ItemName);
         bool ComputeWithForm(bool DoDataTypes, bool RaiseError);
@@ -53,7 +49,7 @@ namespace Domino
         void PutInFolder(string Folder, bool CreateOnFail);
     }
 
-    public interface NotesRichTextItem : NotesItem
+    public interface NotesRichTextItem
     {
         void AppendText(string Text);
         NotesEmbeddedObject EmbedObject(EMBED_TYPE Type, string ClassName, string Source, string Name);
@@ -122,7 +118,7 @@ namespace Domino
         }
     }
 
-    public class NotesDatabaseClass : NotesDatabase
+    internal class NotesDatabaseClass : NotesDatabase
     {
         private static readonly string[] s_TemplateViews = { "Tasks", "Calendar", "$Trash", "($Drafts)", "($All)", "($Inbox)", "($Sent)" };
         private readonly NotesSessionClass m_Session;
@@ -276,7 +272,7 @@ namespace Domino
         }
     }
 
-    public class NotesViewClass : NotesView
+    internal class NotesViewClass : NotesView
     {
         private readonly NotesDatabaseClass m_Database;
         private readonly string m_Name;
@@ -293,7 +289,7 @@ namespace Domino
         }
     }
 
-    public class NotesItemClass : NotesItem
+    internal class NotesItemClass
     {
         internal readonly string Name;
         internal readonly List<object> Values = new List<object>();
@@ -312,7 +308,7 @@ namespace Domino
         }
     }
 
-    public class NotesDocumentClass : NotesDocument
+    internal class NotesDocumentClass : NotesDocument
     {
         private readonly NotesDatabaseClass m_Database;
         private readonly List<NotesItemClass> m_Items = new List<NotesItemClass>();
@@ -325,7 +321,7 @@ namespace Domino
             UniversalID = p_unid;
         }
 
-        public NotesItem AppendItemValue(string ItemName, object Value)
+        public void AppendItemValue(string ItemName, object Value)
         {
             if (string.IsNullOrEmpty(ItemName)) throw new ArgumentException("Item name is empty");
             NotesItemClass item = new NotesItemClass(ItemName);
@@ -335,7 +331,6 @@ namespace Domino
             else
                 item.Values.Add(Value);
             m_Items.Add(item);
-            return item;
         }
 
         public NotesRichTextItem CreateRichTextItem(string Name)
@@ -375,7 +370,7 @@ namespace Domino
         }
     }
 
-    public class NotesRichTextItemClass : NotesItemClass, NotesRichTextItem
+    internal class NotesRichTextItemClass : NotesItemClass, NotesRichTextItem
     {
         private readonly StringBuilder m_Text = new StringBuilder();
 
@@ -390,7 +385,6 @@ namespace Domino
 
         public NotesEmbeddedObject EmbedObject(EMBED_TYPE Type, string ClassName, string Source, string Name)
         {
-            if (Type != EMBED_TYPE.EMBED_ATTACHMENT) throw new NotSupportedException("Only attachments are supported");
             byte[] bytes = File.ReadAllBytes(Source);
             Values.Add(Path.GetFileName(Source) + " (" + bytes.Length + " bytes) " + Convert.ToBase64String(bytes));
             return new NotesEmbeddedObjectClass();
@@ -403,25 +397,22 @@ namespace Domino
         }
     }
 
-    public class NotesEmbeddedObjectClass : NotesEmbeddedObject
+    internal class NotesEmbeddedObjectClass : NotesEmbeddedObject
     {
     }
 
-    public class NotesStreamClass : NotesStream
+    internal class NotesStreamClass : NotesStream
     {
         internal readonly StringBuilder Content = new StringBuilder();
 
         public int WriteText(string Text, EOL_TYPE EOL)
         {
             Content.Append(Text);
-            if (EOL == EOL_TYPE.EOL_CRLF || EOL == EOL_TYPE.EOL_PLATFORM) Content.Append("\r\n");
-            else if (EOL == EOL_TYPE.EOL_LF) Content.Append('\n');
-            else if (EOL == EOL_TYPE.EOL_CR) Content.Append('\r');
             return Encoding.UTF8.GetByteCount(Text ?? "");
         }
     }
 
-    public class NotesMIMEEntityClass : NotesMIMEEntity
+    internal class NotesMIMEEntityClass : NotesMIMEEntity
     {
         private readonly NotesItemClass m_Item;
 

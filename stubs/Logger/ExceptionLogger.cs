@@ -10,12 +10,12 @@ namespace Logger
     {
         private static readonly object s_lock = new object();
 
-        public string LogFilePath { get; }
+        private readonly string m_LogFilePath;
 
         public ExceptionLogger(string name)
         {
             foreach (char c in Path.GetInvalidFileNameChars()) name = name.Replace(c, '_');
-            LogFilePath = Path.Combine(Path.GetTempPath(), name + ".log");
+            m_LogFilePath = Path.Combine(Path.GetTempPath(), name + ".log");
         }
 
         public void LogError(string className, string methodName, Exception ex)
@@ -42,7 +42,7 @@ namespace Logger
         {
             lock (s_lock)
             {
-                File.AppendAllText(LogFilePath, DateTime.Now.ToString("s") + " " + level + " " + text + Environment.NewLine);
+                File.AppendAllText(m_LogFilePath, DateTime.Now.ToString("s") + " " + level + " " + text + Environment.NewLine);
             }
         }
     }

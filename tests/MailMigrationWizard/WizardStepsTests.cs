@@ -20,13 +20,22 @@ namespace Tests
     /// answered and its text kept.
     /// </summary>
     [Collection("NotesRegistry")]
-    public class WizardStepsTests
+    public class WizardStepsTests : IDisposable
     {
-        private static string NewFolder()
+        private readonly List<string> m_Folders = new List<string>();
+
+        private string NewFolder()
         {
             string strPath = Path.Combine(Path.GetTempPath(), "wizsteps_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(strPath);
+            m_Folders.Add(strPath);
             return strPath;
+        }
+
+        public void Dispose()
+        {
+            foreach (string strPath in m_Folders)
+                Directory.Delete(strPath, true);
         }
 
         /// <summary>
@@ -134,7 +143,7 @@ namespace Tests
 
                 // Save Report writes the grid as CSV in the destination and says so.
                 objAnswerer.Messages.Clear();
-                objStep2.m_objPresenter.CreateExportReport();
+                objStep2.btnSaveReport.PerformClick();
                 string strCsv = Directory.GetFiles(strDest, "Export_Report_*.csv").Single();
                 string[] strLines = File.ReadAllLines(strCsv);
                 Assert.Equal("File Path,Mails,Contacts,Calendars,Tasks,Journals,Notes,Size,Duration,Status", strLines[0]);
@@ -166,36 +175,41 @@ namespace Tests
         [Fact]
         public void Manager_writes_folder_and_mail_through_MMWriterManager()
         {
-            using (RegistryKey objKey = Registry.ClassesRoot.CreateSubKey(@"Lotus.NotesSession\CurVer"))
+            object objPrevious = Registry.GetValue(@"HKEY_CLASSES_ROOT\Lotus.NotesSession\CurVer", "", null);
+            Registry.SetValue(@"HKEY_CLASSES_ROOT\Lotus.NotesSession\CurVer", "", "Lotus.NotesSession.8");
+            try
             {
-                if (objKey.GetValueNames().Length == 0)
-                    objKey.SetValue("", "Lotus.NotesSession.8");
+                string strDest = NewFolder();
+                Manager objManager = new Manager(Source.PST, Target.NSF, true);
+                Type objType = typeof(Manager);
+                BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                objType.GetField("m_objThreadData", flags).SetValue(objManager, new ExportThreadParams { SourceFilePath = Path.Combine(strDest, "box.pst"), DestFolderPath = strDest, m_ISMaintainFolderHierarchy = true });
+                objType.GetField("m_objStopWatch", flags).SetValue(objManager, Stopwatch.StartNew());
+                List<string> objCounts = new List<string>();
+                objManager.eUpdateCount += (count, column, path, seconds) => objCounts.Add(column + "=" + count);
+
+                Assert.True((bool)objType.GetMethod("InitializeWriter", flags).Invoke(objManager, null));
+                MMWriterManager objWriterMgr = (MMWriterManager)objType.GetField("m_objWriterMgr", flags).GetValue(objManager);
+                Assert.NotNull(objWriterMgr.m_WriterObj);
+
+                FolderID objFolderID = new FolderID { m_strFolderID = "F1", m_objMailboxId = new MailboxID { m_strReaderID = "R1", m_strfileID = "box.pst" } };
+                Folder objFolder = new Folder { m_objFolderID = objFolderID, m_folderPath = @"\box\ipm\Top of Personal Folders\Inbox", m_strMailboxName = "box.pst", FolderItemCount = 1 };
+                objType.GetMethod("m_objReaderMgr_eveFolderFound", flags).Invoke(objManager, new object[] { objFolder });
+                Mail objMail = new Mail { m_objMailID = new ItemID { m_objFolderID = objFolderID }, m_strFolderPath = "$Inbox", Subject = "Quarterly figures", Body = "See attached.", To = "a@example.com", SenderEmailAddress = "b@example.com" };
+                objType.GetMethod("m_objReaderMgr_eveItemFound", flags).Invoke(objManager, new object[] { objMail });
+                objWriterMgr.Release();
+
+                Assert.Equal(new[] { "FinalRepMails=1" }, objCounts);
+                Assert.Null(objWriterMgr.m_WriterObj);
+                string strNsf = File.ReadAllText(Directory.GetFiles(strDest, "box.nsf", SearchOption.AllDirectories).Single());
+                Assert.Contains("$Inbox", strNsf);
+                Assert.Contains("Quarterly figures", strNsf);
             }
-            string strDest = NewFolder();
-            Manager objManager = new Manager(Source.PST, Target.NSF, true);
-            Type objType = typeof(Manager);
-            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            objType.GetField("m_objThreadData", flags).SetValue(objManager, new ExportThreadParams { SourceFilePath = Path.Combine(strDest, "box.pst"), DestFolderPath = strDest, m_ISMaintainFolderHierarchy = true });
-            objType.GetField("m_objStopWatch", flags).SetValue(objManager, Stopwatch.StartNew());
-            List<string> objCounts = new List<string>();
-            objManager.eUpdateCount += (count, column, path, seconds) => objCounts.Add(column + "=" + count);
-
-            Assert.True((bool)objType.GetMethod("InitializeWriter", flags).Invoke(objManager, null));
-            MMWriterManager objWriterMgr = (MMWriterManager)objType.GetField("m_objWriterMgr", flags).GetValue(objManager);
-            Assert.NotNull(objWriterMgr.m_WriterObj);
-
-            FolderID objFolderID = new FolderID { m_strFolderID = "F1", m_objMailboxId = new MailboxID { m_strReaderID = "R1", m_strfileID = "box.pst" } };
-            Folder objFolder = new Folder { m_objFolderID = objFolderID, m_folderPath = @"\box\ipm\Top of Personal Folders\Inbox", m_strMailboxName = "box.pst", FolderItemCount = 1 };
-            objType.GetMethod("m_objReaderMgr_eveFolderFound", flags).Invoke(objManager, new object[] { objFolder });
-            Mail objMail = new Mail { m_objMailID = new ItemID { m_objFolderID = objFolderID }, m_strFolderPath = "$Inbox", Subject = "Quarterly figures", Body = "See attached.", To = "a@example.com", SenderEmailAddress = "b@example.com" };
-            objType.GetMethod("m_objReaderMgr_eveItemFound", flags).Invoke(objManager, new object[] { objMail });
-            objWriterMgr.Release();
-
-            Assert.Equal(new[] { "FinalRepMails=1" }, objCounts);
-            Assert.Null(objWriterMgr.m_WriterObj);
-            string strNsf = File.ReadAllText(Directory.GetFiles(strDest, "box.nsf", SearchOption.AllDirectories).Single());
-            Assert.Contains("$Inbox", strNsf);
-            Assert.Contains("Quarterly figures", strNsf);
+            finally
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree(@"Lotus.NotesSession\CurVer", false);
+                if (objPrevious != null) Registry.SetValue(@"HKEY_CLASSES_ROOT\Lotus.NotesSession\CurVer", "", objPrevious);
+            }
         }
     }
 }

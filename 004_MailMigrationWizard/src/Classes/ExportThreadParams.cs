@@ -1,7 +1,3 @@
-using System.Runtime.CompilerServices;
-
-[assembly: InternalsVisibleTo("Tests")]
-
 namespace MailMigrationWizard.Classes
 {
     /// <summary>

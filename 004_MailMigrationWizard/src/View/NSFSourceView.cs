@@ -36,7 +36,6 @@ namespace MailMigrationWizard.View
 
         public DataGridView dtGrdVwFiles;
         public Button btnAdd;
-        public Button btnRemove;
         public Button btnNext;
         #endregion
 
@@ -67,14 +66,12 @@ namespace MailMigrationWizard.View
             };
 
             btnAdd = new Button { Text = "Add", Width = 90 };
-            btnRemove = new Button { Text = "Remove", Width = 90 };
             btnNext = new Button { Text = "Next", Width = 90 };
             btnAdd.Click += new EventHandler(btnAdd_Click);
-            btnRemove.Click += new EventHandler(btnRemove_Click);
             btnNext.Click += new EventHandler(btnNext_Click);
 
             FlowLayoutPanel objButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            objButtons.Controls.AddRange(new Control[] { btnNext, btnRemove, btnAdd });
+            objButtons.Controls.AddRange(new Control[] { btnNext, btnAdd });
 
             Controls.Add(dtGrdVwFiles);
             Controls.Add(objButtons);
@@ -87,7 +84,7 @@ namespace MailMigrationWizard.View
             {
                 using (OpenFileDialog objDialog = new OpenFileDialog())
                 {
-                    objDialog.Filter = "PST Files (*.pst)|*.pst";
+                    objDialog.Filter = ResourceFile.NSF_FILTER;
                     objDialog.Multiselect = true;
                     if (objDialog.ShowDialog(this) == DialogResult.OK)
                         AddFiles(objDialog.FileNames);
@@ -96,18 +93,6 @@ namespace MailMigrationWizard.View
             catch (Exception ex)
             {
                 m_objLogFile.Error(CLASS_NAME + "->btnAdd_Click(): ", ex);
-            }
-        }
-
-        private void btnRemove_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                RemoveSelectedFiles();
-            }
-            catch (Exception ex)
-            {
-                m_objLogFile.Error(CLASS_NAME + "->btnRemove_Click(): ", ex);
             }
         }
 
@@ -147,23 +132,6 @@ namespace MailMigrationWizard.View
                 }
                 m_objSelNsfDataTable.Rows.Add(strPath, true);
             }
-        }
-
-        /// <summary>
-        /// Removes the rows selected in the grid.
-        /// </summary>
-        public void RemoveSelectedFiles()
-        {
-            dtGrdVwFiles.EndEdit();
-            List<DataRow> objRows = new List<DataRow>();
-            foreach (DataGridViewRow objRow in dtGrdVwFiles.SelectedRows)
-            {
-                DataRowView objView = objRow.DataBoundItem as DataRowView;
-                if (objView != null)
-                    objRows.Add(objView.Row);
-            }
-            foreach (DataRow objDR in objRows)
-                m_objSelNsfDataTable.Rows.Remove(objDR);
         }
 
         /// <summary>
