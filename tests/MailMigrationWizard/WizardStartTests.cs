@@ -39,30 +39,12 @@ namespace Tests.Wizard
         /// </summary>
         private static List<string> Answering(DialogResult answer, Action action)
         {
-            var texts = new List<string>();
-            var answered = new HashSet<Form>();
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    if (!answered.Add(box)) continue;
-                    texts.Add(Field<string>(box, "msgbox_text"));
-                    box.DialogResult = answer;
-                }
-            };
-            timer.Start();
-            try
+            using (var answerer = new DialogAnswerer { Answer = answer })
             {
                 action();
                 PumpDispatcher();
+                return answerer.Messages;
             }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-            return texts;
         }
 
         private static string Token(string productId)
@@ -81,23 +63,23 @@ namespace Tests.Wizard
             // pump that Main registers), notes what it shows, then closes it twice: No, then Yes.
             string title = null;
             bool licenceDetails = true, stepOne = false, keptOnNo = false;
-            var asked = new List<string>();
             DateTime deadline = DateTime.Now.AddSeconds(30);
+            var answerer = new DialogAnswerer { Answer = DialogResult.No };
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    if (box.DialogResult != DialogResult.None) continue;
-                    asked.Add(Field<string>(box, "msgbox_text"));
-                    box.DialogResult = asked.Count == 1 ? DialogResult.No : DialogResult.Yes;
-                }
                 MainForm form = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
                 if (title != null || form == null || !form.Visible || (!form.Text.EndsWith("Demo Version") && DateTime.Now < deadline)) return;
                 title = form.Text;
                 licenceDetails = Field<ToolStripButton>(form, "ToolStripBtn_Lic_Details").Enabled;
                 stepOne = form.panel_Main.Controls.OfType<NSFSourceView>().Any() && !form.HomeToolStripBtn.Enabled;
-                form.BeginInvoke(new Action(() => { form.Close(); keptOnNo = !form.IsDisposed && form.Visible; form.Close(); }));
+                form.BeginInvoke(new Action(() =>
+                {
+                    form.Close();
+                    keptOnNo = !form.IsDisposed && form.Visible;
+                    answerer.Answer = DialogResult.Yes;
+                    form.Close();
+                }));
             };
             timer.Start();
             try
@@ -107,13 +89,14 @@ namespace Tests.Wizard
             finally
             {
                 timer.Dispose();
+                answerer.Dispose();
             }
 
             Assert.Equal(ResourceFileText("APP_TITLE") + " - Demo Version", title);
             Assert.False(licenceDetails);
             Assert.True(stepOne);
             Assert.True(keptOnNo);
-            Assert.Equal(new[] { "Are you sure you want to close the application?", "Are you sure you want to close the application?" }, asked);
+            Assert.Equal(new[] { "Are you sure you want to close the application?", "Are you sure you want to close the application?" }, answerer.Messages);
             Assert.Empty(Application.OpenForms.OfType<MainForm>());
         }
 
