@@ -27,6 +27,7 @@ namespace ScannerHandler
                 string inputFile = "";
 
                 inputFile = Console.ReadLine();
+                if (inputFile.ToUpper().Equals("EXIT")) return;
                 ExecutionManager = new ResourceManager();
                 ExecutionManager.Init(inputFile);
                 do

@@ -93,6 +93,7 @@ namespace ScannerHandler
 
             public Process AssoicatedProcess;
             public CPUCore CPUCore;
+            public string ExeToStart;
 
             public event JobCompletedEventHandler OnJobCompleted;
 
@@ -113,23 +114,30 @@ namespace ScannerHandler
 
 
 
+            /// <summary>
+            /// Returns whether the process started; one that did not start gives its core back.
+            /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void Execute(CPUCore ToExecuteOnCPUCore)
+            public bool Execute(CPUCore ToExecuteOnCPUCore)
             {
                 string exePath = null;
+                bool started = false;
                 try
                 {
-                    // The core is marked busy before the process starts, so if starting fails the
-                    // exception is logged and the core stays busy for the rest of the run.
+                    // The core is marked busy before the process starts; if starting fails the
+                    // exception is logged and the core is freed again.
                     this.CPUCore = ToExecuteOnCPUCore;
                     this.CPUCore.IsBusy = true;
                     this.AssoicatedProcess = new Process();
 
-                    Console.WriteLine("-- Enter the Process to start");
-
-                    // The program to run is asked for per job, not taken from the "ExeToStart"
-                    // attribute.
-                    exePath = Console.ReadLine();
+                    // The program to run is the "ExeToStart" attribute; only when that is empty is
+                    // it asked for per job.
+                    exePath = this.ExeToStart;
+                    if (string.IsNullOrEmpty(exePath))
+                    {
+                        Console.WriteLine("-- Enter the Process to start");
+                        exePath = Console.ReadLine();
+                    }
 
                     // All fields go inside one quoted argument joined by commas, for example
                     // "a.csv,out.pst,pw,B1,True ". Quotes in values are escaped, but a comma
@@ -144,7 +152,7 @@ namespace ScannerHandler
 
 
 
-                    this.AssoicatedProcess.Start();
+                    started = this.AssoicatedProcess.Start();
                     // Affinity can only be set after Start, so the process runs briefly on any
                     // core. Core 3 gives mask 1 << 3 = 8; a core index of 64 or more shifts past
                     // the 64-bit mask.
@@ -167,8 +175,10 @@ namespace ScannerHandler
 
                 catch (Exception ex)
                 {
+                    if (!started) this.CPUCore.IsBusy = false;
                     Program._object_LogFile.LogError(_CLASS_NAME, " -- Execute --> ", ex);
                 }
+                return started;
             }
 
 
@@ -189,8 +199,8 @@ namespace ScannerHandler
 
 
             /// <summary>
-            /// Runs on a thread-pool thread, not the console thread, so it touches the queue and
-            /// core list at the same time as AddJob with no lock.
+            /// Runs on a thread-pool thread, not the console thread; ProcessJob locks the queue
+            /// against AddJob.
             /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
             private void AssoicatedProcess_Exited(object sender, EventArgs e)
@@ -202,6 +212,7 @@ namespace ScannerHandler
                     // The core is freed before OnJobCompleted fires, so the ProcessJob it triggers
                     // can give this same core to the next job.
                     this.CPUCore.IsBusy = false;
+                    this.AssoicatedProcess.Dispose();
 
                     Console.WriteLine("Job Completed {0}", this.Name);
                     this.OnJobCompleted?.Invoke(this);
@@ -227,6 +238,8 @@ namespace ScannerHandler
         List<CPUCore> CPUResources;
 
         Queue<Job> Jobs;
+
+        string ExeToStart;
 
 
 
@@ -256,6 +269,7 @@ namespace ScannerHandler
                 // A missing or unreadable file makes InitProcessInfo return null or a Metainfo
                 // with 0, and both fall back to Environment.ProcessorCount.
                 if (mi != null) numberOfCPUCores = (int)mi.CoreNumber;
+                this.ExeToStart = mi?.application;
                 if (numberOfCPUCores == 0) numberOfCPUCores = Environment.ProcessorCount;
 
                 for (int coreCount = 0; coreCount < numberOfCPUCores; coreCount++)
@@ -280,8 +294,9 @@ namespace ScannerHandler
             {
                 jobToBeAdded = new Job(Name);
                 jobToBeAdded.NodeEntry = nodeEntry;
+                jobToBeAdded.ExeToStart = this.ExeToStart;
 
-                this.Jobs.Enqueue(jobToBeAdded);
+                lock (this.Jobs) this.Jobs.Enqueue(jobToBeAdded);
 
                 // Starts at most one job per call; jobs left queued only start when a running job
                 // exits.
@@ -304,19 +319,28 @@ namespace ScannerHandler
 
             try
             {
-                // Takes the lowest-numbered free core, so jobs fill cores from 0 upward.
-                CPUCore freeAvailableCore = this.CPUResources.FirstOrDefault(x => x.IsBusy == false);
-
-                if (freeAvailableCore != null && this.Jobs.Count > 0)
+                // One thread at a time picks a core and a job: the console thread in AddJob and
+                // pool threads when a job exits.
+                lock (this.Jobs)
                 {
-                    Job JobToProcess = this.Jobs.Dequeue();
-                    // The handler is attached only when a job is dequeued, so only started jobs
-                    // drive the queue forward.
-                    JobToProcess.OnJobCompleted += new JobCompletedEventHandler(this.JobToProcess_OnJobCompleted);
+                    // Takes the lowest-numbered free core, so jobs fill cores from 0 upward.
+                    CPUCore freeAvailableCore = this.CPUResources.FirstOrDefault(x => x.IsBusy == false);
 
-                    JobToProcess.Execute(freeAvailableCore);
+                    if (freeAvailableCore != null && this.Jobs.Count > 0)
+                    {
+                        Job JobToProcess = this.Jobs.Dequeue();
+                        // The handler is attached only when a job is dequeued, so only started jobs
+                        // drive the queue forward.
+                        JobToProcess.OnJobCompleted += new JobCompletedEventHandler(this.JobToProcess_OnJobCompleted);
+
+                        // A job whose process did not start goes back in the queue for the next start.
+                        if (!JobToProcess.Execute(freeAvailableCore))
+                        {
+                            JobToProcess.OnJobCompleted -= new JobCompletedEventHandler(this.JobToProcess_OnJobCompleted);
+                            this.Jobs.Enqueue(JobToProcess);
+                        }
+                    }
                 }
-
             }
 
             catch (Exception ex)

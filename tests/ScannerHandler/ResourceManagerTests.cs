@@ -26,11 +26,12 @@ namespace Tests.ScannerHandlerTests
 
         public void Dispose() => Directory.Delete(m_dir, true);
 
-        private string[] Run(string corecount, string entries, int jobs)
+        // With no ExeToStart the program for each job is read from the console lines given.
+        private string[] Run(string corecount, string entries, int jobs, string exeToStart = "", string console = "")
         {
             string xml = Path.Combine(m_dir, "input.xml");
-            File.WriteAllText(xml, "<Inputs><process Corecount=\"" + corecount + "\" ExeToStart=\"x\" /><MailClient password=\"p&quot;w\" />" + entries + "</Inputs>");
-            Console.SetIn(new StringReader(string.Concat(Enumerable.Repeat(m_script + "\n", jobs))));
+            File.WriteAllText(xml, "<Inputs><process Corecount=\"" + corecount + "\" ExeToStart=\"" + exeToStart + "\" /><MailClient password=\"p&quot;w\" />" + entries + "</Inputs>");
+            Console.SetIn(new StringReader(console));
             var manager = new ResourceManager();
             manager.Init(xml);
             manager.EnqueJobs(xml);
@@ -40,9 +41,9 @@ namespace Tests.ScannerHandlerTests
         }
 
         [Fact]
-        public void OneCoreRunsQueuedJobsOneAfterAnotherAndSkipsBrokenEntry()
+        public void OneCoreRunsQueuedJobsOfExeToStartOneAfterAnotherAndSkipsBrokenEntry()
         {
-            string[] runs = Run("1", "<entry Name=\"B1\" Csv=\"a.csv\" ProductionFilename=\"a.pst\" /><entry Name=\"Bad\" Csv=\"c.csv\" /><entry Name=\"B2\" Csv=\"b.csv\" ProductionFilename=\"b.pst\" />", 2);
+            string[] runs = Run("1", "<entry Name=\"B1\" Csv=\"a.csv\" ProductionFilename=\"a.pst\" /><entry Name=\"Bad\" Csv=\"c.csv\" /><entry Name=\"B2\" Csv=\"b.csv\" ProductionFilename=\"b.pst\" />", 2, m_script);
 
             Assert.Equal(new[]
             {
@@ -54,11 +55,19 @@ namespace Tests.ScannerHandlerTests
         [Fact]
         public void CorecountTwoRunsTwoJobsAtOnce()
         {
-            string[] runs = Run("2", "<entry Name=\"B1\" Csv=\"a.csv\" ProductionFilename=\"a.pst\" /><entry Name=\"B2\" Csv=\"b.csv\" ProductionFilename=\"b.pst\" />", 2);
+            string[] runs = Run("2", "<entry Name=\"B1\" Csv=\"a.csv\" ProductionFilename=\"a.pst\" /><entry Name=\"B2\" Csv=\"b.csv\" ProductionFilename=\"b.pst\" />", 2, "", m_script + "\n" + m_script + "\n");
 
             Assert.Equal(4, runs.Length);
             Assert.StartsWith("start", runs[0]);
             Assert.StartsWith("start", runs[1]);
+        }
+
+        [Fact]
+        public void JobWhoseProgramFailsToStartFreesItsCoreAndRunsLater()
+        {
+            string[] runs = Run("1", "<entry Name=\"B1\" Csv=\"a.csv\" ProductionFilename=\"a.pst\" /><entry Name=\"B2\" Csv=\"b.csv\" ProductionFilename=\"b.pst\" />", 2, "", Path.Combine(m_dir, "missing") + "\n" + m_script + "\n" + m_script + "\n");
+
+            Assert.Equal(new[] { "start a.csv,a.pst,p\"w,B1,True ", "end a.csv,a.pst,p\"w,B1,True ", "start b.csv,b.pst,p\"w,B2,True ", "end b.csv,b.pst,p\"w,B2,True " }, runs);
         }
     }
 }
