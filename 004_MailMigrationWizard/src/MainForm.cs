@@ -152,18 +152,23 @@ namespace MailMigrationWizard
                 {
                     try
                     {
-                        // A failed delete is ignored here. File.Copy below doesn't overwrite, so
-                        // if the old file is still present it throws, and the outer catch drops
-                        // that exception without logging.
+                        // A failed delete is logged here. File.Copy below doesn't overwrite, so
+                        // if the old file is still present it throws, and the outer catch logs
+                        // that exception.
                         if (File.Exists(Path.Combine(strPath, "Interop.Domino.dll")))
                             File.Delete(Path.Combine(strPath, "Interop.Domino.dll"));
                     }
-                    catch (Exception)
-                    { }
+                    catch (Exception ex)
+                    {
+                        m_objLogFile.Error(CLASS_NAME + "->LoadDominoDll()", ex);
+                    }
                     File.Copy(strSourcePath, Path.Combine(strPath, "Interop.Domino.dll"));
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex)
+            {
+                m_objLogFile.Error(CLASS_NAME + "->LoadDominoDll()", ex);
+            }
         }
         /// <summary>
         /// The splash is shown and pumped once, then the UI thread sleeps. The main form isn't
@@ -232,19 +237,21 @@ namespace MailMigrationWizard
             //Get the key version.
             try
             {
-                RegistryKey objKey = Registry.ClassesRoot.OpenSubKey(strKeyName);
-                if (objKey == null)
+                using (RegistryKey objKey = Registry.ClassesRoot.OpenSubKey(strKeyName))
                 {
-                    return strLotusVer;
-                }
-                string[] strValues = objKey.GetValueNames();
+                    if (objKey == null)
+                    {
+                        return strLotusVer;
+                    }
+                    string[] strValues = objKey.GetValueNames();
 
-                // Only the first value name is read, whatever its name. A key with no values
-                // leaves the result empty.
-                foreach (string strVal in strValues)// for single value but return as array
-                {
-                    strLotusVer = objKey.GetValue(strVal).ToString();
-                    break;
+                    // Only the first value name is read, whatever its name. A key with no values
+                    // leaves the result empty.
+                    foreach (string strVal in strValues)// for single value but return as array
+                    {
+                        strLotusVer = objKey.GetValue(strVal).ToString();
+                        break;
+                    }
                 }
             }
             catch (Exception ex)

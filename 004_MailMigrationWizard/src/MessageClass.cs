@@ -59,39 +59,41 @@ namespace MailMigrationWizard
                 // in the same folder as the wizard.
                 string strcomponentresult = Application.StartupPath + "\\SysCheckPrerequisite.exe";
               
-                Process componentresult = new Process();
-                componentresult.StartInfo.CreateNoWindow = true;
-                // UseShellExecute must be false for RedirectStandardOutput to work. Without it,
-                // Start throws and the method returns false.
-                componentresult.StartInfo.UseShellExecute = false;
-                componentresult.StartInfo.RedirectStandardOutput = true;
-                componentresult.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                componentresult.StartInfo.FileName = strcomponentresult;
-                componentresult.StartInfo.Arguments = "IsOutlook64Bit";
-                componentresult.Start();
-                if (File.Exists(strcomponentresult))
+                using (Process componentresult = new Process())
                 {
-                    // ReadToEnd comes before WaitForExit so the child cannot block on a full
-                    // output pipe while this process waits for it to exit.
-                    string data = componentresult.StandardOutput.ReadToEnd();
-                    componentresult.WaitForExit();
-
-                    // The output is split on '\n' only, so Windows line endings leave a trailing
-                    // '\r' on each line. That '\r' is trimmed before each line is compared.
-                    string[] strResultData = data.Split('\n');
-                    if (strResultData != null && strResultData.Length > 0)
+                    componentresult.StartInfo.CreateNoWindow = true;
+                    // UseShellExecute must be false for RedirectStandardOutput to work. Without it,
+                    // Start throws and the method returns false.
+                    componentresult.StartInfo.UseShellExecute = false;
+                    componentresult.StartInfo.RedirectStandardOutput = true;
+                    componentresult.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                    componentresult.StartInfo.FileName = strcomponentresult;
+                    componentresult.StartInfo.Arguments = "IsOutlook64Bit";
+                    componentresult.Start();
+                    if (File.Exists(strcomponentresult))
                     {
-                        // The comparison ignores case after lowering. "True\r\n" gives true, and
-                        // any other first line gives false.
-                        if (strResultData[0].ToLower().Trim('\r') == "true")
-                            m_retVal = true;
-                        else
-                            m_retVal = false;
+                        // ReadToEnd comes before WaitForExit so the child cannot block on a full
+                        // output pipe while this process waits for it to exit.
+                        string data = componentresult.StandardOutput.ReadToEnd();
+                        componentresult.WaitForExit();
 
-                        // This reads the second line without checking the array length. With
-                        // single-line output, the indexing throws into the catch, and m_retVal
-                        // keeps the bitness already decided.
-                        f_strOutlookVersion = strResultData[1].ToLower().Trim('\r');
+                        // The output is split on '\n' only, so Windows line endings leave a trailing
+                        // '\r' on each line. That '\r' is trimmed before each line is compared.
+                        string[] strResultData = data.Split('\n');
+                        if (strResultData != null && strResultData.Length > 0)
+                        {
+                            // The comparison ignores case after lowering. "True\r\n" gives true, and
+                            // any other first line gives false.
+                            if (strResultData[0].ToLower().Trim('\r') == "true")
+                                m_retVal = true;
+                            else
+                                m_retVal = false;
+
+                            // This reads the second line without checking the array length. With
+                            // single-line output, the indexing throws into the catch, and m_retVal
+                            // keeps the bitness already decided.
+                            f_strOutlookVersion = strResultData[1].ToLower().Trim('\r');
+                        }
                     }
                 }
             }           
@@ -137,34 +139,36 @@ namespace MailMigrationWizard
             {
                 string strcomponentresult = Application.StartupPath + "\\SysCheckPrerequisite.exe";
 
-                Process componentresult = new Process();
-                componentresult.StartInfo.CreateNoWindow = true;
-                componentresult.StartInfo.UseShellExecute = false;
-                componentresult.StartInfo.RedirectStandardOutput = true;
-                componentresult.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                componentresult.StartInfo.FileName = strcomponentresult;
-                componentresult.StartInfo.Arguments = "IsOutlook64Bit";
-                componentresult.Start();
-                if (File.Exists(strcomponentresult))
+                using (Process componentresult = new Process())
                 {
-                    string data = componentresult.StandardOutput.ReadToEnd();
-                    componentresult.WaitForExit();
-
-                    string[] strResultData = data.Split('\n');
-                    if (strResultData != null && strResultData.Length > 0)
+                    componentresult.StartInfo.CreateNoWindow = true;
+                    componentresult.StartInfo.UseShellExecute = false;
+                    componentresult.StartInfo.RedirectStandardOutput = true;
+                    componentresult.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                    componentresult.StartInfo.FileName = strcomponentresult;
+                    componentresult.StartInfo.Arguments = "IsOutlook64Bit";
+                    componentresult.Start();
+                    if (File.Exists(strcomponentresult))
                     {
-                        if (strResultData[0].ToLower().Trim('\r') == "true")
-                        {
-                            m_retVal = true;
-                        }
-                        else
-                            m_retVal = false;
+                        string data = componentresult.StandardOutput.ReadToEnd();
+                        componentresult.WaitForExit();
 
-                        // An empty second line leaves the version as "". For example, output
-                        // "false\r\n\r\n" returns false with version "".
-                        if (!(string.IsNullOrEmpty(strResultData[1].ToLower().Trim('\r'))))
+                        string[] strResultData = data.Split('\n');
+                        if (strResultData != null && strResultData.Length > 0)
                         {
-                            f_strOutlookVersion = strResultData[1].ToLower().Trim('\r');
+                            if (strResultData[0].ToLower().Trim('\r') == "true")
+                            {
+                                m_retVal = true;
+                            }
+                            else
+                                m_retVal = false;
+
+                            // An empty second line leaves the version as "". For example, output
+                            // "false\r\n\r\n" returns false with version "".
+                            if (!(string.IsNullOrEmpty(strResultData[1].ToLower().Trim('\r'))))
+                            {
+                                f_strOutlookVersion = strResultData[1].ToLower().Trim('\r');
+                            }
                         }
                     }
                 }
@@ -200,7 +204,7 @@ namespace MailMigrationWizard
                 string[] strOutlookKay = { @"SOFTWARE\Microsoft\Office\10.0\Outlook", @"SOFTWARE\Microsoft\Office\11.0\Outlook", @"SOFTWARE\Microsoft\Office\12.0\Outlook", @"SOFTWARE\Microsoft\Office\14.0\Outlook", @"SOFTWARE\Microsoft\Office\15.0\Outlook", @"SOFTWARE\Microsoft\Office\16.0\Outlook" };
                 foreach (string strKey in strOutlookKay)
                 {
-                    // The keys are opened read-only and never closed inside the loop.
+                    // The keys are opened read-only and each one found is closed after the switch.
                     m_objSubKey = Registry.LocalMachine.OpenSubKey(strKey, false);
                     if (m_objSubKey != null)
                     {
@@ -227,6 +231,7 @@ namespace MailMigrationWizard
                                 strVersion = "16.0";
                                 break;
                         }
+                        m_objSubKey.Close();
                     }
                 }
             }

@@ -179,5 +179,33 @@ namespace Tests
                 if (objPrevious != null) Registry.SetValue(@"HKEY_CLASSES_ROOT\Lotus.NotesSession\CurVer", "", objPrevious);
             }
         }
+
+        /// <summary>
+        /// The folder paths the Manager files from the reader's FolderFound events (with deleted
+        /// items excluded a top-level folder stays and Deleted Items goes; without the hierarchy
+        /// the store name is the parent folder), and recipients re-read from the mail header.
+        /// </summary>
+        [Fact]
+        public void Manager_folder_paths_and_header_recipients()
+        {
+            Manager objManager = new Manager(Source.PST, Target.NSF, true);
+            Type objType = typeof(Manager);
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            ExportThreadParams objParams = new ExportThreadParams { m_ExcludeDeletedItems = true, m_ISMaintainFolderHierarchy = true };
+            objType.GetField("m_objThreadData", flags).SetValue(objManager, objParams);
+            Action<string> folderFound = name => objType.GetMethod("m_objReaderMgr_eveFolderFound", flags).Invoke(objManager, new object[] { new Folder { m_objFolderID = new FolderID { m_strFolderID = name }, m_folderPath = @"\box\ipm\Top of Personal Folders\" + name, m_strMailboxName = "box.pst" } });
+            folderFound("Inbox");
+            folderFound("Deleted Items");
+            objParams.m_ExcludeDeletedItems = false;
+            objParams.m_ISMaintainFolderHierarchy = false;
+            folderFound("Sent Items");
+            Dictionary<string, Folder> objFolders = (Dictionary<string, Folder>)objType.GetField("m_objFolderDictionary", flags).GetValue(objManager);
+            Assert.Equal(new[] { "$Inbox", @"box\Sent Items" }, objFolders.Values.Select(f => f.m_folderPath));
+
+            // A name with no address is read from the header's field, or kept when there is none.
+            Mail objMail = objManager.GetEmailAddressFromHeader(new Mail { To = "Ann Lee", CC = "Bob Ray", TransportMessageHeader = "From: x@example.com\r\nTo: Ann Lee <ann@example.com>\r\nSubject: Hi" });
+            Assert.Equal("Ann Lee <ann@example.com>", objMail.To);
+            Assert.Equal("Bob Ray", objMail.CC);
+        }
     }
 }

@@ -183,12 +183,14 @@ namespace MailMigrationWizard.Model
             {
                 try
                 {
-                    // Any exception from Reset is swallowed here, so the outer handler never logs
+                    // Any exception from Reset is logged here, so the outer handler never sees
                     // it.
                     m_Reader2Obj.Reset();
                 }
-                catch (Exception)
+                catch (Exception ee)
                 {
+                    m_objLogFile.Error(CLASS_NAME + "->" + CURRENT_METHOD + ": " + ee.Message);
+                    m_objLogFile.Error("Stack Trace : " + ee.StackTrace);
                 }
             }
             catch (Exception ee)
@@ -551,8 +553,7 @@ namespace MailMigrationWizard.Model
                         m_objGetScanParams.m_objScanType = ScanType.Advance;
                     else m_objGetScanParams.m_objScanType = ScanType.Normal;
                 }
-            
-                m_objGetScanParams.m_objScanType = ScanType.Normal;
+                else m_objGetScanParams.m_objScanType = ScanType.Normal;
                 m_objGetScanParams.m_objGetParams = new GetParams();
                 FilterOption filterOption = new FilterOption();
                 filterOption.bIsEmailFilter = true;

@@ -610,10 +610,9 @@ namespace MailMigrationWizard.Model
                     {
                         string[] strFolderArr = objFolder.m_folderPath.Split(new char[] { '\\' });
 
-                        // Index 1 is the first folder below the top one left after the root was
-                        // removed. A single-part path makes this index throw, and the folder is
-                        // then never added to the dictionary.
-                        if (!string.IsNullOrEmpty(strFolderArr[1]) && strFolderArr[1].ToLower().Contains("deleted items")) return;
+                        // Index 0 is the first folder below the root, which was removed above,
+                        // so "Deleted Items" and every folder under it are left out.
+                        if (!string.IsNullOrEmpty(strFolderArr[0]) && strFolderArr[0].ToLower().Contains("deleted items")) return;
                     }
 
 
@@ -659,7 +658,7 @@ namespace MailMigrationWizard.Model
                     else
                     {
                         //Add main store name as parent folderpath
-                        objFolder.m_folderPath = MsgStoreName + objFolder.m_folderPath;
+                        objFolder.m_folderPath = MsgStoreName + "\\" + objFolder.m_folderPath;
                         m_objFolderDictionary.Add(objFolder.m_objFolderID.m_strFolderID, objFolder);
                     }
                 }
@@ -770,12 +769,11 @@ namespace MailMigrationWizard.Model
                     }
                 }
 
-                if (IsMissedName)
+                if (IsMissedName && TransportMessageHeader.IndexOf(field + ":") >= 0)
                 {
                     int fieldCount = field.Length + 1;
-                    // When the field is missing, IndexOf returns -1 and the substring starts at
-                    // field.Length. When there is no ":" after it, Substring throws. Either way
-                    // the catch keeps the original list.
+                    // A header without the field keeps the original list. When there is no ":"
+                    // after the field, Substring throws and the catch keeps it too.
                     strEmails = TransportMessageHeader.Substring(TransportMessageHeader.IndexOf(field + ":") + fieldCount);
                     strEmails = strEmails.Substring(0, strEmails.IndexOf(":"));
                     strEmails = strEmails.Replace(MessageClass.BCC, "").Trim();
@@ -1253,11 +1251,15 @@ namespace MailMigrationWizard.Model
             }
             finally
             {
-                // The folder and failure reports are closed here. The renamed-file report is not
-                // closed here.
+                // The folder, failure and renamed-file reports are closed here.
                 if (m_objExportReport != null)
                 {
                     m_objExportReport.Close();
+                }
+
+                if (m_objFileNameChangeReport != null)
+                {
+                    m_objFileNameChangeReport.Close();
                 }
 
                 if (m_objFolderReport != null)
