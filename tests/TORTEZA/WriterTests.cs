@@ -21,6 +21,7 @@ namespace Tests
         private readonly string m_Dir;
         private readonly object m_PreviousVersion;
         private readonly List<ItemInfo> m_Succeeded = new List<ItemInfo>();
+        private readonly List<ItemInfo> m_Failed = new List<ItemInfo>();
         private readonly List<ExportFileInfo> m_Renamed = new List<ExportFileInfo>();
 
         public WriterTests()
@@ -68,7 +69,7 @@ namespace Tests
             };
             IWriter writer = LN8_5WriterCreator.CreateWriter(param);
             writer.eveExportSuccess += m_Succeeded.Add;
-            writer.eveExportFailure += info => Assert.Fail("failed: " + info.Subject);
+            writer.eveExportFailure += m_Failed.Add;
             writer.eveExportFileNameChanged += m_Renamed.Add;
             return writer;
         }
@@ -164,6 +165,45 @@ namespace Tests
         }
 
         [Fact]
+        public void TaskWithoutDatesOrRecurrence_WritesNeither()
+        {
+            IWriter writer = NewWriter();
+            Assert.True(writer.AddItem(NewFolder("Tasks"), Item(new TaskItem { Subject = "Undated" })));
+            writer.Release();
+
+            string text = Db("box.nsf");
+            Assert.Contains("ITEM Subject=Undated", text);
+            Assert.DoesNotContain("ITEM STARTDATE=", text);
+            Assert.DoesNotContain("ITEM DueDate=", text);
+            Assert.DoesNotContain("ITEM Repeats=", text);
+        }
+
+        [Fact]
+        public void AppointmentRecurrenceAndImportance_AreWritten()
+        {
+            IWriter writer = NewWriter();
+            DateTime start = new DateTime(2024, 1, 31, 10, 0, 0);
+            Recurrence monthly = new Recurrence { RecurrencePattern = RecType.MONTHLY, RecurrenceStartDate = start };
+            monthly.MonthlyRecurrence.DayOfMonth = 31;
+            monthly.MonthlyRecurrence.Occurrence = 4;
+            Recurrence weekly = new Recurrence { RecurrencePattern = RecType.WEEKLY, RecurrenceStartDate = start, RecurrenceEndDate = start.AddDays(20) };
+            weekly.WeeklyRecurrence.EndBy = true;
+            Recurrence yearly = new Recurrence { RecurrencePattern = RecType.YEARLY, RecurrenceStartDate = start };
+            yearly.YearlyRecurrence.Occurrence = 2;
+            foreach (Recurrence rec in new[] { monthly, weekly, yearly })
+                Assert.True(writer.AddItem(NewFolder("Calendar"), Item(new AppointmentItem { Subject = "Meet", Start = start, End = start.AddHours(1), Importance = 0, IsRecurring = true, RecurrenceObject = rec })));
+            writer.Release();
+
+            string text = Db("box.nsf");
+            Assert.Contains("ITEM RepeatDates=2024-01-31 10:00:00; 2024-02-29 10:00:00; 2024-03-31 10:00:00; 2024-04-30 10:00:00" + Environment.NewLine, text);
+            Assert.Contains("ITEM RepeatDates=2024-01-31 10:00:00; 2024-02-07 10:00:00; 2024-02-14 10:00:00" + Environment.NewLine, text);
+            Assert.Contains("ITEM RepeatDates=2024-01-31 10:00:00; 2025-01-31 10:00:00" + Environment.NewLine, text);
+            Assert.Contains("ITEM RepeatUnit=YD", text);
+            Assert.Contains("ITEM DeliveryPriority=L", text);
+            Assert.DoesNotContain("ITEM DeliveryPriority=N", text);
+        }
+
+        [Fact]
         public void FolderNames_AreCutAndLongPathsGoToOrphanFolder()
         {
             IWriter writer = NewWriter();
@@ -197,6 +237,52 @@ namespace Tests
             Assert.Contains("ITEM Subject=Big", Db("box.nsf"));
             Assert.DoesNotContain("Subject=Next", Db("box.nsf"));
             Assert.Contains("ITEM Subject=Next", Db("box(1).nsf"));
+        }
+
+        [Fact]
+        public void JournalRollover_KeepsTheMailPath()
+        {
+            IWriter writer = NewWriter(p_sizeLimit: 2048);
+            Folder folder = NewFolder("Inbox");
+            ItemID id = new ItemID { m_objFolderID = folder.m_objFolderID };
+            CreateParams[] items = { Item(new Mail { Subject = "Big", Body = new string('x', 3000), m_objMailID = id }), Item(new JournalItem { Subject = "Call" }), Item(new Mail { Subject = "Next", Body = "small", m_objMailID = id }) };
+
+            Assert.True(writer.AddFolderItems(folder, items));
+            writer.Release();
+
+            Assert.Contains("ITEM Subject=Call", Db("box_Journal.nsf"));
+            Assert.Contains("ITEM Subject=Next", Db("box(1).nsf"));
+        }
+
+        [Fact]
+        public void DatabasesThatCannotBeCreated_FailTheirItems()
+        {
+            // A folder in the way makes each copy from the template fail.
+            foreach (string name in new[] { "box.nsf", "box_Journal.nsf", "box_Names.nsf" })
+                Directory.CreateDirectory(DbPath(name));
+            IWriter writer = NewWriter(true);
+            Folder folder = NewFolder("Inbox");
+
+            Assert.False(writer.AddItem(folder, Item(new Mail { Subject = "Plain", m_objMailID = new ItemID { m_objFolderID = folder.m_objFolderID } })));
+            Assert.False(writer.AddItem(NewFolder("Journal"), Item(new JournalItem { Subject = "Call" })));
+            Assert.False(writer.AddItem(NewFolder("Contacts"), Item(new DistListItem { DLName = "Team" })));
+            writer.Release();
+
+            Assert.Equal(3, m_Failed.Count);
+            Assert.Empty(m_Succeeded);
+        }
+
+        [Fact]
+        public void ExistingDatabase_IsOpenedUnchanged()
+        {
+            IWriter writer = NewWriter();
+            Assert.True(writer.AddFolder(NewFolder("Tasks")));
+            writer.Release();
+            string before = Db("box.nsf");
+
+            NewWriter().Release();
+
+            Assert.Equal(before, Db("box.nsf"));
         }
 
         [Fact]

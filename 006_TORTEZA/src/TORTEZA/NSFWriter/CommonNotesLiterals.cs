@@ -108,10 +108,10 @@ namespace TORTEZA.NSFWriter
         internal static string AlarmUnit = "$AlarmUnit";
 
         /// <summary>
-        /// Item values: 1 means no repeat, 2 means repeats.
+        /// Item value "1" marks a repeating entry; a single entry has no such item.
         /// </summary>
-        internal static string Repeats = "Repeats";// 1 - no repeat, 2 - Repeats  
-        internal static string OrgRepeats = "OrgRepeats";// 1 - no repeat, 2 - Repeats      
+        internal static string Repeats = "Repeats";// 1 - Repeats
+        internal static string OrgRepeats = "OrgRepeats";// 1 - Repeats
 
         internal static string RepeatForUnit = "RepeatForUnit"; //repeat every day(s)
         internal static string tmpRepeatUnit_1 = "tmpRepeatUnit_1";//repeat every day(s)
@@ -216,7 +216,7 @@ namespace TORTEZA.NSFWriter
         internal static string CellPhoneNumber = "CellPhoneNumber";
 
         //Groups
-        internal static string Group = "Zip";
+        internal static string Group = "Group";
         internal static string GroupForm = "Group";
         internal static string ListName = "ListName";
         internal static string DisplayName = "DisplayName";

@@ -682,8 +682,9 @@ namespace TORTEZA.NSFWriter
             catch (Exception ex)
             {
                 m_objLogFile.LogError("LN8_5Writer", "Add()", ex);
+                f_IsValid = false;
                 // A disk-full error is detected by its message text and raises the drive-full
-                // event. The item is still reported by f_IsValid.
+                // event. The item is reported as failed.
                 if (ex.Message.Contains("Insufficient disk space"))
                 {
                     if (eDriveFullInfo != null)
@@ -1088,8 +1089,9 @@ namespace TORTEZA.NSFWriter
             catch (Exception ex)
             {
                 m_objLogFile.LogError("LN8_5Writer", "createNSF", ex);
+                notesDatabase = null;
                 // A disk-full error is recognized only by its message text. It raises
-                // eDriveFullInfo and returns null, which the write methods turn into DatabaseNull.
+                // eDriveFullInfo. Null is returned, which the write methods turn into DatabaseNull.
                 if (ex.Message.Contains("Insufficient disk space"))
                 {
                     if (eDriveFullInfo != null)
@@ -1104,7 +1106,8 @@ namespace TORTEZA.NSFWriter
         }
         /// <summary>
         /// This overload is used only by the constructor. Exchange mode always starts a fresh
-        /// numbered file, and any database it returns has certain template views removed.
+        /// numbered file, and a database it copies from the template has certain template views
+        /// removed.
         /// </summary>
         private Domino.NotesDatabase createNSF(bool p_IsLarger, TORTEZA.Writer.SysWriterCommon.Mode p_NSFFileMode)
         {
@@ -1196,6 +1199,7 @@ namespace TORTEZA.NSFWriter
             catch (Exception ex)
             {
                 m_objLogFile.LogError("LN8_5Writer", l_strMethodName, ex);
+                notesDatabase = null;
                 if (ex.Message.Contains("Insufficient disk space"))
                 {
                     if (eDriveFullInfo != null)
@@ -1204,10 +1208,10 @@ namespace TORTEZA.NSFWriter
                 }
             }
 
-            // Tasks, Calendar, $Trash, ($Drafts) and ($All) are removed from the new copy. Folders
-            // with those names can then be created by EnableFolder without clashing with template
-            // views.
-            if (notesDatabase != null)
+            // Tasks, Calendar, $Trash, ($Drafts) and ($All) are removed from a new copy only, not
+            // from an existing database. Folders with those names can then be created by
+            // EnableFolder without clashing with template views.
+            if (notesDatabase != null && notesDatabase == ws)
             {
                 try
                 {
@@ -1291,6 +1295,7 @@ namespace TORTEZA.NSFWriter
             catch (Exception ex)
             {
                 m_objLogFile.LogError("LN8_5Writer", "createNameNSF", ex);
+                notesDatabase = null;
             }
             finally
             {
@@ -1321,16 +1326,12 @@ namespace TORTEZA.NSFWriter
                     if (p_IsLarger)
                     {
                         int ictr = 0;
-                        // On rollover the numbering starts from the mail path, and the chosen path
-                        // is stored back into m_DestionationPath, so later mail size checks apply
-                        // to the journal file.
-                        l_destinationPath = m_DestionationPath;
-                        directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                        // On rollover the numbering starts from the journal path; the mail path
+                        // stays as it is.
                         while (System.IO.File.Exists(l_destinationPath))
                         {
                             l_destinationPath = directory + "\\" + m_NSFFile + "_Journal(" + ++ictr + ").nsf";
                         }
-                        m_DestionationPath = l_destinationPath;
 
                     }
 
@@ -1359,7 +1360,7 @@ namespace TORTEZA.NSFWriter
                             }
                             catch (Exception)
                             {
-
+                                notesDatabase = null;
                             }
                         }
                     }
@@ -2325,12 +2326,11 @@ namespace TORTEZA.NSFWriter
             try
             {
                 TORTEZA.SysMessagingItems.Recurrence rec = obj_Task.ObjectRecurrence;
-                // Repeats and OrgRepeats are set before the null check, so every task is marked as
-                // repeating.
-                TaskDoc.AppendItemValue(CommonCalLiterals.Repeats, "1");
-                TaskDoc.AppendItemValue(CommonCalLiterals.OrgRepeats, "1");
+                // Only a task with a recurrence is marked as repeating.
                 if (rec != null)
                 {
+                    TaskDoc.AppendItemValue(CommonCalLiterals.Repeats, "1");
+                    TaskDoc.AppendItemValue(CommonCalLiterals.OrgRepeats, "1");
                     switch (rec.RecurrencePattern)
                     {
                         case TORTEZA.SysMessagingItems.RecType.DAILY:
@@ -2473,13 +2473,12 @@ namespace TORTEZA.NSFWriter
                     }
 
                     TaskDoc = assigningPropertiesToMail(TaskDoc, CommonItemLiterals.Form, "Task");
-                    // Comparing with DateTime.Now effectively always passes, so both dates are
-                    // written, including MinValue when they were unset.
-                    if (obj_Task.StartDate != DateTime.Now)
+                    // Unset dates (MinValue) are not written.
+                    if (obj_Task.StartDate != DateTime.MinValue)
                     {
                         TaskDoc.AppendItemValue(CommonItemLiterals.STARTDATE, obj_Task.StartDate);
                     }
-                    if (obj_Task.DueDate != DateTime.Now)
+                    if (obj_Task.DueDate != DateTime.MinValue)
                     {
                         TaskDoc.AppendItemValue(CommonTaskLiterals.DueDate, obj_Task.DueDate);
                     }
@@ -2536,8 +2535,7 @@ namespace TORTEZA.NSFWriter
                         TaskDoc.AppendItemValue(CommonCalLiterals.AlarmOffset, obj_Task.ReminderMinutesBeforeStart);
                         TaskDoc.AppendItemValue(CommonCalLiterals.AlarmUnit, "M");
                     }
-                    // Repeat items are always written for tasks, and Repeats is set to "1" even
-                    // when there is no recurrence object.
+                    // Repeat items are written only for a task with a recurrence object.
                     setReccurringEntriesForTask(ref TaskDoc, obj_Task);
                     if (obj_Task.Attachments != null)
                     {
@@ -2899,17 +2897,10 @@ namespace TORTEZA.NSFWriter
                                         // so "a.pdf" never becomes "a.pdf.pdf".
                                         if (!file_path.EndsWith(file.Extension))
                                             file_path += file.Extension;
-                                        // When writing the raw bytes fails, the whole attachment
-                                        // object is serialized with BinaryFormatter and written
-                                        // instead. The extension is added first so the embedded
-                                        // file keeps a usable name.
-                                        System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                                        using (MemoryStream ms = new MemoryStream())
-                                        {
-                                            bf.Serialize(ms, file);
-                                            bytes = ms.ToArray();
-                                            File.WriteAllBytes(file_path, bytes);
-                                        }
+                                        // When writing the raw bytes fails, they are written once
+                                        // more to the name with the extension added, so the
+                                        // embedded file keeps a usable name.
+                                        File.WriteAllBytes(file_path, bytes);
                                     }
                                     obj = item.EmbedObject(Domino.EMBED_TYPE.EMBED_ATTACHMENT, "", file_path, CommonItemLiterals.Attachment);
                                     if (File.Exists(file_path))
@@ -3363,17 +3354,16 @@ namespace TORTEZA.NSFWriter
                             CalDoc.AppendItemValue(CommonCalLiterals.AlarmUnit, "M");
                         }
                     }
-                    // For appointments, importance 0 maps to normal and 1 maps to low. This
-                    // differs from the mail mapping.
+                    // For appointments, importance 0 maps to low and 1 maps to normal, as for mail.
                     if (p_objCal.Importance >= 0)
                     {
                         switch (p_objCal.Importance)
                         {
-                            case 0:
+                            case 1:
                                 CalDoc.AppendItemValue(CommonMailLiterals.DeliveryPriority, CommonMailLiterals.Importance_N);
                                 CalDoc.AppendItemValue(CommonMailLiterals.Importance, "2");
                                 break;
-                            case 1:
+                            case 0:
                                 CalDoc.AppendItemValue(CommonMailLiterals.DeliveryPriority, CommonMailLiterals.Importance_L);
                                 CalDoc.AppendItemValue(CommonMailLiterals.Importance, "3");
                                 break;
@@ -3709,6 +3699,10 @@ namespace TORTEZA.NSFWriter
                 m_objLogFile.LogError("LN8_5Writer", "ReadCSVFile :", ex.Message);
 
             }
+            finally
+            {
+                oStreamReader.Close();
+            }
 
         }
 
@@ -3753,11 +3747,14 @@ namespace TORTEZA.NSFWriter
                             string notesTemplate = CommonMessageLiterals.MailTemplate;
                             notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                             // Opening the mail template here checks that the session can reach it.
-                            // Any failure is swallowed and leaves the session assigned or null.
+                            // Any failure is logged and leaves the session null, so the writer's
+                            // constructor throws SessionNull.
                             Domino.NotesDatabase ws32 = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
                         }
                         catch (Exception ex)
                         {
+                            m_LotusNotesSession = null;
+                            m_objLogFile.LogError("LN8_5Writer", "loadDominoAssembly", ex);
                         }
 
                     }
@@ -3900,15 +3897,13 @@ namespace TORTEZA.NSFWriter
                         case RecType.MONTHLY:
                             if (f_objReccurence.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
                             {
-                                // For by-date monthly recurrences, the day is pinned to DayOfMonth
-                                // before the month is advanced. A day that the current month
-                                // lacks, such as 31 in a 30-day month, makes the DateTime
-                                // constructor throw, and the whole date list is then skipped.
+                                // For by-date monthly recurrences, the month is advanced and the
+                                // day is then pinned to DayOfMonth, or to the month's last day
+                                // when the month is shorter. For example, day 31 gives Jan 31,
+                                // Feb 29, Mar 31 and Apr 30.
                                 int day = Convert.ToInt32(f_objReccurence.MonthlyRecurrence.DayOfMonth);
-                                calStartDate = new DateTime(calStartDate.Year, calStartDate.Month, day, calStartDate.Hour, calStartDate.Minute, calStartDate.Second, calStartDate.Kind);
-                                // AddMonths clamps to the last valid day. For example, Jan 31 plus
-                                // one month becomes Feb 28 or 29.
                                 calStartDate = calStartDate.AddMonths(interval);
+                                calStartDate = new DateTime(calStartDate.Year, calStartDate.Month, Math.Min(day, DateTime.DaysInMonth(calStartDate.Year, calStartDate.Month)), calStartDate.Hour, calStartDate.Minute, calStartDate.Second, calStartDate.Kind);
                             }
                             else
                             {
@@ -3982,6 +3977,8 @@ namespace TORTEZA.NSFWriter
                                     calStartDate = calStartDate.AddDays(1);
                                 }
                             }
+                            else
+                                calStartDate = calStartDate.AddYears(interval);
                             break;
                         // Single-month patterns leave the date unchanged, so every entry after the
                         // first repeats the previous date.
@@ -4126,14 +4123,13 @@ namespace TORTEZA.NSFWriter
 
             if (f_objReccurence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
             {
-                // For by-day yearly recurrences, RepeatForUnit is appended again with YP after the
-                // generic value above, so the item can hold more than one value.
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "YP");
+                // By-day yearly recurrences use RepeatUnit YP, and by-date ones YD.
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "YP");
                 CalDoc.AppendItemValue("RepeatAdjust", f_objReccurence.YearlyRecurrence.WeekDaysEnum);
             }
             if (f_objReccurence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
             {
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "YD");
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "YD");
                 CalDoc.AppendItemValue("RepeatAdjust", f_objReccurence.YearlyRecurrence.DayOfMonth);
             }
             if (f_objReccurence.YearlyRecurrence.EndBy)
@@ -4286,12 +4282,12 @@ namespace TORTEZA.NSFWriter
             interval = f_objReccurence.WeeklyRecurrence.Interval;
             if (f_objReccurence.WeeklyRecurrence.EndBy)
             {
-                // The count is days between start and end divided by 7 with integer division, and
-                // no extra one is added. For example, 20 days gives 20 / 7 = 2 dates. A zero or
-                // negative span leaves the count at or below zero.
+                // The count is the whole weeks between start and end plus one. For example, 20
+                // days gives 20 / 7 + 1 = 3 dates, and under 7 days gives 1. A negative span
+                // leaves the count below zero.
                 Occurances = Convert.ToInt32((f_objReccurence.RecurrenceEndDate - recStartDate).TotalDays);
-                if (Occurances > 0)
-                    Occurances = Occurances / 7;
+                if (Occurances >= 0)
+                    Occurances = Occurances / 7 + 1;
             }
             else if (f_objReccurence.WeeklyRecurrence.Occurrence > 0)
             {
