@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
-using System.Runtime.CompilerServices;
 namespace ICSWriter
 {
     // Custom Exception For *.ics Writer
@@ -17,16 +16,15 @@ namespace ICSWriter
         /// <summary>
         /// Read this instead of Message to get the writer's text.
         /// </summary>
-        public string WriterMessage { [MethodImpl(MethodImplOptions.NoInlining)] get { return f_Message; } }
+        public string WriterMessage { get { return f_Message; } }
 
         /// <summary>
         /// 0 when built from a custom message, otherwise 1 to 3.
         /// </summary>
-        public int ErrorCode { [MethodImpl(MethodImplOptions.NoInlining)] get { return f_ErrorCode; } }
+        public int ErrorCode { get { return f_ErrorCode; } }
 
         // Constructors
         // Constructor - Custom Message
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal ICSWriterException(String p_Message)
             
         {
@@ -35,7 +33,6 @@ namespace ICSWriter
         }
 
         // Constructor - Error codes
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal ICSWriterException(ICSErrorCode p_objErrorCode)
             
         {
