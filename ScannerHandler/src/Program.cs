@@ -1,13 +1,11 @@
 using Logger;
 using System;
-using System.Runtime.CompilerServices;
 
 namespace ScannerHandler
 {
     class Program
     {
         internal static ExceptionLogger _object_LogFile;
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void Main(string[] args)
         {
             ResourceManager ExecutionManager;
@@ -36,13 +34,13 @@ namespace ScannerHandler
                     // The first file is both the core-count source for Init and the first batch
                     // file; each later line read is queued as another batch file until "exit" in
                     // any case.
-                    ExecutionManager.EnqueJobs(inputFile);
+                    ExecutionManager.EnqueueJobs(inputFile);
                     inputFile = Console.ReadLine();
                 } while (!inputFile.ToUpper().Equals("EXIT"));
             }
             catch (Exception ex)
             {
-                _object_LogFile.LogError("Main", " -- EnqueJobs --> ", ex);
+                _object_LogFile.LogError("Main", " -- EnqueueJobs --> ", ex);
             }
         }
         static Program()

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Linq;
@@ -22,7 +21,6 @@ namespace ScannerHandler
             public int CoreNumber;
             public string application;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public Metainfo()
             {
                 CoreNumber = 0;
@@ -40,7 +38,6 @@ namespace ScannerHandler
             public bool _merge;
             public string _password;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public NodeEntry()
             {
                 _string_csv = string.Empty;
@@ -67,7 +64,6 @@ namespace ScannerHandler
 
             public bool IsBusy { get; set; }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public CPUCore(int Number)
             {
                 this.Number = Number;
@@ -91,7 +87,7 @@ namespace ScannerHandler
             public DateTime CompletedOn { get; private set; }
             public JobStatus Status;
 
-            public Process AssoicatedProcess;
+            public Process AssociatedProcess;
             public CPUCore CPUCore;
             public string ExeToStart;
 
@@ -102,7 +98,6 @@ namespace ScannerHandler
 
 
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public Job(string Name)
             {
                 this._CLASS_NAME = " Job ";
@@ -117,7 +112,6 @@ namespace ScannerHandler
             /// <summary>
             /// Returns whether the process started; one that did not start gives its core back.
             /// </summary>
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public bool Execute(CPUCore ToExecuteOnCPUCore)
             {
                 string exePath = null;
@@ -128,7 +122,7 @@ namespace ScannerHandler
                     // exception is logged and the core is freed again.
                     this.CPUCore = ToExecuteOnCPUCore;
                     this.CPUCore.IsBusy = true;
-                    this.AssoicatedProcess = new Process();
+                    this.AssociatedProcess = new Process();
 
                     // The program to run is the "ExeToStart" attribute; only when that is empty is
                     // it asked for per job.
@@ -142,21 +136,21 @@ namespace ScannerHandler
                     // All fields go inside one quoted argument joined by commas, for example
                     // "a.csv,out.pst,pw,B1,True ". Quotes in values are escaped, but a comma
                     // inside a value will split it on the receiving side.
-                    this.AssoicatedProcess.StartInfo = new ProcessStartInfo(exePath, "\"" + EscapeArgument(this.NodeEntry._string_csv) + "," + EscapeArgument(this.NodeEntry._string_pst_name) + "," + EscapeArgument(this.NodeEntry._password) + "," + EscapeArgument(this.NodeEntry._string_batch) + "," + this.NodeEntry._merge.ToString() + " \"");
+                    this.AssociatedProcess.StartInfo = new ProcessStartInfo(exePath, "\"" + EscapeArgument(this.NodeEntry._string_csv) + "," + EscapeArgument(this.NodeEntry._string_pst_name) + "," + EscapeArgument(this.NodeEntry._password) + "," + EscapeArgument(this.NodeEntry._string_batch) + "," + this.NodeEntry._merge.ToString() + " \"");
 
                     // Exited is only raised when EnableRaisingEvents is true, and it must be set
                     // before Start to catch a process that exits at once.
-                    this.AssoicatedProcess.EnableRaisingEvents = true;
-                    this.AssoicatedProcess.Exited += AssoicatedProcess_Exited;
+                    this.AssociatedProcess.EnableRaisingEvents = true;
+                    this.AssociatedProcess.Exited += AssociatedProcess_Exited;
 
 
 
 
-                    started = this.AssoicatedProcess.Start();
+                    started = this.AssociatedProcess.Start();
                     // Affinity can only be set after Start, so the process runs briefly on any
                     // core. Core 3 gives mask 1 << 3 = 8; a core index of 64 or more shifts past
                     // the 64-bit mask.
-                    this.AssoicatedProcess.ProcessorAffinity = (IntPtr)(1L << this.CPUCore.Number);
+                    this.AssociatedProcess.ProcessorAffinity = (IntPtr)(1L << this.CPUCore.Number);
 
 
 
@@ -202,8 +196,7 @@ namespace ScannerHandler
             /// Runs on a thread-pool thread, not the console thread; ProcessJob locks the queue
             /// against AddJob.
             /// </summary>
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            private void AssoicatedProcess_Exited(object sender, EventArgs e)
+            private void AssociatedProcess_Exited(object sender, EventArgs e)
             {
                 try
                 {
@@ -212,7 +205,7 @@ namespace ScannerHandler
                     // The core is freed before OnJobCompleted fires, so the ProcessJob it triggers
                     // can give this same core to the next job.
                     this.CPUCore.IsBusy = false;
-                    this.AssoicatedProcess.Dispose();
+                    this.AssociatedProcess.Dispose();
 
                     Console.WriteLine("Job Completed {0}", this.Name);
                     this.OnJobCompleted?.Invoke(this);
@@ -220,7 +213,7 @@ namespace ScannerHandler
 
                 catch (Exception ex)
                 {
-                    Program._object_LogFile.LogError(_CLASS_NAME, " -- AssoicatedProcess_Exited --> ", ex);
+                    Program._object_LogFile.LogError(_CLASS_NAME, " -- AssociatedProcess_Exited --> ", ex);
                 }
             }
         }
@@ -244,7 +237,6 @@ namespace ScannerHandler
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ResourceManager()
         {
             _CLASS_NAME = " ResourceManager ";
@@ -254,7 +246,6 @@ namespace ScannerHandler
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Init(string xml)
         {
             Metainfo mi = null;
@@ -268,12 +259,12 @@ namespace ScannerHandler
                 mi = InitProcessInfo(xml);
                 // A missing or unreadable file makes InitProcessInfo return null or a Metainfo
                 // with 0, and both fall back to Environment.ProcessorCount.
-                if (mi != null) numberOfCPUCores = (int)mi.CoreNumber;
+                if (mi != null) numberOfCPUCores = mi.CoreNumber;
                 this.ExeToStart = mi?.application;
                 if (numberOfCPUCores == 0) numberOfCPUCores = Environment.ProcessorCount;
 
-                for (int coreCount = 0; coreCount < numberOfCPUCores; coreCount++)
-                    this.CPUResources.Add(new CPUCore(coreCount));
+                for (int coreNumber = 0; coreNumber < numberOfCPUCores; coreNumber++)
+                    this.CPUResources.Add(new CPUCore(coreNumber));
 
             }
 
@@ -286,7 +277,6 @@ namespace ScannerHandler
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddJob(string Name, NodeEntry nodeEntry)
         {
             Job jobToBeAdded = null;
@@ -312,7 +302,6 @@ namespace ScannerHandler
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProcessJob()
         {
             Console.WriteLine("\nJob Processing");
@@ -352,7 +341,6 @@ namespace ScannerHandler
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void JobToProcess_OnJobCompleted(Job Sender)
         {
             try
@@ -369,8 +357,7 @@ namespace ScannerHandler
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void EnqueJobs(string fileName)
+        public void EnqueueJobs(string fileName)
         {
             List<NodeEntry> collection = null;
             try
@@ -389,7 +376,7 @@ namespace ScannerHandler
 
             catch (Exception ex)
             {
-                Program._object_LogFile.LogError(_CLASS_NAME, " -- EnqueJobs --> ", ex);
+                Program._object_LogFile.LogError(_CLASS_NAME, " -- EnqueueJobs --> ", ex);
             }
         }
 
@@ -410,7 +397,6 @@ namespace ScannerHandler
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Metainfo InitProcessInfo(string xmlfile)
         {
             XDocument xmlDoc = null;
@@ -437,12 +423,11 @@ namespace ScannerHandler
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private List<NodeEntry> ProcessXml(string xmlfile)
         {
             XDocument xmlDoc = null;
-            List<NodeEntry> xmlDocCollection = null;
-            IEnumerable<XElement> node_Entry = null;
+            List<NodeEntry> nodeEntries = null;
+            IEnumerable<XElement> entryElements = null;
             NodeEntry nodeEntry = null;
             XElement xmlElement = null;
 
@@ -451,13 +436,13 @@ namespace ScannerHandler
             try
             {
                 xmlDoc = LoadXml(xmlfile);
-                xmlDocCollection = new List<NodeEntry>();
+                nodeEntries = new List<NodeEntry>();
 
                 // A single "MailClient" password is given to every entry; if that element is
                 // missing, each entry throws and is skipped.
                 xmlElement = xmlDoc.Descendants("Inputs").Descendants("MailClient").FirstOrDefault();
-                node_Entry = xmlDoc.Descendants("Inputs").Descendants("entry");
-                foreach (XElement node in node_Entry)
+                entryElements = xmlDoc.Descendants("Inputs").Descendants("entry");
+                foreach (XElement node in entryElements)
                 {
                     // Errors are caught per entry, so one entry with a missing attribute is logged
                     // and skipped without dropping the others.
@@ -468,7 +453,7 @@ namespace ScannerHandler
                         nodeEntry._string_csv = node.Attribute("Csv").Value;
                         nodeEntry._string_pst_name = node.Attribute("ProductionFilename").Value;
                         nodeEntry._password = xmlElement.Attribute("password").Value;
-                        xmlDocCollection.Add(nodeEntry);
+                        nodeEntries.Add(nodeEntry);
                     }
 
                     catch (Exception ex)
@@ -482,7 +467,7 @@ namespace ScannerHandler
             {
                 Program._object_LogFile.LogError(_CLASS_NAME, " -- ProcessXml --> ", ex);
             }
-            return xmlDocCollection;
+            return nodeEntries;
         }
     }
 }

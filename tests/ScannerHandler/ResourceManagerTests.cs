@@ -34,7 +34,7 @@ namespace Tests.ScannerHandlerTests
             Console.SetIn(new StringReader(console));
             var manager = new ResourceManager();
             manager.Init(xml);
-            manager.EnqueJobs(xml);
+            manager.EnqueueJobs(xml);
             for (int i = 0; i < 100 && (!File.Exists(m_log) || File.ReadAllLines(m_log).Length < 2 * jobs); i++) Thread.Sleep(100);
             Thread.Sleep(300);
             return File.ReadAllLines(m_log);
