@@ -45,7 +45,7 @@ namespace MailMigrationWizard.Model
         public delegate void FolderFound(object p_obj);
         public event FolderFound eveFolderFound;
 
-        public delegate void UpdatePercentage(int p_iPercentatge);
+        public delegate void UpdatePercentage(int p_iPercentage);
         public event UpdatePercentage eveUpdatePercentage;
 
         public delegate void FolderCompletion(object p_obj);
@@ -72,10 +72,10 @@ namespace MailMigrationWizard.Model
         /// </summary>
         /// <param name="p_ObjArr"></param>
         /// <returns></returns>
-        internal bool IntializeReader(object[] p_ObjArr)
+        internal bool InitializeReader(object[] p_ObjArr)
         {
             string CURRENT_METHOD = "IntializeReader";
-            string p_Path = "";
+            string strDllPath = "";
             string FactoryClass = "";
             string DllName = "";
             bool bRes = false;
@@ -91,10 +91,10 @@ namespace MailMigrationWizard.Model
                 GetClassNameFromReaderXMLFile(out FactoryClass, out DllName);
                 // The plugin DLL is looked up next to this assembly, not in the current working
                 // directory.
-                p_Path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\" + DllName;
+                strDllPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\" + DllName;
                 // If the created object does not implement IReader2, the cast throws, the error is
                 // logged and false is returned.
-                m_Reader2Obj = (IReader2)objReaderManager.GetReader(p_Path, FactoryClass, p_ObjArr);
+                m_Reader2Obj = (IReader2)objReaderManager.GetReader(strDllPath, FactoryClass, p_ObjArr);
                 if (m_Reader2Obj != null)
                 {
                     RegisterReaderEvents(m_Reader2Obj);
@@ -424,14 +424,14 @@ namespace MailMigrationWizard.Model
         /// <summary>
         /// Get the current percentage of folder scan
         /// </summary>
-        /// <param name="p_iPercentatge"></param>
-        private void p_objReader_eGetPercentage(int p_iPercentatge)
+        /// <param name="p_iPercentage"></param>
+        private void p_objReader_eGetPercentage(int p_iPercentage)
         {
             // The percentage is passed through unchanged. Its range is whatever the reader
             // reports.
             if (eveUpdatePercentage != null)
             {
-                eveUpdatePercentage(p_iPercentatge);
+                eveUpdatePercentage(p_iPercentage);
             }
         }
 
@@ -530,7 +530,7 @@ namespace MailMigrationWizard.Model
                 Folder objFolder = (Folder)p_obj;
                 // The scan settings are rebuilt from scratch for every folder, which replaces
                 // whatever was stored in the public m_objGetScanParams field before.
-                assigneeObj();
+                CreateFolderScanParams();
                 // Items are only fetched while something is subscribed to eveFolderFound; with no
                 // subscriber, folders are still walked but their contents are never requested.
                 m_Reader2Obj.GetFolderItems(m_objGetScanParams.m_objGetParams, objFolder.m_objFolderID);
@@ -538,7 +538,7 @@ namespace MailMigrationWizard.Model
         }
         #endregion
 
-        private void assigneeObj()
+        private void CreateFolderScanParams()
         {
             string CURRENT_METHOD = "assigneeObj";
             try
@@ -565,11 +565,11 @@ namespace MailMigrationWizard.Model
                 // This second GetParams replaces the one created a few lines above, so the reader
                 // gets this object's settings and its item-type filter, not the earlier email,
                 // calendar, HTML and task flags.
-                GetParams m_GetParams = new GetParams();
-                m_GetParams.EnumMode = Mode.EntireMessage;
-                m_GetParams.IsCalculateMD5 = false;
-                m_GetParams.PreviewAll = false;
-                m_GetParams.ObjectFilter = new FilterOption();
+                GetParams objGetParams = new GetParams();
+                objGetParams.EnumMode = Mode.EntireMessage;
+                objGetParams.IsCalculateMD5 = false;
+                objGetParams.PreviewAll = false;
+                objGetParams.ObjectFilter = new FilterOption();
 
                 CheckItemType checkItemType = new CheckItemType();
                 checkItemType.bCkhCalendar = true;
@@ -579,8 +579,8 @@ namespace MailMigrationWizard.Model
                 checkItemType.bCkhMail = true;
                 checkItemType.bCkhTask = true;
                 checkItemType.bCkhNote = true;
-                m_GetParams.ObjectFilter.ObjChkItemType = checkItemType;
-                m_objGetScanParams.m_objGetParams = m_GetParams;
+                objGetParams.ObjectFilter.ObjChkItemType = checkItemType;
+                m_objGetScanParams.m_objGetParams = objGetParams;
                 m_objGetScanParams.m_bMaintainFolderHiearchy = true;
                 m_objGetScanParams.m_bSkipSystemFolders = true;
                 m_objGetScanParams.m_ObjScanObjectList = checkItemType;

@@ -246,9 +246,9 @@ namespace MailMigrationWizard.Model
                 if (m_bPause == false)
                 {
                     string ErrorCode = "";
-					int _ErrorCode;
+					int iErrorCode;
                     //GetLastErrorCode
-                    m_objReaderMgr.GetLastErrorCode(out ErrorCode, out _ErrorCode);
+                    m_objReaderMgr.GetLastErrorCode(out ErrorCode, out iErrorCode);
 
                     // The text compared here must exactly match the reader's success message,
                     // including its leading space. Any other non-empty text is treated as an
@@ -256,7 +256,7 @@ namespace MailMigrationWizard.Model
                     if (!string.IsNullOrEmpty(ErrorCode) && ErrorCode != " Download completed successfully." && eUpdateStatus != null)
                     {
                         //Stop engine
-                        ErrorCode = GetErrorMsg(_ErrorCode);
+                        ErrorCode = GetErrorMsg(iErrorCode);
                         eUpdateStatus.Invoke(m_CurrentFilePath, ErrorCode);//here we passes userId because we want to check which tabpage is return to stop status                        
                         m_bPause = true;
                     }
@@ -683,7 +683,7 @@ namespace MailMigrationWizard.Model
         /// The percentage comes from the reader, and elapsed time is rounded down to whole seconds.
         /// Exceptions are swallowed, so a stopwatch that is still null only drops the update.
         /// </summary>
-        private void m_objReaderMgr_eveUpdatePercentage(int p_iPercentatge)
+        private void m_objReaderMgr_eveUpdatePercentage(int p_iPercentage)
         {
             try
             {
@@ -692,7 +692,7 @@ namespace MailMigrationWizard.Model
                 long SecondsElapsed = Convert.ToInt64((ElapsedMilliseconds / 1000));
 
                 if (eUpdatePercentage != null)
-                    eUpdatePercentage.Invoke(p_iPercentatge, m_CurrentFilePath, SecondsElapsed);
+                    eUpdatePercentage.Invoke(p_iPercentage, m_CurrentFilePath, SecondsElapsed);
             }
             catch (Exception)
             {
@@ -730,7 +730,7 @@ namespace MailMigrationWizard.Model
             }
         }
 
-        private void ReaderStoped(string p_UserID)
+        private void ReaderStopped(string p_UserID)
         {
             string FUNCTION_NAME = "ReaderStoped";
             try
@@ -835,7 +835,7 @@ namespace MailMigrationWizard.Model
 
             Folder objFolder = null;
 
-            CreateParams p_Objparam = new CreateParams();
+            CreateParams objCreateParams = new CreateParams();
 
             try
             {
@@ -864,13 +864,13 @@ namespace MailMigrationWizard.Model
                         if (m_objFolderDictionary.ContainsKey(objMail.m_objMailID.m_objFolderID.m_strFolderID))
                             objFolder = m_objFolderDictionary[objMail.m_objMailID.m_objFolderID.m_strFolderID];
 
-                              p_Objparam.objGenericMsgItem = objMail;
+                              objCreateParams.objGenericMsgItem = objMail;
 
                         // Mail and notes are written only when their folder is known. Other item
                         // types go to AddItem even when objFolder is null.
                         if (objFolder != null)
                         {
-                            if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, p_Objparam))
+                            if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, objCreateParams))
                             {
                                
 
@@ -894,9 +894,9 @@ namespace MailMigrationWizard.Model
                         if (m_objFolderDictionary.ContainsKey(objContItem.Contact_ID.m_objFolderID.m_strFolderID))
                             objFolder = m_objFolderDictionary[objContItem.Contact_ID.m_objFolderID.m_strFolderID];
 
-                        p_Objparam.objGenericMsgItem = objContItem;
+                        objCreateParams.objGenericMsgItem = objContItem;
 
-                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, p_Objparam))
+                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, objCreateParams))
                         {
                            
 
@@ -919,9 +919,9 @@ namespace MailMigrationWizard.Model
                         if (m_objFolderDictionary.ContainsKey(objCalItem.Appointment_ID.m_objFolderID.m_strFolderID))
                             objFolder = m_objFolderDictionary[objCalItem.Appointment_ID.m_objFolderID.m_strFolderID];
 
-                        p_Objparam.objGenericMsgItem = objCalItem;
+                        objCreateParams.objGenericMsgItem = objCalItem;
 
-                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, p_Objparam))
+                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, objCreateParams))
                         {
                            
                             m_iCalCnt++;
@@ -950,9 +950,9 @@ namespace MailMigrationWizard.Model
                         if (m_objFolderDictionary.ContainsKey(objCalItem1.Appointment_ID.m_objFolderID.m_strFolderID))
                             objFolder = m_objFolderDictionary[objCalItem1.Appointment_ID.m_objFolderID.m_strFolderID];
 
-                        p_Objparam.objGenericMsgItem = objCalItem1;
+                        objCreateParams.objGenericMsgItem = objCalItem1;
 
-                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, p_Objparam))
+                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, objCreateParams))
                         {
                            
                             m_iCalCnt++;
@@ -979,9 +979,9 @@ namespace MailMigrationWizard.Model
                         if (m_objFolderDictionary.ContainsKey(objTaskItem.Task_ID.m_objFolderID.m_strFolderID))
                             objFolder = m_objFolderDictionary[objTaskItem.Task_ID.m_objFolderID.m_strFolderID];
 
-                        p_Objparam.objGenericMsgItem = objTaskItem;
+                        objCreateParams.objGenericMsgItem = objTaskItem;
 
-                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, p_Objparam))
+                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, objCreateParams))
                         {
                            
                             m_iTaskCnt++;
@@ -1004,9 +1004,9 @@ namespace MailMigrationWizard.Model
                         if (m_objFolderDictionary.ContainsKey(objJournalItem.Journal_ID.m_objFolderID.m_strFolderID))
                             objFolder = m_objFolderDictionary[objJournalItem.Journal_ID.m_objFolderID.m_strFolderID];
 
-                        p_Objparam.objGenericMsgItem = objJournalItem;
+                        objCreateParams.objGenericMsgItem = objJournalItem;
 
-                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, p_Objparam))
+                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, objCreateParams))
                         {
                            
                             m_iJournalCnt++;
@@ -1029,9 +1029,9 @@ namespace MailMigrationWizard.Model
                         if (m_objFolderDictionary.ContainsKey(objDistrListItem.DistList_ID.m_objFolderID.m_strFolderID))
                             objFolder = m_objFolderDictionary[objDistrListItem.DistList_ID.m_objFolderID.m_strFolderID];
 
-                        p_Objparam.objGenericMsgItem = objDistrListItem;
+                        objCreateParams.objGenericMsgItem = objDistrListItem;
 
-                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, p_Objparam))
+                        if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, objCreateParams))
                         {
                            
                             m_iContactCnt++;
@@ -1051,11 +1051,11 @@ namespace MailMigrationWizard.Model
                         NoteItem objNoteItem = (NoteItem)p_obj;
                         if (m_objFolderDictionary.ContainsKey(objNoteItem.Note_ID.m_objFolderID.m_strFolderID))
                             objFolder = m_objFolderDictionary[objNoteItem.Note_ID.m_objFolderID.m_strFolderID];
-                        p_Objparam.objGenericMsgItem = objNoteItem;
+                        objCreateParams.objGenericMsgItem = objNoteItem;
 
                         if (objFolder != null)
                         {
-                            if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, p_Objparam))
+                            if (m_objWriterMgr.m_WriterObj.AddItem(objFolder, objCreateParams))
                             {
                                 m_iStickyNoteCnt++;
                                 m_itemCount++;
@@ -1323,7 +1323,7 @@ namespace MailMigrationWizard.Model
 
                 CreateParamArr[0] = objCreateParam;
 			
-                if (!m_objReaderMgr.IntializeReader(CreateParamArr))
+                if (!m_objReaderMgr.InitializeReader(CreateParamArr))
                 {
                     return false;
                 }
@@ -1348,14 +1348,14 @@ namespace MailMigrationWizard.Model
         {
             string FUNCTION_NAME = "";
             bool IsInitialized = false;
-            TORTEZA.Writer.SysWriterCommon.CreateWriterParams p_objParams = null;
+            TORTEZA.Writer.SysWriterCommon.CreateWriterParams objWriterParams = null;
 
             string destinationPath = "";
             try
             {               
                 #region NotesWriter Params
                 object[] WriterCreateParam = new object[1];
-                p_objParams = new TORTEZA.Writer.SysWriterCommon.CreateWriterParams();
+                objWriterParams = new TORTEZA.Writer.SysWriterCommon.CreateWriterParams();
                 // The fixed subfolder is appended only when it is not already the last part of the
                 // path. This stops a second call (for example after the 10,000-item release) from
                 // nesting it twice. A null DestFolderPath becomes just "\PrinoVex Outlook to
@@ -1400,19 +1400,19 @@ namespace MailMigrationWizard.Model
                     // Check and Save Journal File Name
                     string JournalFileName = ConfigurationManager.AppSettings["JournalNotebookFile"];
 
-                    p_objParams.p_strPath = destinationPath;
+                    objWriterParams.p_strPath = destinationPath;
                     // CREATE is used on the first open and APPEND on every reopen after the
                     // 10,000-item release, so items already written are kept.
                     if (m_itemCount == 0)
-                        p_objParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.CREATE;
+                        objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.CREATE;
                     else
-                        p_objParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.APPEND;
+                        objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.APPEND;
 
-                    p_objParams.create_SepareteNsf = m_objThreadData.m_ContactNsfCreate;
+                    objWriterParams.create_SepareteNsf = m_objThreadData.m_ContactNsfCreate;
 
-                    p_objParams.JournalFileName = JournalFileName;
+                    objWriterParams.JournalFileName = JournalFileName;
 
-                    WriterCreateParam[0] = p_objParams;
+                    WriterCreateParam[0] = objWriterParams;
                 }
                 
                 #endregion
@@ -1547,7 +1547,7 @@ namespace MailMigrationWizard.Model
             long Size = 0;
 
             float remaining = 0;
-            float GetRoundValue = 0;
+            float fRoundedSize = 0;
 
             try
             {
@@ -1562,16 +1562,16 @@ namespace MailMigrationWizard.Model
                 }
 
                 if (Size != 0)
-                    GetRoundValue =  (float)Math.Round(Size + (remaining / 1024), 2);
+                    fRoundedSize =  (float)Math.Round(Size + (remaining / 1024), 2);
                 else
-                    GetRoundValue = (float)Math.Round(Size + (remaining / 1024), 4);
+                    fRoundedSize = (float)Math.Round(Size + (remaining / 1024), 4);
             }
             catch (Exception excep)
             {
                 m_objLogFile.Error(CLASS_NAME + "->GetFileSize(): ", excep);
             }
 
-            return GetRoundValue;
+            return fRoundedSize;
 
             #endregion
         }
@@ -1639,9 +1639,9 @@ namespace MailMigrationWizard.Model
         private void createFolderReport()
         {
             String defLogDir = "";
-            string strGetApp = "";
+            string strReportPath = "";
 
-            string p_strPriviousLicenseFilePath = "";
+            string strNameChangeRepPath = "";
             try
             {
 
@@ -1657,18 +1657,18 @@ namespace MailMigrationWizard.Model
                     Directory.CreateDirectory(defLogDir);
                 }
 
-                strGetApp = defLogDir + "\\" + m_strMailboxName;
+                strReportPath = defLogDir + "\\" + m_strMailboxName;
 
-                m_strFoldRepFilePath = strGetApp + "_" + System.DateTime.Now.Day.ToString() + "-" + System.DateTime.Now.Month.ToString() + "-" + System.DateTime.Now.Year.ToString() + "_" +
+                m_strFoldRepFilePath = strReportPath + "_" + System.DateTime.Now.Day.ToString() + "-" + System.DateTime.Now.Month.ToString() + "-" + System.DateTime.Now.Year.ToString() + "_" +
                                     System.DateTime.Now.Hour.ToString() + "-" + System.DateTime.Now.Minute.ToString() + "-" + System.DateTime.Now.Second.ToString();
 
-                strGetApp = m_strFoldRepFilePath;
+                strReportPath = m_strFoldRepFilePath;
 
-                strGetApp += ".csv";
+                strReportPath += ".csv";
 
-                m_objFolderReport = new StreamWriter(strGetApp);
+                m_objFolderReport = new StreamWriter(strReportPath);
 
-                p_strPriviousLicenseFilePath = m_strFoldRepFilePath + "_FolderFathChanged.csv";
+                strNameChangeRepPath = m_strFoldRepFilePath + "_FolderFathChanged.csv";
 
 
 
@@ -1676,7 +1676,7 @@ namespace MailMigrationWizard.Model
 
                 m_objFolderReport.Flush();
 
-                m_objFileNameChangeReport = new StreamWriter(p_strPriviousLicenseFilePath);
+                m_objFileNameChangeReport = new StreamWriter(strNameChangeRepPath);
                 m_objFileNameChangeReport.WriteLine("Original Path__(Subject), Changed Path__(Subject)");
                 m_objFileNameChangeReport.Flush();
 

@@ -131,7 +131,7 @@ namespace MailMigrationWizard.Presenter
                         }
                         else
                         {
-                            m_objScndStepView.addSkipFilelRow(m_strCurFilePath);
+                            m_objScndStepView.addSkipFileRow(m_strCurFilePath);
                         }
 
                         // The stop flag is checked only between files, after the current file's
@@ -163,10 +163,10 @@ namespace MailMigrationWizard.Presenter
                         {
                             // The temp folder is deleted only when the run was stopped. Any error
                             // here is ignored so that stopping cannot fail.
-                            string p_DestPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\" + ResourceFile.APP_NAME + "\\" + ResourceFile.TEMP_FOLDER_NAME;
+                            string strTempFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\" + ResourceFile.APP_NAME + "\\" + ResourceFile.TEMP_FOLDER_NAME;
                             //Clear all temp files after the migration is stopped
-                            if (Directory.Exists(p_DestPath))
-                                Directory.Delete(p_DestPath, true);
+                            if (Directory.Exists(strTempFolderPath))
+                                Directory.Delete(strTempFolderPath, true);
                         }
                         catch (Exception)
                         {
@@ -184,16 +184,16 @@ namespace MailMigrationWizard.Presenter
         /// <summary>
         /// Shows popup messages.
         /// </summary>
-        /// <param name="p_strMessgae">It denotes the msg to be displayed.</param>
-        private void ShowPopupMsg(string p_strMessgae)
+        /// <param name="p_strMessage">It denotes the msg to be displayed.</param>
+        private void ShowPopupMsg(string p_strMessage)
         {
             string strMethod = "ShowPopupMsg";
             try
             {
                 // Null or empty messages are dropped without showing any dialog.
-                if (!string.IsNullOrEmpty(p_strMessgae))
+                if (!string.IsNullOrEmpty(p_strMessage))
                 {
-                    SysUtil.ShowAlert(ResourceFile.APP_NAME, p_strMessgae, Choice.OK, IconType.Information);
+                    SysUtil.ShowAlert(ResourceFile.APP_NAME, p_strMessage, Choice.OK, IconType.Information);
                 }
             }
             catch (Exception ex)

@@ -296,11 +296,11 @@ namespace MailMigrationWizard.View
         /// <summary>
         /// Marks the row of a file skipped as damaged.
         /// </summary>
-        public void addSkipFilelRow(string p_strFilePath)
+        public void addSkipFileRow(string p_strFilePath)
         {
             if (InvokeRequired)
             {
-                Invoke(new Action<string>(addSkipFilelRow), p_strFilePath);
+                Invoke(new Action<string>(addSkipFileRow), p_strFilePath);
                 return;
             }
             SetStatus(p_strFilePath, "Skipped");
