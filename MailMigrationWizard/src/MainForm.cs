@@ -354,9 +354,9 @@ namespace MailMigrationWizard
                 try
                 {
                     string strAssemblyPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                    string mediaJsonfile = Path.Combine(strAssemblyPath, @"EncryptFolderName");
-                    if (Directory.Exists(mediaJsonfile))
-                        Directory.Delete(mediaJsonfile, true);
+                    string strEncryptFolderPath = Path.Combine(strAssemblyPath, @"EncryptFolderName");
+                    if (Directory.Exists(strEncryptFolderPath))
+                        Directory.Delete(strEncryptFolderPath, true);
                 }
                 catch (Exception ex)
                 {

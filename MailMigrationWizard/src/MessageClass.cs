@@ -51,31 +51,31 @@ namespace MailMigrationWizard
         /// </summary>
         public static bool IsOutlook64Bit(ref string f_strOutlookVersion)
         {
-            bool m_retVal = false;
+            bool bRetVal = false;
 
             try
             {
                 // The helper is looked up next to the running executable, so it must be deployed
                 // in the same folder as the wizard.
-                string strcomponentresult = Application.StartupPath + "\\SysCheckPrerequisite.exe";
+                string strHelperExePath = Application.StartupPath + "\\SysCheckPrerequisite.exe";
               
-                using (Process componentresult = new Process())
+                using (Process objHelperProcess = new Process())
                 {
-                    componentresult.StartInfo.CreateNoWindow = true;
+                    objHelperProcess.StartInfo.CreateNoWindow = true;
                     // UseShellExecute must be false for RedirectStandardOutput to work. Without it,
                     // Start throws and the method returns false.
-                    componentresult.StartInfo.UseShellExecute = false;
-                    componentresult.StartInfo.RedirectStandardOutput = true;
-                    componentresult.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    componentresult.StartInfo.FileName = strcomponentresult;
-                    componentresult.StartInfo.Arguments = "IsOutlook64Bit";
-                    componentresult.Start();
-                    if (File.Exists(strcomponentresult))
+                    objHelperProcess.StartInfo.UseShellExecute = false;
+                    objHelperProcess.StartInfo.RedirectStandardOutput = true;
+                    objHelperProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                    objHelperProcess.StartInfo.FileName = strHelperExePath;
+                    objHelperProcess.StartInfo.Arguments = "IsOutlook64Bit";
+                    objHelperProcess.Start();
+                    if (File.Exists(strHelperExePath))
                     {
                         // ReadToEnd comes before WaitForExit so the child cannot block on a full
                         // output pipe while this process waits for it to exit.
-                        string data = componentresult.StandardOutput.ReadToEnd();
-                        componentresult.WaitForExit();
+                        string data = objHelperProcess.StandardOutput.ReadToEnd();
+                        objHelperProcess.WaitForExit();
 
                         // The output is split on '\n' only, so Windows line endings leave a trailing
                         // '\r' on each line. That '\r' is trimmed before each line is compared.
@@ -85,12 +85,12 @@ namespace MailMigrationWizard
                             // The comparison ignores case after lowering. "True\r\n" gives true, and
                             // any other first line gives false.
                             if (strResultData[0].ToLower().Trim('\r') == "true")
-                                m_retVal = true;
+                                bRetVal = true;
                             else
-                                m_retVal = false;
+                                bRetVal = false;
 
                             // This reads the second line without checking the array length. With
-                            // single-line output, the indexing throws into the catch, and m_retVal
+                            // single-line output, the indexing throws into the catch, and bRetVal
                             // keeps the bitness already decided.
                             f_strOutlookVersion = strResultData[1].ToLower().Trim('\r');
                         }
@@ -101,7 +101,7 @@ namespace MailMigrationWizard
             {
             }
 
-            return m_retVal;
+            return bRetVal;
         }
         #endregion
 
@@ -127,41 +127,41 @@ namespace MailMigrationWizard
         /// </summary>
         public static bool CheckOutlookIs64Bit(ref string f_strOutlookVersion)
         {
-            string m_strFuncName = "CheckOutlookIs64Bit";
+            string strFuncName = "CheckOutlookIs64Bit";
             string strTargetPath = "";
             // Cleared up front so a failed or missing helper leaves an empty version rather than
             // the caller's old value.
             f_strOutlookVersion = "";
             object m_recoveryManager = null;
-            bool m_retVal = false;
+            bool bRetVal = false;
 
             try
             {
-                string strcomponentresult = Application.StartupPath + "\\SysCheckPrerequisite.exe";
+                string strHelperExePath = Application.StartupPath + "\\SysCheckPrerequisite.exe";
 
-                using (Process componentresult = new Process())
+                using (Process objHelperProcess = new Process())
                 {
-                    componentresult.StartInfo.CreateNoWindow = true;
-                    componentresult.StartInfo.UseShellExecute = false;
-                    componentresult.StartInfo.RedirectStandardOutput = true;
-                    componentresult.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    componentresult.StartInfo.FileName = strcomponentresult;
-                    componentresult.StartInfo.Arguments = "IsOutlook64Bit";
-                    componentresult.Start();
-                    if (File.Exists(strcomponentresult))
+                    objHelperProcess.StartInfo.CreateNoWindow = true;
+                    objHelperProcess.StartInfo.UseShellExecute = false;
+                    objHelperProcess.StartInfo.RedirectStandardOutput = true;
+                    objHelperProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                    objHelperProcess.StartInfo.FileName = strHelperExePath;
+                    objHelperProcess.StartInfo.Arguments = "IsOutlook64Bit";
+                    objHelperProcess.Start();
+                    if (File.Exists(strHelperExePath))
                     {
-                        string data = componentresult.StandardOutput.ReadToEnd();
-                        componentresult.WaitForExit();
+                        string data = objHelperProcess.StandardOutput.ReadToEnd();
+                        objHelperProcess.WaitForExit();
 
                         string[] strResultData = data.Split('\n');
                         if (strResultData != null && strResultData.Length > 0)
                         {
                             if (strResultData[0].ToLower().Trim('\r') == "true")
                             {
-                                m_retVal = true;
+                                bRetVal = true;
                             }
                             else
-                                m_retVal = false;
+                                bRetVal = false;
 
                             // An empty second line leaves the version as "". For example, output
                             // "false\r\n\r\n" returns false with version "".
@@ -177,11 +177,11 @@ namespace MailMigrationWizard
             {
                 // Only the message and stack trace are logged. The method still returns whatever
                 // bitness was decided before the failure.
-                m_objLogFile.Error("MessageClass->" + m_strFuncName + ": " + exp.Message);
+                m_objLogFile.Error("MessageClass->" + strFuncName + ": " + exp.Message);
                 m_objLogFile.Error("Stack Trace : " + exp.StackTrace);
             }
 
-            return m_retVal;
+            return bRetVal;
         }
         #region Outlook version
         /// <summary>
@@ -192,21 +192,21 @@ namespace MailMigrationWizard
         /// </summary>
         public static string GetOutlookVersion()
         {
-            Microsoft.Win32.RegistryKey m_objSubKey;
+            Microsoft.Win32.RegistryKey objSubKey;
             string strVersion = "";
-            string m_strFuncName = "GetOutlookVersion";
+            string strFuncName = "GetOutlookVersion";
 
             try
             {
                 // The order of this array sets the precedence: later entries overwrite earlier
                 // matches. Adding a version means adding it here and in the switch with the same
                 // path text.
-                string[] strOutlookKay = { @"SOFTWARE\Microsoft\Office\10.0\Outlook", @"SOFTWARE\Microsoft\Office\11.0\Outlook", @"SOFTWARE\Microsoft\Office\12.0\Outlook", @"SOFTWARE\Microsoft\Office\14.0\Outlook", @"SOFTWARE\Microsoft\Office\15.0\Outlook", @"SOFTWARE\Microsoft\Office\16.0\Outlook" };
-                foreach (string strKey in strOutlookKay)
+                string[] strOutlookKeys = { @"SOFTWARE\Microsoft\Office\10.0\Outlook", @"SOFTWARE\Microsoft\Office\11.0\Outlook", @"SOFTWARE\Microsoft\Office\12.0\Outlook", @"SOFTWARE\Microsoft\Office\14.0\Outlook", @"SOFTWARE\Microsoft\Office\15.0\Outlook", @"SOFTWARE\Microsoft\Office\16.0\Outlook" };
+                foreach (string strKey in strOutlookKeys)
                 {
                     // The keys are opened read-only and each one found is closed after the switch.
-                    m_objSubKey = Registry.LocalMachine.OpenSubKey(strKey, false);
-                    if (m_objSubKey != null)
+                    objSubKey = Registry.LocalMachine.OpenSubKey(strKey, false);
+                    if (objSubKey != null)
                     {
                         // The switch matches on the exact path string. A key added to the array
                         // without a matching case is found but leaves strVersion unchanged.
@@ -231,13 +231,13 @@ namespace MailMigrationWizard
                                 strVersion = "16.0";
                                 break;
                         }
-                        m_objSubKey.Close();
+                        objSubKey.Close();
                     }
                 }
             }
             catch (Exception exp)
             {
-                m_objLogFile.Error("MessageClass->" + m_strFuncName + ": " + exp.Message);
+                m_objLogFile.Error("MessageClass->" + strFuncName + ": " + exp.Message);
                 m_objLogFile.Error("Stack Trace : " + exp.StackTrace);
             }
             return strVersion;
