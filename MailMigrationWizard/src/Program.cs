@@ -51,7 +51,7 @@ namespace MailMigrationWizard
             {
                 // The key names "SelectedNsfFiles" and "IsDemoVersion" must match the ones read in
                 // the deserializing constructor.
-                info.AddValue("SelectedNsfFiles", (System.Data.DataTable)m_objSelNsfDataTable);
+                info.AddValue("SelectedNsfFiles", m_objSelNsfDataTable);
                 info.AddValue("IsDemoVersion", m_IsDemoVersion);
             }
             catch (Exception)

@@ -593,8 +593,7 @@ namespace MailMigrationWizard.Model
                     // "a\Root\Inbox" becomes "Inbox".
                     if (objFolder.m_folderPath.Contains(strRootName))
                     {
-                        string rootname = strRootName;
-                        int rootCharLength = rootname.Length;
+                        int rootCharLength = strRootName.Length;
                         int rootCharindex = objFolder.m_folderPath.IndexOf(strRootName) + rootCharLength;
 
                         objFolder.m_folderPath = objFolder.m_folderPath.Substring(rootCharindex);
@@ -687,9 +686,7 @@ namespace MailMigrationWizard.Model
         {
             try
             {
-                long ElapsedMilliseconds = m_objStopWatch.ElapsedMilliseconds;
-
-                long SecondsElapsed = Convert.ToInt64((ElapsedMilliseconds / 1000));
+                long SecondsElapsed = Convert.ToInt64((m_objStopWatch.ElapsedMilliseconds / 1000));
 
                 if (eUpdatePercentage != null)
                     eUpdatePercentage.Invoke(p_iPercentage, m_CurrentFilePath, SecondsElapsed);
@@ -1225,9 +1222,7 @@ namespace MailMigrationWizard.Model
 
                 Size = GetFileSize(m_CurrentFilePath);
 
-                long ElapsedMilliseconds = m_objStopWatch.ElapsedMilliseconds;
-
-                long SecondsElapsed = Convert.ToInt64((ElapsedMilliseconds / 1000));
+                long SecondsElapsed = Convert.ToInt64((m_objStopWatch.ElapsedMilliseconds / 1000));
 
                 m_objStopWatch.Stop();
 
@@ -1520,9 +1515,7 @@ namespace MailMigrationWizard.Model
 
                 m_objCompletedEvent.Set();
 
-                long ElapsedMilliseconds = m_objStopWatch.ElapsedMilliseconds;
-
-                long SecondsElapsed = Convert.ToInt64((ElapsedMilliseconds / 1000));
+                long SecondsElapsed = Convert.ToInt64((m_objStopWatch.ElapsedMilliseconds / 1000));
 
                 if (eExportCompleted != null)
                     eExportCompleted.Invoke(m_CurrentFilePath, SecondsElapsed);
