@@ -260,10 +260,6 @@ namespace MailMigrationWizard
         #endregion
         internal static string COMPANY_NAME
         {
-            // NoInlining keeps each getter as its own method, so each lookup stays a separate call
-            // in stack traces.
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("COMPANY_NAME", "en-US");
@@ -272,8 +268,6 @@ namespace MailMigrationWizard
 
         internal static string APP_TITLE
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("APP_TITLE", "en-US");
@@ -281,8 +275,6 @@ namespace MailMigrationWizard
         }
         internal static string APP_VERSION
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("APP_VERSION", "en-US");
@@ -290,8 +282,6 @@ namespace MailMigrationWizard
         }
         internal static string NSF_FILTER
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("NSF_FILTER", "en-US");
@@ -300,8 +290,6 @@ namespace MailMigrationWizard
        
         internal static string NSF_FILE_ALREADY_ADDED
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("NSF_FILE_ALREADY_ADDED", "en-US");
@@ -309,8 +297,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_DOMINO_SERVR_IP
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_DOMINO_SERVR_IP", "en-US");
@@ -318,8 +304,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_PASSWORD
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_PASSWORD", "en-US");
@@ -327,8 +311,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_SEARCHING_TEXT
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_SEARCHING_TEXT", "en-US");
@@ -336,8 +318,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_NSF_FILE
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_PST_FILE", "en-US");
@@ -345,8 +325,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_PST_FILE
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_PST_FILE", "en-US");
@@ -354,8 +332,6 @@ namespace MailMigrationWizard
         }
         internal static string LOTUS_NOTES_INVALID_CREDENTIALS
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("LOTUS_NOTES_INVALID_CREDENTIALS", "en-US");
@@ -363,8 +339,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_DOMINO_MAILBOX
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_DOMINO_MAILBOX", "en-US");
@@ -372,8 +346,6 @@ namespace MailMigrationWizard
         }
         internal static string INVALID_EMAIL_FILTER
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("INVALID_EMAIL_FILTER", "en-US");
@@ -381,8 +353,6 @@ namespace MailMigrationWizard
         }
         internal static string INVALID_CALENDAR_FILTER
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("INVALID_CALENDAR_FILTER", "en-US");
@@ -390,8 +360,6 @@ namespace MailMigrationWizard
         }
         internal static string INVALID_TASK_FILTER
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("INVALID_TASK_FILTER", "en-US");
@@ -399,8 +367,6 @@ namespace MailMigrationWizard
         }
         internal static string INVALID_JOURNAL_FILTER
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("INVALID_JOURNAL_FILTER", "en-US");
@@ -408,8 +374,6 @@ namespace MailMigrationWizard
         }
         internal static string INVALID_CONTACT_FILTER
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("INVALID_CONTACT_FILTER", "en-US");
@@ -417,8 +381,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_ATLEAST_ONE_DUPLICATE_CONTACT
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_ATLEAST_ONE_DUPLICATE_CONTACT", "en-US");
@@ -426,8 +388,6 @@ namespace MailMigrationWizard
         }
         internal static string INVALID_ADVANCE_SETTINGS
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("INVALID_ADVANCE_SETTINGS", "en-US");
@@ -435,8 +395,6 @@ namespace MailMigrationWizard
         }
         internal static string EXCH_ADMIN_CREDENTIAL_NOT_SUBMIT
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("EXCH_ADMIN_CREDENTIAL_NOT_SUBMIT", "en-US");
@@ -444,8 +402,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_EXCHMAILBOX_TO_NSF
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_EXCHMAILBOX_TO_NSF", "en-US");
@@ -453,8 +409,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_OFFICE365_CRED_TO_NSF
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_OFFICE365_CRED_TO_NSF", "en-US");
@@ -462,8 +416,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_OFFICE365_USERID_TO_NSF
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_OFFICE365_USERID_TO_NSF", "en-US");
@@ -471,8 +423,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_VALID_DESTINATION_PATH
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_VALID_DESTINATION_PATH", "en-US");
@@ -480,8 +430,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_SPLIT_VALUE
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_SPLIT_VALUE", "en-US");
@@ -489,8 +437,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_ATLEAST_ONE_OPTION
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_ATLEAST_ONE_OPTION", "en-US");
@@ -498,8 +444,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_EMAIL_CATEGORY
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_EMAIL_CATEGORY", "en-US");
@@ -507,8 +451,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_CONTACT_CATEGORY
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_CONTACT_CATEGORY", "en-US");
@@ -516,8 +458,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_CALENDAR_CATEGORY
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_CALENDAR_CATEGORY", "en-US");
@@ -525,8 +465,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_JOURNAL_CATEGORY
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_JOURNAL_CATEGORY", "en-US");
@@ -534,8 +472,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_TASK_CATEGORY
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_TASK_CATEGORY", "en-US");
@@ -543,8 +479,6 @@ namespace MailMigrationWizard
         }
         internal static string DESTINATION_HAVING_LOW_DISK_SPACE
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("DESTINATION_HAVING_LOW_DISK_SPACE", "en-US");
@@ -552,8 +486,6 @@ namespace MailMigrationWizard
         }
         internal static string DEMO_VERSION_LIMITATION
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("DEMO_VERSION_LIMITATION", "en-US");
@@ -561,8 +493,6 @@ namespace MailMigrationWizard
         }
         internal static string APP_NAME
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("APP_NAME", "en-US");
@@ -570,8 +500,6 @@ namespace MailMigrationWizard
         }
         internal static string MIGRATION_COMPLETED_SUCCESSFULLY
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("MIGRATION_COMPLETED_SUCCESSFULLY", "en-US");
@@ -579,8 +507,6 @@ namespace MailMigrationWizard
         }
         internal static string EXPORT_MORE_NSF_FILES
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("EXPORT_MORE_NSF_FILES", "en-US");
@@ -588,8 +514,6 @@ namespace MailMigrationWizard
         }
         internal static string UNABLE_TO_EXPORT_NSF_FILES
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("UNABLE_TO_EXPORT_NSF_FILES", "en-US");
@@ -597,8 +521,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_SMTP_FORMAT
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_SMTP_FORMAT", "en-US");
@@ -606,8 +528,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_DOMAIN_NAME
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_DOMAIN_NAME", "en-US");
@@ -615,8 +535,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_VALID_DOMAIN_NAME
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_VALID_DOMAIN_NAME", "en-US");
@@ -624,8 +542,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_VALID_CSV_FILE
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_VALID_CSV_FILE", "en-US");
@@ -633,8 +549,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_FOLDER_FOR_MAPPING
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_FOLDER_FOR_MAPPING", "en-US");
@@ -642,8 +556,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_MAPPED_FOLDER
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_MAPPED_FOLDER", "en-US");
@@ -651,8 +563,6 @@ namespace MailMigrationWizard
         }
         internal static string TEMP_FOLDER_NAME
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("TEMP_FOLDER_NAME", "en-US");
@@ -660,8 +570,6 @@ namespace MailMigrationWizard
         }
         internal static string NAMES_FILE_NOT_ADDED
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("NAMES_FILE_NOT_ADDED", "en-US");
@@ -669,8 +577,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_INCLUDE_FOLDER_LIST
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_INCLUDE_FOLDER_LIST", "en-US");
@@ -678,8 +584,6 @@ namespace MailMigrationWizard
         }
         internal static string CHECK_ADMIN_CREDENTIALS_AND_IP_ADD
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-               System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("CHECK_ADMIN_CREDENTIALS_AND_IP_ADD", "en-US");
@@ -687,8 +591,6 @@ namespace MailMigrationWizard
         }
         internal static string SELECT_EXCHANGE_VERSION
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("SELECT_EXCHANGE_VERSION", "en-US");
@@ -696,8 +598,6 @@ namespace MailMigrationWizard
         }
         internal static string ENTER_OFFICE365_ADMINID_PASS
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("ENTER_OFFICE365_ADMINID_PASS", "en-US");
@@ -705,8 +605,6 @@ namespace MailMigrationWizard
         }
         internal static string REPORT_SAVED_SUCCESSFULLY
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-                System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("REPORT_SAVED_SUCCESSFULLY", "en-US");
@@ -714,8 +612,6 @@ namespace MailMigrationWizard
         }
         internal static string STOP_EXPORTING_PROCESS
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("STOP_EXPORTING_PROCESS", "en-US");
@@ -724,8 +620,6 @@ namespace MailMigrationWizard
 
         public static string DEMO_INFO
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-              System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("DEMO_INFO", "en-US");
@@ -734,8 +628,6 @@ namespace MailMigrationWizard
 
         public static string APP_NOT_ACTIVATED
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-              System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("APP_NOT_ACTIVATED", "en-US");
@@ -744,8 +636,6 @@ namespace MailMigrationWizard
 
         public static string QUOTA_FULL
         {
-            [System.Runtime.CompilerServices.MethodImpl(
-              System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceStrManager.GetString("QUOTA_FULL", "en-US");

@@ -41,8 +41,6 @@ namespace MailMigrationWizard
         #region ISerializable Members
 
         // The method is called when serializing this object.
-        [System.Runtime.CompilerServices.MethodImpl(
-           System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void GetObjectData(
            System.Runtime.Serialization.SerializationInfo info,
            System.Runtime.Serialization.StreamingContext context)
@@ -64,8 +62,6 @@ namespace MailMigrationWizard
         #region Constructor
 
         // The special constructor is used to deserialize values.
-        [System.Runtime.CompilerServices.MethodImpl(
-           System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SerializeFirstStepUsrCntrl(System.Runtime.Serialization.SerializationInfo info,
            System.Runtime.Serialization.StreamingContext cntxt)
         {
@@ -95,8 +91,6 @@ namespace MailMigrationWizard
         /// <summary>
         /// The main entry point for the application.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(
-           System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [STAThread]
         static void Main(string[] args)
         {   try
@@ -138,8 +132,6 @@ namespace MailMigrationWizard
         /// This Function checks If Process is Already running or not.
         /// </summary>
         /// <returns>true/false</returns>
-        [System.Runtime.CompilerServices.MethodImpl(
-           System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static bool CheckIfAppRunning()
         {
             bool result = false;
