@@ -74,7 +74,7 @@ namespace MailMigrationWizard.Model
         /// <returns></returns>
         internal bool InitializeReader(object[] p_ObjArr)
         {
-            string CURRENT_METHOD = "IntializeReader";
+            string CURRENT_METHOD = "InitializeReader";
             string strDllPath = "";
             string FactoryClass = "";
             string DllName = "";
@@ -540,7 +540,7 @@ namespace MailMigrationWizard.Model
 
         private void CreateFolderScanParams()
         {
-            string CURRENT_METHOD = "assigneeObj";
+            string CURRENT_METHOD = "CreateFolderScanParams";
             try
             {
                 m_objGetScanParams = new ScanParams();

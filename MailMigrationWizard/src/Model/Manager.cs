@@ -729,7 +729,7 @@ namespace MailMigrationWizard.Model
 
         private void ReaderStopped(string p_UserID)
         {
-            string FUNCTION_NAME = "ReaderStoped";
+            string FUNCTION_NAME = "ReaderStopped";
             try
             {
                 if (eReaderStopped != null)
@@ -1266,7 +1266,7 @@ namespace MailMigrationWizard.Model
 
         private bool InitializeReader()
         {
-            string FUNCTION_NAME = "InitiazeReader";
+            string FUNCTION_NAME = "InitializeReader";
             bool IsInitialized = false;
 
             CreateParam objCreateParam = null;
