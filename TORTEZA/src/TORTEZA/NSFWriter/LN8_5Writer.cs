@@ -40,8 +40,8 @@ namespace TORTEZA.NSFWriter
         static private Domino.NotesSession m_LotusNotesSession;
         public Domino.NotesDatabase m_MailNotesDatabase;
         private Domino.NotesDatabase m_NamesNotesDatabase = null;
-        private Domino.NotesDatabase m_JornalNotesDatabase = null;
-        string m_DestionationPath;
+        private Domino.NotesDatabase m_JournalNotesDatabase = null;
+        string m_DestinationPath;
         string m_JournalNotesFileName;
         private string m_NSFFile;        
         private bool m_IsHTML;
@@ -79,8 +79,8 @@ namespace TORTEZA.NSFWriter
         {
             m_MailNotesDatabase = null;
             m_NamesNotesDatabase = null;
-            m_JornalNotesDatabase = null;
-            m_DestionationPath = null;
+            m_JournalNotesDatabase = null;
+            m_DestinationPath = null;
             m_JournalNotesFileName = null;
             m_NSFFile = null;
             m_IsHTML = false;
@@ -111,7 +111,7 @@ namespace TORTEZA.NSFWriter
                     }
                 }
                 m_JournalNotesFileName = p_objCreateParam.JournalFileName;
-                m_DestionationPath = p_objCreateParam.p_strPath;
+                m_DestinationPath = p_objCreateParam.p_strPath;
                 // objMode is assigned after the Domino check, so the value taken from the
                 // parameters is the one that stays.
                 m_objMode = p_objCreateParam.objMode;
@@ -125,11 +125,11 @@ namespace TORTEZA.NSFWriter
                 onExportFileNameChanged += new ExportFileNameChanged(RaiseOnFileNameChanged);
                 m_guid =  Guid.NewGuid();
                 bool isLarge = false;                
-                if (this.m_DestionationPath != null)
+                if (this.m_DestinationPath != null)
                 {
                     // A trailing "(n)" is removed from the base name, so rolled-over files are
                     // numbered from the plain name. For example, "box(3)" becomes "box".
-                    m_NSFFile = Path.GetFileNameWithoutExtension(this.m_DestionationPath);
+                    m_NSFFile = Path.GetFileNameWithoutExtension(this.m_DestinationPath);
 
                     if (m_NSFFile.Contains("("))
                     {
@@ -626,7 +626,7 @@ namespace TORTEZA.NSFWriter
                         break;
                     case IPMClassType.TASK:
                         l_objTaskItem = (TaskItem)f_objMessageItem;
-                        f_IsValid = this.writeTaskToNsf(l_objTaskItem, m_DestionationPath, null, l_strFolder);
+                        f_IsValid = this.writeTaskToNsf(l_objTaskItem, m_DestinationPath, null, l_strFolder);
                         f_objItemInfo.Subject = l_objTaskItem.Subject;
                         f_objItemInfo.Type = ItemType.Tasks;
 
@@ -638,11 +638,11 @@ namespace TORTEZA.NSFWriter
                         // the opposite.
                         if (m_contactNSFCreate)
                         {
-                            f_IsValid = this.writeContactsToNsf(l_objContactItem, m_DestionationPath, null, l_strFolder);
+                            f_IsValid = this.writeContactsToNsf(l_objContactItem, m_DestinationPath, null, l_strFolder);
                         }
                         else
                         {
-                            f_IsValid = this.writeContactsToNsfNew(l_objContactItem, m_DestionationPath, null, l_strFolder);
+                            f_IsValid = this.writeContactsToNsfNew(l_objContactItem, m_DestinationPath, null, l_strFolder);
                         }
                         f_objItemInfo.Subject = l_objContactItem.Subject;
                         f_objItemInfo.Type = ItemType.Contacts;
@@ -652,10 +652,10 @@ namespace TORTEZA.NSFWriter
                         l_objDistListItem = (DistListItem)f_objMessageItem;
                         if (m_contactNSFCreate)
                         {
-                            f_IsValid = this.writeContactsGroupToNsfNew(l_objDistListItem, m_DestionationPath, null, l_strFolder);
+                            f_IsValid = this.writeContactsGroupToNsfNew(l_objDistListItem, m_DestinationPath, null, l_strFolder);
                         }
                         else
-                            f_IsValid = this.writeContactsGroupToNsf(l_objDistListItem, m_DestionationPath, null, l_strFolder);
+                            f_IsValid = this.writeContactsGroupToNsf(l_objDistListItem, m_DestinationPath, null, l_strFolder);
 
                         f_objItemInfo.Subject = l_objDistListItem.Subject;
                         f_objItemInfo.Type = ItemType.ContactGroups;
@@ -663,7 +663,7 @@ namespace TORTEZA.NSFWriter
                         break;
                     case IPMClassType.JOURNAL:
                         l_objJournalItem = (JournalItem)f_objMessageItem;
-                        f_IsValid = this.writeJourToNsf(l_objJournalItem, m_DestionationPath, null, l_strFolder);
+                        f_IsValid = this.writeJourToNsf(l_objJournalItem, m_DestinationPath, null, l_strFolder);
 
                         f_objItemInfo.Subject = l_objJournalItem.Subject;
                         f_objItemInfo.Type = ItemType.Journal;
@@ -855,10 +855,10 @@ namespace TORTEZA.NSFWriter
                     m_NamesNotesDatabase = null;
                 }
 
-                if (m_JornalNotesDatabase != null)
+                if (m_JournalNotesDatabase != null)
                 {
-                    if (Marshal.IsComObject(m_JornalNotesDatabase)) Marshal.ReleaseComObject(m_JornalNotesDatabase);
-                    m_JornalNotesDatabase = null;
+                    if (Marshal.IsComObject(m_JournalNotesDatabase)) Marshal.ReleaseComObject(m_JournalNotesDatabase);
+                    m_JournalNotesDatabase = null;
                 }
             }
             catch (Exception ex)
@@ -991,7 +991,7 @@ namespace TORTEZA.NSFWriter
         }
 
         /// <summary>
-        /// Opens or creates the mail database at m_DestionationPath. When p_IsLarger is set, it
+        /// Opens or creates the mail database at m_DestinationPath. When p_IsLarger is set, it
         /// first moves to the next free "name(n).nsf" path.
         /// </summary>
         private Domino.NotesDatabase createNSF(bool p_IsLarger)
@@ -1011,8 +1011,8 @@ namespace TORTEZA.NSFWriter
                         int ictr = 0;
                         m_MailNotesDatabase = null;
 
-                        l_strNSFFilePath = m_DestionationPath;
-                        directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                        l_strNSFFilePath = m_DestinationPath;
+                        directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                         // This probes name(1).nsf, name(2).nsf and so on until a path is free. For
                         // example, with x.nsf and x(1).nsf present, the next file is x(2).nsf.
                         while (System.IO.File.Exists(l_strNSFFilePath))
@@ -1021,7 +1021,7 @@ namespace TORTEZA.NSFWriter
                             // base name from the constructor never carries its own "(n)".
                             l_strNSFFilePath = directory + "\\" + m_NSFFile + "(" + ++ictr + ").nsf";
                         }
-                        m_DestionationPath = l_strNSFFilePath;
+                        m_DestinationPath = l_strNSFFilePath;
 
 
                     }
@@ -1029,19 +1029,19 @@ namespace TORTEZA.NSFWriter
                     // template.
                     if (m_IsDominoServer)
                     {
-                        notesDatabase = m_LotusNotesSession.GetDatabase(m_DominoServerName, m_DestionationPath, false);
+                        notesDatabase = m_LotusNotesSession.GetDatabase(m_DominoServerName, m_DestinationPath, false);
                         m_MailNotesDatabase = notesDatabase;
                     }
                     else
                     {
                         // A missing local file is created by copying the mail template named in
                         // the Notes environment. The title is set to the base file name.
-                        if (!System.IO.File.Exists(m_DestionationPath))
+                        if (!System.IO.File.Exists(m_DestinationPath))
                         {
                             notesTemplate = CommonMessageLiterals.MailTemplate;
                             notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                             notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                            ws = notesDatabase.CreateCopy("", m_DestionationPath, CommonMessageLiterals.Size);
+                            ws = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
                             ws.Title = m_NSFFile;
                             notesDatabase = ws;
                             m_MailNotesDatabase = notesDatabase;
@@ -1057,24 +1057,24 @@ namespace TORTEZA.NSFWriter
                                 string directory = null;
                                 int ictr = 0;
                                 m_MailNotesDatabase = null;
-                                l_strNSFFilePath = m_DestionationPath;
-                                directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                                l_strNSFFilePath = m_DestinationPath;
+                                directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                                 while (System.IO.File.Exists(l_strNSFFilePath))
                                 {
                                     l_strNSFFilePath = directory + "\\" + m_NSFFile + "(" + ++ictr + ").nsf";
                                 }
-                                m_DestionationPath = l_strNSFFilePath;
+                                m_DestinationPath = l_strNSFFilePath;
                                 notesTemplate = CommonMessageLiterals.MailTemplate;
                                 notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                                 notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                                ws = notesDatabase.CreateCopy("", m_DestionationPath, CommonMessageLiterals.Size);
+                                ws = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
                                 ws.Title = m_NSFFile;
                                 notesDatabase = ws;
                                 m_MailNotesDatabase = notesDatabase;
                             }
                             else
                             {
-                                notesDatabase = m_LotusNotesSession.GetDatabase("", m_DestionationPath, false);
+                                notesDatabase = m_LotusNotesSession.GetDatabase("", m_DestinationPath, false);
                                 m_MailNotesDatabase = notesDatabase;
                             }
                         }
@@ -1127,13 +1127,13 @@ namespace TORTEZA.NSFWriter
                         int ictr = 0;
                         m_MailNotesDatabase = null;
 
-                        l_strNSFFilePath = m_DestionationPath;
-                        directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                        l_strNSFFilePath = m_DestinationPath;
+                        directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                         while (System.IO.File.Exists(l_strNSFFilePath))
                         {
                             l_strNSFFilePath = directory + "\\" + m_NSFFile + "(" + ++ictr + ").nsf";
                         }
-                        m_DestionationPath = l_strNSFFilePath;
+                        m_DestinationPath = l_strNSFFilePath;
 
 
                     }
@@ -1146,17 +1146,17 @@ namespace TORTEZA.NSFWriter
                         string directory = null;
                         int ictr = 0;
                         m_MailNotesDatabase = null;
-                        l_strNSFFilePath = m_DestionationPath;
-                        directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                        l_strNSFFilePath = m_DestinationPath;
+                        directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                         while (System.IO.File.Exists(l_strNSFFilePath))
                         {
                             l_strNSFFilePath = directory + "\\" + m_NSFFile + "(" + ++ictr + ").nsf";
                         }
-                        m_DestionationPath = l_strNSFFilePath;
+                        m_DestinationPath = l_strNSFFilePath;
                         notesTemplate = CommonMessageLiterals.MailTemplate;
                         notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                         notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                        ws = notesDatabase.CreateCopy("", m_DestionationPath, CommonMessageLiterals.Size);
+                        ws = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
                         ws.Title = m_NSFFile;
                         notesDatabase = ws;
 
@@ -1166,23 +1166,23 @@ namespace TORTEZA.NSFWriter
                     {
                         if (m_IsDominoServer)
                         {
-                            notesDatabase = m_LotusNotesSession.GetDatabase(m_DominoServerName, m_DestionationPath, false);
+                            notesDatabase = m_LotusNotesSession.GetDatabase(m_DominoServerName, m_DestinationPath, false);
 
                         }
                         else
                         {
-                            if (!System.IO.File.Exists(m_DestionationPath))
+                            if (!System.IO.File.Exists(m_DestinationPath))
                             {
                                 notesTemplate = CommonMessageLiterals.MailTemplate;
                                 notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                                 notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                                ws = notesDatabase.CreateCopy("", m_DestionationPath, CommonMessageLiterals.Size);
+                                ws = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
                                 ws.Title = m_NSFFile;
                                 notesDatabase = ws;
                             }
                             else
                             {
-                                notesDatabase = m_LotusNotesSession.GetDatabase("", m_DestionationPath, false);
+                                notesDatabase = m_LotusNotesSession.GetDatabase("", m_DestinationPath, false);
                             }
                         }
 
@@ -1251,8 +1251,8 @@ namespace TORTEZA.NSFWriter
 
             try
             {
-                l_destinationPath = m_DestionationPath;
-                directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                l_destinationPath = m_DestinationPath;
+                directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                 l_destinationPath = directory + "\\" + m_NSFFile + "_Names.nsf";
                 if (m_LotusNotesSession != null)
                 {
@@ -1317,8 +1317,8 @@ namespace TORTEZA.NSFWriter
             string directory = null;
             try
             {
-                l_destinationPath = m_DestionationPath;
-                directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                l_destinationPath = m_DestinationPath;
+                directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                 l_destinationPath = directory + "\\" + m_NSFFile + "_Journal.nsf";
                 if (m_LotusNotesSession != null)
                 {
@@ -1774,14 +1774,14 @@ namespace TORTEZA.NSFWriter
                 {
                     l_IsLarger = checkSize();
                 }
-                if (m_JornalNotesDatabase == null | l_IsLarger)
+                if (m_JournalNotesDatabase == null | l_IsLarger)
                 {
                     if (m_IsDominoServer)
-                        m_JornalNotesDatabase = createNSF(l_IsLarger);
+                        m_JournalNotesDatabase = createNSF(l_IsLarger);
                     else
-                        m_JornalNotesDatabase = createJournalNSF(l_IsLarger);
+                        m_JournalNotesDatabase = createJournalNSF(l_IsLarger);
                 }
-                if (m_JornalNotesDatabase != null)
+                if (m_JournalNotesDatabase != null)
                 {
                     p_strFolder = p_strFolder.TrimStart('\\').TrimEnd('\\');
                     l_folderPath = p_strFolder;
@@ -1795,7 +1795,7 @@ namespace TORTEZA.NSFWriter
                         l_Result = false;
                         return l_Result;
                     }
-                    Domino.NotesDocument JourDoc = m_JornalNotesDatabase.CreateDocument();
+                    Domino.NotesDocument JourDoc = m_JournalNotesDatabase.CreateDocument();
                     if (JourDoc != null)
                         l_Result = assigningPropertiesToJourDoc(JourDoc, p_objJournal, l_replace);
                     else
@@ -1952,10 +1952,10 @@ namespace TORTEZA.NSFWriter
             try
             {
                 long dFileSize = 0;
-                if (!File.Exists(m_DestionationPath))
+                if (!File.Exists(m_DestinationPath))
                     return false;
 
-                FileInfo info = new FileInfo(m_DestionationPath);
+                FileInfo info = new FileInfo(m_DestinationPath);
                 dFileSize = info.Length;
                 // For example, with m_Size = 2147483648 and a file of that size or larger, the
                 // next write starts a new numbered file.
@@ -3560,7 +3560,7 @@ namespace TORTEZA.NSFWriter
 
                     }
                     MailDoc.Save(false, false, true);
-                    m_JornalNotesDatabase.EnableFolder(p_replace);
+                    m_JournalNotesDatabase.EnableFolder(p_replace);
                     MailDoc.PutInFolder(p_replace, true);
 
                 }
