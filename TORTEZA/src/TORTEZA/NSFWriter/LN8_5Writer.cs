@@ -2321,7 +2321,7 @@ namespace TORTEZA.NSFWriter
 
         #region Task
 
-        private void setReccurringEntriesForTask(ref Domino.NotesDocument TaskDoc, TORTEZA.SysMessagingItems.TaskItem obj_Task)
+        private void setRecurringEntriesForTask(ref Domino.NotesDocument TaskDoc, TORTEZA.SysMessagingItems.TaskItem obj_Task)
         {
             try
             {
@@ -2536,7 +2536,7 @@ namespace TORTEZA.NSFWriter
                         TaskDoc.AppendItemValue(CommonCalLiterals.AlarmUnit, "M");
                     }
                     // Repeat items are written only for a task with a recurrence object.
-                    setReccurringEntriesForTask(ref TaskDoc, obj_Task);
+                    setRecurringEntriesForTask(ref TaskDoc, obj_Task);
                     if (obj_Task.Attachments != null)
                     {
                         if (obj_Task.Attachments.Count > 0)
@@ -3385,7 +3385,7 @@ namespace TORTEZA.NSFWriter
                             CalDoc.AppendItemValue(CommonCalLiterals.IsPrivate, "1");
                         CalDoc.AppendItemValue(CommonCalLiterals.PublicAccess, "1");
                     }
-                    setReccurringEntries(ref CalDoc, p_objCal);
+                    setRecurringEntries(ref CalDoc, p_objCal);
                     if (p_objCal.Attachments != null)
                     {
                         if (p_objCal.Attachments.Count > 0)
@@ -3871,20 +3871,20 @@ namespace TORTEZA.NSFWriter
             }
         }
 
-        private void createRepeatesDates(ref Domino.NotesDocument CalDoc, int Occurances, DateTime recStartDate, int interval, TORTEZA.SysMessagingItems.RecType recType, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void createRepeatDates(ref Domino.NotesDocument CalDoc, int Occurrences, DateTime recStartDate, int interval, TORTEZA.SysMessagingItems.RecType recType, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             string l_strMethodName = "createRepeatesDates";
             try
             {
                 DateTime calStartDate = recStartDate;
-                // The array is sized by Occurances. A count of zero makes the store of index 0
+                // The array is sized by Occurrences. A count of zero makes the store of index 0
                 // throw, and a negative count throws at allocation. Either exception is caught
                 // below, and no repeat-date items are written.
-                DateTime[] RepeatDatesArr = new DateTime[Occurances];
+                DateTime[] RepeatDatesArr = new DateTime[Occurrences];
                 // The first date is always the recurrence start itself. Later entries step from it
                 // by the interval for each pattern.
                 RepeatDatesArr[0] = recStartDate;
-                for (int i = 1; i < Occurances; i++)
+                for (int i = 1; i < Occurrences; i++)
                 {
                     switch (recType)
                     {
@@ -3895,13 +3895,13 @@ namespace TORTEZA.NSFWriter
                             calStartDate = calStartDate.AddDays(interval * 7);
                             break;
                         case RecType.MONTHLY:
-                            if (f_objReccurence.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
+                            if (f_objRecurrence.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
                             {
                                 // For by-date monthly recurrences, the month is advanced and the
                                 // day is then pinned to DayOfMonth, or to the month's last day
                                 // when the month is shorter. For example, day 31 gives Jan 31,
                                 // Feb 29, Mar 31 and Apr 30.
-                                int day = Convert.ToInt32(f_objReccurence.MonthlyRecurrence.DayOfMonth);
+                                int day = Convert.ToInt32(f_objRecurrence.MonthlyRecurrence.DayOfMonth);
                                 calStartDate = calStartDate.AddMonths(interval);
                                 calStartDate = new DateTime(calStartDate.Year, calStartDate.Month, Math.Min(day, DateTime.DaysInMonth(calStartDate.Year, calStartDate.Month)), calStartDate.Hour, calStartDate.Minute, calStartDate.Second, calStartDate.Kind);
                             }
@@ -3911,10 +3911,10 @@ namespace TORTEZA.NSFWriter
                             }
                             break;
                         case RecType.YEARLY:
-                            if (f_objReccurence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
+                            if (f_objRecurrence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
                             {
-                                int weekday = Convert.ToInt32(f_objReccurence.YearlyRecurrence.WeekDaysEnum);
-                                int weekno = Convert.ToInt32(f_objReccurence.YearlyRecurrence.WeekEnum);
+                                int weekday = Convert.ToInt32(f_objRecurrence.YearlyRecurrence.WeekDaysEnum);
+                                int weekno = Convert.ToInt32(f_objRecurrence.YearlyRecurrence.WeekEnum);
                                 // The year is advanced first, and the date is then moved to the
                                 // start of the chosen week of the same month. Changing this order
                                 // would shift dates across years.
@@ -4005,15 +4005,15 @@ namespace TORTEZA.NSFWriter
             }
         }
 
-        private void setReccurringEntries(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal)
+        private void setRecurringEntries(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal)
         {
             try
             {
-                TORTEZA.SysMessagingItems.Recurrence f_objReccurence = p_objCal.RecurrenceObject;
+                TORTEZA.SysMessagingItems.Recurrence f_objRecurrence = p_objCal.RecurrenceObject;
                 // Recurrence items are written only when the item is marked recurring and also
                 // carries a recurrence object. Otherwise the appointment is saved as a single
                 // instance.
-                if (p_objCal.IsRecurring && f_objReccurence != null)
+                if (p_objCal.IsRecurring && f_objRecurrence != null)
                 {
                     CalDoc.AppendItemValue(CommonCalLiterals.Repeats, "1");
                     CalDoc.AppendItemValue(CommonCalLiterals.OrgRepeats, "1");
@@ -4037,24 +4037,24 @@ namespace TORTEZA.NSFWriter
                     }
                     // Each pattern writes its own unit, interval and count items, and then builds
                     // the explicit list of instance dates.
-                    switch (f_objReccurence.RecurrencePattern)
+                    switch (f_objRecurrence.RecurrencePattern)
                     {
                         case TORTEZA.SysMessagingItems.RecType.DAILY:
-                            Daily(ref CalDoc, p_objCal, f_objReccurence);
+                            Daily(ref CalDoc, p_objCal, f_objRecurrence);
                             break;
                         case TORTEZA.SysMessagingItems.RecType.WEEKLY:
-                            Weekly(CalDoc, p_objCal, f_objReccurence);
+                            Weekly(CalDoc, p_objCal, f_objRecurrence);
                             break;
                         case TORTEZA.SysMessagingItems.RecType.MONTHLY:
-                            Monthly(ref CalDoc, p_objCal, f_objReccurence);
+                            Monthly(ref CalDoc, p_objCal, f_objRecurrence);
                             break;
                         case TORTEZA.SysMessagingItems.RecType.YEARLY:
-                            Yearly(CalDoc, p_objCal, f_objReccurence);
+                            Yearly(CalDoc, p_objCal, f_objRecurrence);
                             break;
                     }
                     // The weekend-move codes D, F, M and N are stored as given. Patterns not
                     // listed here write no RepeatWeekends item.
-                    switch (f_objReccurence.MoveRecurrence)
+                    switch (f_objRecurrence.MoveRecurrence)
                     {
                         case TORTEZA.SysMessagingItems.MoveRecurrence.DEFAULT:
                             CalDoc.AppendItemValue(CommonCalLiterals.RepeatWeekends, "D");
@@ -4071,10 +4071,10 @@ namespace TORTEZA.NSFWriter
                     }
                     // The repeat start date is written only when a start was supplied, after the
                     // sentinel check has replaced any unset value.
-                    if (f_objReccurence.RecurrenceStartDate != DateTime.MinValue)
+                    if (f_objRecurrence.RecurrenceStartDate != DateTime.MinValue)
                     {
-                        DateTime recStartDate = f_objReccurence.RecurrenceStartDate;
-                        ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
+                        DateTime recStartDate = f_objRecurrence.RecurrenceStartDate;
+                        ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
                         // The UTC conversion applies only when both time-zone names are present.
                         // This mirrors the handling of the appointment's own start and end.
                         if (!String.IsNullOrEmpty(p_objCal.StartTimeZone) && !String.IsNullOrEmpty(p_objCal.EndTimeZone))
@@ -4097,17 +4097,17 @@ namespace TORTEZA.NSFWriter
             }
         }
 
-        private void Yearly(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void Yearly(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             int interval = 1;
-            int Occurances = 0;
+            int Occurrences = 0;
 
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objReccurence.YearlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objReccurence.YearlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objReccurence.YearlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objReccurence.YearlyRecurrence.Interval);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objRecurrence.YearlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objRecurrence.YearlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objRecurrence.YearlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objRecurrence.YearlyRecurrence.Interval);
 
-            if (f_objReccurence.YearlyRecurrence.NoEndDate)
+            if (f_objRecurrence.YearlyRecurrence.NoEndDate)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_U);
             }
@@ -4116,85 +4116,85 @@ namespace TORTEZA.NSFWriter
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_F);
             }
 
-            if (string.IsNullOrEmpty(f_objReccurence.YearlyRecurrence.RepeatforUnit))
+            if (string.IsNullOrEmpty(f_objRecurrence.YearlyRecurrence.RepeatforUnit))
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "Y");
             else
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.YearlyRecurrence.RepeatforUnit);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.YearlyRecurrence.RepeatforUnit);
 
-            if (f_objReccurence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
+            if (f_objRecurrence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
             {
                 // By-day yearly recurrences use RepeatUnit YP, and by-date ones YD.
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "YP");
-                CalDoc.AppendItemValue("RepeatAdjust", f_objReccurence.YearlyRecurrence.WeekDaysEnum);
+                CalDoc.AppendItemValue("RepeatAdjust", f_objRecurrence.YearlyRecurrence.WeekDaysEnum);
             }
-            if (f_objReccurence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
+            if (f_objRecurrence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "YD");
-                CalDoc.AppendItemValue("RepeatAdjust", f_objReccurence.YearlyRecurrence.DayOfMonth);
+                CalDoc.AppendItemValue("RepeatAdjust", f_objRecurrence.YearlyRecurrence.DayOfMonth);
             }
-            if (f_objReccurence.YearlyRecurrence.EndBy)
+            if (f_objRecurrence.YearlyRecurrence.EndBy)
             {
                 // The yearly branch converts to UTC whenever EndTimeZone is present, whereas the
                 // other patterns check both names.
                 if (!String.IsNullOrEmpty(p_objCal.EndTimeZone) && !String.IsNullOrEmpty(p_objCal.EndTimeZone))
                 {
-                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objReccurence.RecurrenceEndDate);
+                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objRecurrence.RecurrenceEndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, l_EndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, l_EndDate);
                 }
                 else
                 {
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objReccurence.RecurrenceEndDate);
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objReccurence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objRecurrence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objRecurrence.RecurrenceEndDate);
                 }
             }
-            DateTime recStartDate = f_objReccurence.RecurrenceStartDate;
-            ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
+            DateTime recStartDate = f_objRecurrence.RecurrenceStartDate;
+            ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
 
-            if (f_objReccurence.YearlyRecurrence.EndBy)
+            if (f_objRecurrence.YearlyRecurrence.EndBy)
             {
                 // Only whole years are counted, plus one. For example, a start in 2019 and an end
                 // in 2023 gives 4 + 1 = 5 dates, whatever the months are.
-                Occurances = Convert.ToInt32(f_objReccurence.RecurrenceEndDate.Year - recStartDate.Year);
-                Occurances++;
-                interval = f_objReccurence.YearlyRecurrence.Interval;
+                Occurrences = Convert.ToInt32(f_objRecurrence.RecurrenceEndDate.Year - recStartDate.Year);
+                Occurrences++;
+                interval = f_objRecurrence.YearlyRecurrence.Interval;
             }
-            else if (f_objReccurence.YearlyRecurrence.Occurrence > 0)
+            else if (f_objRecurrence.YearlyRecurrence.Occurrence > 0)
             {
-                Occurances = f_objReccurence.YearlyRecurrence.Occurrence;
-                interval = f_objReccurence.YearlyRecurrence.Interval;
+                Occurrences = f_objRecurrence.YearlyRecurrence.Occurrence;
+                interval = f_objRecurrence.YearlyRecurrence.Interval;
             }
-            createRepeatesDates(ref CalDoc, Occurances, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.YEARLY, f_objReccurence);
+            createRepeatDates(ref CalDoc, Occurrences, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.YEARLY, f_objRecurrence);
         }
 
-        private void Monthly(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void Monthly(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             DateTime recStartDate;
             int interval = 1;
-            int Occurances = 0;
+            int Occurrences = 0;
             // By-day monthly recurrences use MP, and all other subtypes use MD.
-            if (f_objReccurence.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
+            if (f_objRecurrence.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MP");
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objReccurence.MonthlyRecurrence.DayOfMonth);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objRecurrence.MonthlyRecurrence.DayOfMonth);
             }
             else
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MD");
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objReccurence.MonthlyRecurrence.Week_Day);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objRecurrence.MonthlyRecurrence.Week_Day);
             }
 
-            if (string.IsNullOrEmpty(f_objReccurence.MonthlyRecurrence.RepeatforUnit))
+            if (string.IsNullOrEmpty(f_objRecurrence.MonthlyRecurrence.RepeatforUnit))
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "M");
             else
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.MonthlyRecurrence.RepeatforUnit);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objReccurence.MonthlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objReccurence.MonthlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objReccurence.MonthlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.MonthlyRecurrence.RepeatforUnit);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objReccurence.MonthlyRecurrence.Interval);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.MonthlyRecurrence.RepeatforUnit);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objRecurrence.MonthlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objRecurrence.MonthlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objRecurrence.MonthlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.MonthlyRecurrence.RepeatforUnit);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objRecurrence.MonthlyRecurrence.Interval);
 
-            if (f_objReccurence.MonthlyRecurrence.NoEndDate)
+            if (f_objRecurrence.MonthlyRecurrence.NoEndDate)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_U);
             }
@@ -4203,119 +4203,119 @@ namespace TORTEZA.NSFWriter
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_F);
             }
 
-            if (f_objReccurence.MonthlyRecurrence.EndBy)
+            if (f_objRecurrence.MonthlyRecurrence.EndBy)
             {
                 if (!string.IsNullOrEmpty(p_objCal.EndTimeZone) && !string.IsNullOrEmpty(p_objCal.StartTimeZone))
                 {
-                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objReccurence.RecurrenceEndDate);
+                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objRecurrence.RecurrenceEndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, l_EndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, l_EndDate);
                 }
                 else
                 {
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objReccurence.RecurrenceEndDate);
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objReccurence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objRecurrence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objRecurrence.RecurrenceEndDate);
                 }
             }
-            recStartDate = f_objReccurence.RecurrenceStartDate;
-            ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
+            recStartDate = f_objRecurrence.RecurrenceStartDate;
+            ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
 
-            if (f_objReccurence.MonthlyRecurrence.EndBy)
+            if (f_objRecurrence.MonthlyRecurrence.EndBy)
             {
                 // The occurrence count is the month difference plus one. For example, a start in
                 // 2020-11 and an end in 2021-02 gives (1 * 12 + 2 - 11) + 1 = 4 dates.
-                Occurances = (f_objReccurence.RecurrenceEndDate.Year - recStartDate.Year) * 12 + f_objReccurence.RecurrenceEndDate.Month - recStartDate.Month;
-                Occurances++;
-                interval = f_objReccurence.MonthlyRecurrence.Interval;
+                Occurrences = (f_objRecurrence.RecurrenceEndDate.Year - recStartDate.Year) * 12 + f_objRecurrence.RecurrenceEndDate.Month - recStartDate.Month;
+                Occurrences++;
+                interval = f_objRecurrence.MonthlyRecurrence.Interval;
             }
-            else if (f_objReccurence.MonthlyRecurrence.Occurrence > 0)
+            else if (f_objRecurrence.MonthlyRecurrence.Occurrence > 0)
             {
-                Occurances = f_objReccurence.MonthlyRecurrence.Occurrence;
-                interval = f_objReccurence.MonthlyRecurrence.Interval;
+                Occurrences = f_objRecurrence.MonthlyRecurrence.Occurrence;
+                interval = f_objRecurrence.MonthlyRecurrence.Interval;
             }
-            createRepeatesDates(ref CalDoc, Occurances, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.MONTHLY, f_objReccurence);
+            createRepeatDates(ref CalDoc, Occurrences, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.MONTHLY, f_objRecurrence);
         }
 
-        private void Weekly(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void Weekly(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             int interval = 1;
             DateTime recStartDate;
-            int Occurances = 0;
+            int Occurrences = 0;
             CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "W");
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objReccurence.WeeklyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objReccurence.WeeklyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objReccurence.WeeklyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objReccurence.WeeklyRecurrence.Interval);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objReccurence.WeeklyRecurrence.WeekDays);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objRecurrence.WeeklyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objRecurrence.WeeklyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objRecurrence.WeeklyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objRecurrence.WeeklyRecurrence.Interval);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objRecurrence.WeeklyRecurrence.WeekDays);
 
-            if (string.IsNullOrEmpty(f_objReccurence.WeeklyRecurrence.RepeatforUnit))
+            if (string.IsNullOrEmpty(f_objRecurrence.WeeklyRecurrence.RepeatforUnit))
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "W");
             else
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.WeeklyRecurrence.RepeatforUnit);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.WeeklyRecurrence.RepeatforUnit);
             // For weekly recurrences, EndAfter takes precedence over EndBy. End dates are written
             // only in the EndBy branch.
-            if (f_objReccurence.WeeklyRecurrence.EndAfter)
+            if (f_objRecurrence.WeeklyRecurrence.EndAfter)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_F);
             }
             else
             {
-                if (f_objReccurence.WeeklyRecurrence.EndBy)
+                if (f_objRecurrence.WeeklyRecurrence.EndBy)
                 {
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_U);
 
                     if (!string.IsNullOrEmpty(p_objCal.EndTimeZone) && !string.IsNullOrEmpty(p_objCal.StartTimeZone))
                     {
-                        DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objReccurence.RecurrenceEndDate);
+                        DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objRecurrence.RecurrenceEndDate);
                         CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, l_EndDate);
                         CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, l_EndDate);
                     }
                     else
                     {
-                        CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objReccurence.RecurrenceEndDate);
-                        CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objReccurence.RecurrenceEndDate);
+                        CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objRecurrence.RecurrenceEndDate);
+                        CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objRecurrence.RecurrenceEndDate);
                     }
                 }
             }
-            recStartDate = f_objReccurence.RecurrenceStartDate;
-            ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
-            interval = f_objReccurence.WeeklyRecurrence.Interval;
-            if (f_objReccurence.WeeklyRecurrence.EndBy)
+            recStartDate = f_objRecurrence.RecurrenceStartDate;
+            ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
+            interval = f_objRecurrence.WeeklyRecurrence.Interval;
+            if (f_objRecurrence.WeeklyRecurrence.EndBy)
             {
                 // The count is the whole weeks between start and end plus one. For example, 20
                 // days gives 20 / 7 + 1 = 3 dates, and under 7 days gives 1. A negative span
                 // leaves the count below zero.
-                Occurances = Convert.ToInt32((f_objReccurence.RecurrenceEndDate - recStartDate).TotalDays);
-                if (Occurances >= 0)
-                    Occurances = Occurances / 7 + 1;
+                Occurrences = Convert.ToInt32((f_objRecurrence.RecurrenceEndDate - recStartDate).TotalDays);
+                if (Occurrences >= 0)
+                    Occurrences = Occurrences / 7 + 1;
             }
-            else if (f_objReccurence.WeeklyRecurrence.Occurrence > 0)
+            else if (f_objRecurrence.WeeklyRecurrence.Occurrence > 0)
             {
-                Occurances = f_objReccurence.WeeklyRecurrence.Occurrence;
+                Occurrences = f_objRecurrence.WeeklyRecurrence.Occurrence;
             }
-            createRepeatesDates(ref CalDoc, Occurances, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.WEEKLY, f_objReccurence);
+            createRepeatDates(ref CalDoc, Occurrences, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.WEEKLY, f_objRecurrence);
         }
 
-        private void Daily(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void Daily(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             int interval = 1;
             DateTime recStartDate;
-            int Occurances = 0;
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objReccurence.DailyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objReccurence.DailyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objReccurence.DailyRecurrence.Occurrence);
+            int Occurrences = 0;
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objRecurrence.DailyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objRecurrence.DailyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objRecurrence.DailyRecurrence.Occurrence);
             CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "D");
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objReccurence.DailyRecurrence.Interval.ToString());
-            CalDoc.AppendItemValue(CommonCalLiterals.tmpRepeatInterval_1, f_objReccurence.DailyRecurrence.Interval.ToString());
-            if (string.IsNullOrEmpty(f_objReccurence.DailyRecurrence.RepeatforUnit))
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objRecurrence.DailyRecurrence.Interval.ToString());
+            CalDoc.AppendItemValue(CommonCalLiterals.tmpRepeatInterval_1, f_objRecurrence.DailyRecurrence.Interval.ToString());
+            if (string.IsNullOrEmpty(f_objRecurrence.DailyRecurrence.RepeatforUnit))
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "D");
                 CalDoc.AppendItemValue(CommonCalLiterals.tmpRepeatUnit_1, "D");
             }
             else
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.DailyRecurrence.RepeatforUnit);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.DailyRecurrence.RepeatforUnit);
 
-            if (f_objReccurence.DailyRecurrence.NoEndDate)
+            if (f_objRecurrence.DailyRecurrence.NoEndDate)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_U);
                 CalDoc.AppendItemValue(CommonCalLiterals.tmpRepeatHow_1, "U");
@@ -4327,53 +4327,53 @@ namespace TORTEZA.NSFWriter
             }
 
 
-            if (f_objReccurence.DailyRecurrence.EndBy)
+            if (f_objRecurrence.DailyRecurrence.EndBy)
             {
                 if (!string.IsNullOrEmpty(p_objCal.EndTimeZone) && !string.IsNullOrEmpty(p_objCal.StartTimeZone))
                 {
-                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objReccurence.RecurrenceEndDate);
+                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objRecurrence.RecurrenceEndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, l_EndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, l_EndDate);
                 }
                 else
                 {
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objReccurence.RecurrenceEndDate);
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objReccurence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objRecurrence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objRecurrence.RecurrenceEndDate);
                 }
             }
-            recStartDate = f_objReccurence.RecurrenceStartDate;
-            ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
+            recStartDate = f_objRecurrence.RecurrenceStartDate;
+            ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
 
-            if (f_objReccurence.DailyRecurrence.EndBy)
+            if (f_objRecurrence.DailyRecurrence.EndBy)
             {
                 // The count is whole days between start and end plus one. For example, a span of 9
                 // days gives 10 dates. Convert.ToInt32 rounds a fractional TotalDays, so a span of
                 // 2.6 days counts as 3 + 1 = 4.
-                Occurances = Convert.ToInt32((f_objReccurence.RecurrenceEndDate - recStartDate).TotalDays);
-                Occurances++;
+                Occurrences = Convert.ToInt32((f_objRecurrence.RecurrenceEndDate - recStartDate).TotalDays);
+                Occurrences++;
                 // For every-weekday patterns the interval stays at 1, so one date is produced per
                 // calendar day and weekends are not skipped here.
-                if (!f_objReccurence.DailyRecurrence.EveryWeekDay)
+                if (!f_objRecurrence.DailyRecurrence.EveryWeekDay)
                 {
-                    interval = f_objReccurence.DailyRecurrence.Interval;
+                    interval = f_objRecurrence.DailyRecurrence.Interval;
                 }
             }
-            else if (f_objReccurence.DailyRecurrence.Occurrence > 0)
+            else if (f_objRecurrence.DailyRecurrence.Occurrence > 0)
             {
-                Occurances = f_objReccurence.DailyRecurrence.Occurrence;
-                if (!f_objReccurence.DailyRecurrence.EveryWeekDay)
+                Occurrences = f_objRecurrence.DailyRecurrence.Occurrence;
+                if (!f_objRecurrence.DailyRecurrence.EveryWeekDay)
                 {
-                    interval = f_objReccurence.DailyRecurrence.Interval;
+                    interval = f_objRecurrence.DailyRecurrence.Interval;
                 }
             }
-            createRepeatesDates(ref CalDoc, Occurances, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.DAILY, f_objReccurence);
+            createRepeatDates(ref CalDoc, Occurrences, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.DAILY, f_objRecurrence);
         }
 
         /// <summary>
         /// A start that is MinValue, MaxValue, or in year 4501 or 1601 is treated as unset, and the
         /// appointment's own Start is used instead.
         /// </summary>
-        private void ValidRecurranceStartDate(ref DateTime recStartDate, DateTime Start)
+        private void ValidRecurrenceStartDate(ref DateTime recStartDate, DateTime Start)
         {
             // Any of these sentinel values is replaced, so later date arithmetic always starts
             // from a real appointment date.
