@@ -26,9 +26,9 @@ namespace TORTEZA.NSFWriter
         /// <summary>
         /// Database titles, one per kind of converted output: mail, contacts and journal.
         /// </summary>
-        internal static string NSFTittle = "Converted NSF";
-        internal static string NSFNamesTittle = "Converted Names NSF";
-        internal static string NSFJournalTittle = "Converted Journal NSF";
+        internal static string NSFTitle = "Converted NSF";
+        internal static string NSFNamesTitle = "Converted Names NSF";
+        internal static string NSFJournalTitle = "Converted Journal NSF";
 
         /// <summary>
         /// Template names for the contacts and journal databases; mail uses MailTemplate above.

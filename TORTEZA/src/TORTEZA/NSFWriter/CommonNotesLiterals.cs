@@ -230,7 +230,7 @@ namespace TORTEZA.NSFWriter
         internal static string ManagerName = "Manager";
         internal static string AssistantName = "Assistant";
         internal static string BirthdayDate = "Birthday";
-        internal static string AniversryDate = "Anniversary";
+        internal static string AnniversaryDate = "Anniversary";
         internal static string Pager = "dspPager";
     }
 

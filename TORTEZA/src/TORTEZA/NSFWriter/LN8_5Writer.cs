@@ -1274,7 +1274,7 @@ namespace TORTEZA.NSFWriter
                         pernames = "pernames.ntf";
                         notesDatabase = m_LotusNotesSession.GetDatabase("", pernames, false);
                         ws = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
-                        ws.Title = CommonMessageLiterals.NSFNamesTittle;
+                        ws.Title = CommonMessageLiterals.NSFNamesTitle;
                         notesDatabase = ws;
                     }
                     else
@@ -1345,7 +1345,7 @@ namespace TORTEZA.NSFWriter
                         try
                         {
                             ws = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
-                            ws.Title = CommonMessageLiterals.NSFJournalTittle;
+                            ws.Title = CommonMessageLiterals.NSFJournalTitle;
                             notesDatabase = ws;
                         }
                         catch (Exception ex)
@@ -1355,7 +1355,7 @@ namespace TORTEZA.NSFWriter
                                 TempJournalNSFPath = "notebook9.ntf";
                                 notesDatabase = m_LotusNotesSession.GetDatabase("", TempJournalNSFPath, false);
                                 ws = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
-                                ws.Title = CommonMessageLiterals.NSFJournalTittle;
+                                ws.Title = CommonMessageLiterals.NSFJournalTitle;
                                 notesDatabase = ws;
                             }
                             catch (Exception)
@@ -2120,7 +2120,7 @@ namespace TORTEZA.NSFWriter
                     if (p_objContacts.Birthday != DateTime.MinValue)
                         MailDoc.AppendItemValue(CommonContactsLiterals.BirthdayDate, p_objContacts.Birthday);
                     if (p_objContacts.Anniversary != DateTime.MinValue)
-                        MailDoc.AppendItemValue(CommonContactsLiterals.AniversryDate, p_objContacts.Anniversary);
+                        MailDoc.AppendItemValue(CommonContactsLiterals.AnniversaryDate, p_objContacts.Anniversary);
                     if (p_objContacts.Attachments != null)
                     {
                         if (p_objContacts.Attachments.Count > 0)
