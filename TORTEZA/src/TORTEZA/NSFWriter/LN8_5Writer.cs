@@ -525,7 +525,7 @@ namespace TORTEZA.NSFWriter
         /// </summary>
         private void Add(string f_Folder, ref bool f_IsValid, ref ItemInfo f_objItemInfo, GenericMessageItem f_objMessageItem)
         {
-            TORTEZA.SysMessagingItems.Mail l_objlMail = null;
+            TORTEZA.SysMessagingItems.Mail l_objMail = null;
             AppointmentItem l_objAppointmentItem = null;
             TaskItem l_objTaskItem = null;
             ContactItem l_objContactItem = null;
@@ -567,29 +567,29 @@ namespace TORTEZA.NSFWriter
                 switch (f_objMessageItem.m_objIPMClassType)
                 {
                     case IPMClassType.MAIL:
-                        l_objlMail = (TORTEZA.SysMessagingItems.Mail)f_objMessageItem;
+                        l_objMail = (TORTEZA.SysMessagingItems.Mail)f_objMessageItem;
                         // The reported folder and reader are taken from the mail itself rather
                         // than from the folder passed in.
                         f_objItemInfo.FolderPath = "";
                         f_objItemInfo.ReaderID = "";
-                        f_objItemInfo.FolderPath = l_objlMail.m_strFolderPath;
-                        f_objItemInfo.ReaderID = l_objlMail.m_objMailID.m_objFolderID.m_objMailboxId.m_strReaderID;
-                        if (l_objlMail.HTMLBody != null)
-                            l_objlMail.Body = l_objlMail.HTMLBody;
+                        f_objItemInfo.FolderPath = l_objMail.m_strFolderPath;
+                        f_objItemInfo.ReaderID = l_objMail.m_objMailID.m_objFolderID.m_objMailboxId.m_strReaderID;
+                        if (l_objMail.HTMLBody != null)
+                            l_objMail.Body = l_objMail.HTMLBody;
                         // Mails without an EML file are written from their fields using the
                         // untrimmed f_Folder. Mails with an EML file use the shortened folder.
-                        if (String.IsNullOrEmpty(l_objlMail.m_strEMLFilePath))
+                        if (String.IsNullOrEmpty(l_objMail.m_strEMLFilePath))
                         {
-                            if (l_objlMail != null && !String.IsNullOrEmpty(f_Folder))
+                            if (l_objMail != null && !String.IsNullOrEmpty(f_Folder))
                             {
                                 // A mail with an empty folder is skipped, and f_IsValid keeps its
                                 // previous value.
-                                f_IsValid = this.writeMailToNsf(l_objlMail, f_Folder);
+                                f_IsValid = this.writeMailToNsf(l_objMail, f_Folder);
                             }
                         }
                         else
                         {
-                            var filePath = l_objlMail.m_strEMLFilePath;
+                            var filePath = l_objMail.m_strEMLFilePath;
 
                             try
                             {
@@ -598,10 +598,10 @@ namespace TORTEZA.NSFWriter
                                 // logged and the original file is used.
                                 using (Chilkat.Email eml = new Chilkat.Email())
                                 {
-                                    eml.LoadEml(l_objlMail.m_strEMLFilePath);
+                                    eml.LoadEml(l_objMail.m_strEMLFilePath);
                                     if (string.IsNullOrEmpty(eml.Charset))
                                         eml.Charset = "utf-8";
-                                    eml.SaveEml(l_objlMail.m_strEMLFilePath);
+                                    eml.SaveEml(l_objMail.m_strEMLFilePath);
                                 }
                             }
                             catch (Exception ex)
@@ -609,12 +609,12 @@ namespace TORTEZA.NSFWriter
                                 m_objLogFile.LogError("LN8_5Writer", "Add()", ex);
                             }
 
-                            filePath = l_objlMail.m_strEMLFilePath;
-                            f_IsValid = this.writeEMLtoNSF(l_objlMail, filePath, l_strFolder);
+                            filePath = l_objMail.m_strEMLFilePath;
+                            f_IsValid = this.writeEMLtoNSF(l_objMail, filePath, l_strFolder);
                         }
-                        f_objItemInfo.Subject = l_objlMail.Subject;
+                        f_objItemInfo.Subject = l_objMail.Subject;
                         f_objItemInfo.Type = ItemType.Email;
-                        f_objItemInfo.EmlPath = l_objlMail.m_strEMLFilePath;
+                        f_objItemInfo.EmlPath = l_objMail.m_strEMLFilePath;
                         break;
                     case IPMClassType.APPOINTMENT:
                         l_objAppointmentItem = (AppointmentItem)f_objMessageItem;
@@ -693,7 +693,7 @@ namespace TORTEZA.NSFWriter
             }
             finally
             {
-                l_objlMail = null;
+                l_objMail = null;
                 l_objAppointmentItem = null;
                 l_objTaskItem = null;
                 l_objContactItem = null;
@@ -1392,7 +1392,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeContactsToNsf(ContactItem p_objContacts, string p_strDestinationPath, string p_strContactsCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             string l_strFolderPath = null;
             bool l_result = true;
@@ -1423,8 +1423,8 @@ namespace TORTEZA.NSFWriter
 
                     if (!string.IsNullOrEmpty(l_strFolderPath))
                     {
-                        l_strRecepientFolder = l_strFolderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_strFolderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1458,7 +1458,7 @@ namespace TORTEZA.NSFWriter
         }
         private bool writeContactsToNsfNew(ContactItem p_objContacts, string p_strDestinationPath, string p_strContactsCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             string l_strFolderPath = null;
             bool l_result = true;
@@ -1486,8 +1486,8 @@ namespace TORTEZA.NSFWriter
                     l_strFolderPath = p_strFolder;
                     if (!string.IsNullOrEmpty(l_strFolderPath))
                     {
-                        l_strRecepientFolder = l_strFolderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_strFolderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1525,7 +1525,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeContactsGroupToNsf(DistListItem p_objContacts, string p_strDestinationPath, string p_strContactsCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             bool l_result = true;
             string l_folder = null;
@@ -1554,8 +1554,8 @@ namespace TORTEZA.NSFWriter
                     l_folder = p_strFolder;
                     if (!string.IsNullOrEmpty(l_folder))
                     {
-                        l_strRecepientFolder = l_folder.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folder.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1588,7 +1588,7 @@ namespace TORTEZA.NSFWriter
         }
         private bool writeContactsGroupToNsfNew(DistListItem p_objContacts, string p_strDestinationPath, string p_strContactsCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             bool l_result = true;
             string l_folder = null;
@@ -1615,8 +1615,8 @@ namespace TORTEZA.NSFWriter
                     l_folder = p_strFolder;
                     if (!string.IsNullOrEmpty(l_folder))
                     {
-                        l_strRecepientFolder = l_folder.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folder.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1650,7 +1650,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeTaskToNsf(TORTEZA.SysMessagingItems.TaskItem obj_Task, string p_strDestinationPath, string p_strTaskCount, string p_strFolderName)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             bool l_result = true;
             string l_folderName = null;
@@ -1671,8 +1671,8 @@ namespace TORTEZA.NSFWriter
                     l_folderName = p_strFolderName;
                     if (!string.IsNullOrEmpty(l_folderName))
                     {
-                        l_strRecepientFolder = l_folderName.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderName.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1706,7 +1706,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeCalsToNsf(AppointmentItem p_objCal, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             string l_strPath = null;
             bool l_result = true;
@@ -1728,8 +1728,8 @@ namespace TORTEZA.NSFWriter
                     l_folderPath = p_strFolder;
                     if (!string.IsNullOrEmpty(l_folderPath))
                     {
-                        l_strRecepientFolder = l_folderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1763,7 +1763,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeJourToNsf(JournalItem p_objJournal, string p_strDestinationPath, string p_strJourCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             bool l_Result = true;
             string l_folderPath = null;
@@ -1787,8 +1787,8 @@ namespace TORTEZA.NSFWriter
                     l_folderPath = p_strFolder;
                     if (!string.IsNullOrEmpty(l_folderPath))
                     {
-                        l_strRecepientFolder = l_folderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1822,7 +1822,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeMailToNsf(TORTEZA.SysMessagingItems.Mail p_objMail, string p_FolderPath)
         {
-            string l_strRecepientFolder = string.Empty;
+            string l_strRecipientFolder = string.Empty;
             string l_replace = string.Empty;
             bool l_bResult = true;
             string l_folderPath = null;
@@ -1851,8 +1851,8 @@ namespace TORTEZA.NSFWriter
                     l_folderPath = p_FolderPath;
                     if (!string.IsNullOrEmpty(l_folderPath))
                     {
-                        l_strRecepientFolder = l_folderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
 
                     else
@@ -1887,7 +1887,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeNotesToNsf(TORTEZA.SysMessagingItems.NoteItem p_objNote, string p_FolderPath)
         {
-            string l_strRecepientFolder = string.Empty;
+            string l_strRecipientFolder = string.Empty;
             string l_replace = string.Empty;
             bool l_bResult = true;
             string l_folderPath = null;
@@ -1909,8 +1909,8 @@ namespace TORTEZA.NSFWriter
                     l_folderPath = p_FolderPath;
                     if (!string.IsNullOrEmpty(l_folderPath))
                     {
-                        l_strRecepientFolder = l_folderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
 
                     else
