@@ -996,7 +996,7 @@ namespace TORTEZA.NSFWriter
         /// </summary>
         private Domino.NotesDatabase createNSF(bool p_IsLarger)
         {
-            Domino.NotesDatabase ws = null;
+            Domino.NotesDatabase copiedDatabase = null;
             Domino.NotesDatabase notesDatabase = null;
             string notesTemplate = null;
             try
@@ -1041,9 +1041,9 @@ namespace TORTEZA.NSFWriter
                             notesTemplate = CommonMessageLiterals.MailTemplate;
                             notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                             notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                            ws = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
-                            ws.Title = m_NSFFile;
-                            notesDatabase = ws;
+                            copiedDatabase = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
+                            copiedDatabase.Title = m_NSFFile;
+                            notesDatabase = copiedDatabase;
                             m_MailNotesDatabase = notesDatabase;
                         }
                         else
@@ -1067,9 +1067,9 @@ namespace TORTEZA.NSFWriter
                                 notesTemplate = CommonMessageLiterals.MailTemplate;
                                 notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                                 notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                                ws = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
-                                ws.Title = m_NSFFile;
-                                notesDatabase = ws;
+                                copiedDatabase = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
+                                copiedDatabase.Title = m_NSFFile;
+                                notesDatabase = copiedDatabase;
                                 m_MailNotesDatabase = notesDatabase;
                             }
                             else
@@ -1100,7 +1100,7 @@ namespace TORTEZA.NSFWriter
             }
             finally
             {
-                ws = null;
+                copiedDatabase = null;
             }
             return notesDatabase;
         }
@@ -1112,7 +1112,7 @@ namespace TORTEZA.NSFWriter
         private Domino.NotesDatabase createNSF(bool p_IsLarger, TORTEZA.Writer.SysWriterCommon.Mode p_NSFFileMode)
         {
             string l_strMethodName = "createNSF";
-            Domino.NotesDatabase ws = null;
+            Domino.NotesDatabase copiedDatabase = null;
             Domino.NotesDatabase notesDatabase = null;
             string notesTemplate = null;
             try
@@ -1156,9 +1156,9 @@ namespace TORTEZA.NSFWriter
                         notesTemplate = CommonMessageLiterals.MailTemplate;
                         notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                         notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                        ws = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
-                        ws.Title = m_NSFFile;
-                        notesDatabase = ws;
+                        copiedDatabase = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
+                        copiedDatabase.Title = m_NSFFile;
+                        notesDatabase = copiedDatabase;
 
 
                     }
@@ -1176,9 +1176,9 @@ namespace TORTEZA.NSFWriter
                                 notesTemplate = CommonMessageLiterals.MailTemplate;
                                 notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                                 notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                                ws = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
-                                ws.Title = m_NSFFile;
-                                notesDatabase = ws;
+                                copiedDatabase = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
+                                copiedDatabase.Title = m_NSFFile;
+                                notesDatabase = copiedDatabase;
                             }
                             else
                             {
@@ -1211,7 +1211,7 @@ namespace TORTEZA.NSFWriter
             // Tasks, Calendar, $Trash, ($Drafts) and ($All) are removed from a new copy only, not
             // from an existing database. Folders with those names can then be created by
             // EnableFolder without clashing with template views.
-            if (notesDatabase != null && notesDatabase == ws)
+            if (notesDatabase != null && notesDatabase == copiedDatabase)
             {
                 try
                 {
@@ -1241,7 +1241,7 @@ namespace TORTEZA.NSFWriter
         /// </summary>
         private Domino.NotesDatabase createNameNSF(bool p_IsLarger)
         {
-            Domino.NotesDatabase ws = null;
+            Domino.NotesDatabase copiedDatabase = null;
             Domino.NotesDatabase notesDatabase = null;
             string notesTemplate = null;
             string pernames = null;
@@ -1273,9 +1273,9 @@ namespace TORTEZA.NSFWriter
                         notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                         pernames = "pernames.ntf";
                         notesDatabase = m_LotusNotesSession.GetDatabase("", pernames, false);
-                        ws = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
-                        ws.Title = CommonMessageLiterals.NSFNamesTitle;
-                        notesDatabase = ws;
+                        copiedDatabase = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
+                        copiedDatabase.Title = CommonMessageLiterals.NSFNamesTitle;
+                        notesDatabase = copiedDatabase;
                     }
                     else
                     {
@@ -1299,7 +1299,7 @@ namespace TORTEZA.NSFWriter
             }
             finally
             {
-                ws = null;
+                copiedDatabase = null;
             }
             return notesDatabase;
         }
@@ -1310,7 +1310,7 @@ namespace TORTEZA.NSFWriter
         /// </summary>
         private Domino.NotesDatabase createJournalNSF(bool p_IsLarger)
         {
-            Domino.NotesDatabase ws = null;
+            Domino.NotesDatabase copiedDatabase = null;
             Domino.NotesDatabase notesDatabase = null;
             string notesTemplate = "";
             string l_destinationPath = null;
@@ -1344,9 +1344,9 @@ namespace TORTEZA.NSFWriter
 
                         try
                         {
-                            ws = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
-                            ws.Title = CommonMessageLiterals.NSFJournalTitle;
-                            notesDatabase = ws;
+                            copiedDatabase = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
+                            copiedDatabase.Title = CommonMessageLiterals.NSFJournalTitle;
+                            notesDatabase = copiedDatabase;
                         }
                         catch (Exception ex)
                         {
@@ -1354,9 +1354,9 @@ namespace TORTEZA.NSFWriter
                             {
                                 TempJournalNSFPath = "notebook9.ntf";
                                 notesDatabase = m_LotusNotesSession.GetDatabase("", TempJournalNSFPath, false);
-                                ws = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
-                                ws.Title = CommonMessageLiterals.NSFJournalTitle;
-                                notesDatabase = ws;
+                                copiedDatabase = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
+                                copiedDatabase.Title = CommonMessageLiterals.NSFJournalTitle;
+                                notesDatabase = copiedDatabase;
                             }
                             catch (Exception)
                             {
@@ -1385,7 +1385,7 @@ namespace TORTEZA.NSFWriter
             }
             finally
             {
-                ws = null;
+                copiedDatabase = null;
             }
             return notesDatabase;
         }
@@ -3161,11 +3161,11 @@ namespace TORTEZA.NSFWriter
         private bool assigningPropertiesToCalDoc(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, string p_replace)
         {
             bool l_result = true;
-            string oldMessageId = "";
+            string originalFolder = "";
             try
             {
                 TORTEZA.Writer.ExportFileInfo fileInfo = null;
-                oldMessageId = p_replace;
+                originalFolder = p_replace;
                 Domino.NotesRichTextItem item = null;
                 Domino.NotesEmbeddedObject obj = null;
                 if (!string.IsNullOrEmpty(p_replace))
@@ -3180,7 +3180,7 @@ namespace TORTEZA.NSFWriter
                 {
                     // The rename notice pairs the source folder and the subject with "___" so the
                     // caller can report where the item actually went.
-                    fileInfo.OriginalFileName = oldMessageId + "___" + p_objCal.Subject;
+                    fileInfo.OriginalFileName = originalFolder + "___" + p_objCal.Subject;
                     fileInfo.ChangedFileName = p_replace + "___" + p_objCal.Subject;
                 }
                 // This check can only fail on a null document, because p_replace has just been
@@ -3659,14 +3659,14 @@ namespace TORTEZA.NSFWriter
         /// </summary>
         internal static void loadCSVData()
         {
-            string p_objFilepath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"CSVFolder\Sample.csv");
+            string csvFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"CSVFolder\Sample.csv");
             try
             {
-                if (!File.Exists(p_objFilepath))
+                if (!File.Exists(csvFilePath))
                 {
                     return;
                 }
-                ReadCSVFile(p_objFilepath);
+                ReadCSVFile(csvFilePath);
             }
             catch (Exception ex)
             {
@@ -3728,13 +3728,13 @@ namespace TORTEZA.NSFWriter
                             return;
                         }
                         Type[] allTypes = assemblyInstance.GetTypes();
-                        Type flagWhichImplementsInterface = null;
-                        string flagPassword = null;
+                        Type sessionType = null;
+                        string password = null;
                         foreach (Type tp in allTypes)
                         {
                             if (tp.Name == "NotesSessionClass")
                             {
-                                flagWhichImplementsInterface = tp;
+                                sessionType = tp;
                                 break;
                             }
                         }
@@ -3742,14 +3742,14 @@ namespace TORTEZA.NSFWriter
                         {
                             // Initialize is called with a null password, so the client's own login
                             // is used.
-                            m_LotusNotesSession = (Domino.NotesSession)Activator.CreateInstance(flagWhichImplementsInterface);
-                            m_LotusNotesSession.Initialize(flagPassword);
+                            m_LotusNotesSession = (Domino.NotesSession)Activator.CreateInstance(sessionType);
+                            m_LotusNotesSession.Initialize(password);
                             string notesTemplate = CommonMessageLiterals.MailTemplate;
                             notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                             // Opening the mail template here checks that the session can reach it.
                             // Any failure is logged and leaves the session null, so the writer's
                             // constructor throws SessionNull.
-                            Domino.NotesDatabase ws32 = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
+                            Domino.NotesDatabase templateDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
                         }
                         catch (Exception ex)
                         {
