@@ -105,7 +105,7 @@ namespace TORTEZA.NSFWriter
                     m_IsDominoServer = l_objCreateParam.IsDominoServer;
                     m_DominoServerName = l_objCreateParam.DominoServerName;
                     m_DominoClientPassword = l_objCreateParam.DominoClientPassword;
-                    if (m_IsDominoServer && m_objMode == 0)
+                    if (m_IsDominoServer && m_objMode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE)
                     {
                         m_objMode = TORTEZA.Writer.SysWriterCommon.Mode.smtp; 
                     }
@@ -2130,7 +2130,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)p_objContacts.Attachments[i];
+                                    Attachment file = p_objContacts.Attachments[i];
                                     // Attachments are staged in a fixed folder under the user's
                                     // application data, embedded from there, and then deleted.
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
@@ -2490,7 +2490,7 @@ namespace TORTEZA.NSFWriter
                     TaskDoc.AppendItemValue(CommonTaskLiterals.Owner, obj_Task.Owner);
                     // Task status 0 becomes DueState 2, status 2 becomes 9, and every other status
                     // becomes 1.
-                    int status =Convert.ToInt32(obj_Task.Status);
+                    int status =obj_Task.Status;
                     switch (status)
                     {
                         case 0:
@@ -2546,7 +2546,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)obj_Task.Attachments[i];
+                                    Attachment file = obj_Task.Attachments[i];
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
                                     if (!Directory.Exists(file_path))
                                     {
@@ -2871,7 +2871,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)p_objMail.Attachments[i];
+                                    Attachment file = p_objMail.Attachments[i];
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
                                     if (!Directory.Exists(file_path))
                                     {
@@ -3395,7 +3395,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)p_objCal.Attachments[i];
+                                    Attachment file = p_objCal.Attachments[i];
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
                                     if (!Directory.Exists(file_path))
                                     {
@@ -3521,7 +3521,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)p_objJournal.Attachments[i];
+                                    Attachment file = p_objJournal.Attachments[i];
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
                                     if (!Directory.Exists(file_path))
                                     {
@@ -3901,7 +3901,7 @@ namespace TORTEZA.NSFWriter
                                 // day is then pinned to DayOfMonth, or to the month's last day
                                 // when the month is shorter. For example, day 31 gives Jan 31,
                                 // Feb 29, Mar 31 and Apr 30.
-                                int day = Convert.ToInt32(f_objRecurrence.MonthlyRecurrence.DayOfMonth);
+                                int day = f_objRecurrence.MonthlyRecurrence.DayOfMonth;
                                 calStartDate = calStartDate.AddMonths(interval);
                                 calStartDate = new DateTime(calStartDate.Year, calStartDate.Month, Math.Min(day, DateTime.DaysInMonth(calStartDate.Year, calStartDate.Month)), calStartDate.Hour, calStartDate.Minute, calStartDate.Second, calStartDate.Kind);
                             }
@@ -3913,8 +3913,8 @@ namespace TORTEZA.NSFWriter
                         case RecType.YEARLY:
                             if (f_objRecurrence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
                             {
-                                int weekday = Convert.ToInt32(f_objRecurrence.YearlyRecurrence.WeekDaysEnum);
-                                int weekno = Convert.ToInt32(f_objRecurrence.YearlyRecurrence.WeekEnum);
+                                int weekday = f_objRecurrence.YearlyRecurrence.WeekDaysEnum;
+                                int weekno = f_objRecurrence.YearlyRecurrence.WeekEnum;
                                 // The year is advanced first, and the date is then moved to the
                                 // start of the chosen week of the same month. Changing this order
                                 // would shift dates across years.
@@ -4155,7 +4155,7 @@ namespace TORTEZA.NSFWriter
             {
                 // Only whole years are counted, plus one. For example, a start in 2019 and an end
                 // in 2023 gives 4 + 1 = 5 dates, whatever the months are.
-                Occurrences = Convert.ToInt32(f_objRecurrence.RecurrenceEndDate.Year - recStartDate.Year);
+                Occurrences = f_objRecurrence.RecurrenceEndDate.Year - recStartDate.Year;
                 Occurrences++;
                 interval = f_objRecurrence.YearlyRecurrence.Interval;
             }
