@@ -904,8 +904,7 @@ namespace TORTEZA.NSFWriter
                         l_objMailManipulator = new MailManipulator();
                         AttachFilterOptions l_objattachFilterOption = new AttachFilterOptions();
                         l_objMailManipulator.m_objMail.m_objMailID = p_objMail.m_objMailID;
-                        string cwd3 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                        b_result = l_objMailManipulator.MailHeaderPropertiesMapping(p_strEMLPath, p_strFolder, cwd3, l_objattachFilterOption);
+                        b_result = l_objMailManipulator.MailHeaderPropertiesMapping(p_strEMLPath, p_strFolder, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), l_objattachFilterOption);
                         if (b_result)
                         {
                             l_Completemail = l_objMailManipulator.m_objMail;
@@ -2463,13 +2462,11 @@ namespace TORTEZA.NSFWriter
                     }
                     else if (string.IsNullOrEmpty(obj_Task.Body) && !string.IsNullOrEmpty(obj_Task.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(obj_Task.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = TaskDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
 
                     TaskDoc = assigningPropertiesToMail(TaskDoc, CommonItemLiterals.Form, "Task");
@@ -2490,20 +2487,16 @@ namespace TORTEZA.NSFWriter
                     TaskDoc.AppendItemValue(CommonTaskLiterals.Owner, obj_Task.Owner);
                     // Task status 0 becomes DueState 2, status 2 becomes 9, and every other status
                     // becomes 1.
-                    int status =obj_Task.Status;
-                    switch (status)
+                    switch (obj_Task.Status)
                     {
                         case 0:
-                            int dueState = 2;
-                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, dueState);
+                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, 2);
                             break;
                         case 2:
-                            int dueState1 = 9;
-                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, dueState1);
+                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, 9);
                             break;
                         default:
-                            int dueState2 = 1;
-                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, dueState2);
+                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, 1);
                             break;
 
                     }
@@ -2747,23 +2740,19 @@ namespace TORTEZA.NSFWriter
                     // body, Add has already copied it into Body.
                     if (!string.IsNullOrEmpty(p_objMail.Body))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objMail.Body, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
                     else if (string.IsNullOrEmpty(p_objMail.Body) && !string.IsNullOrEmpty(p_objMail.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objMail.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
                     // When there is no sender address, the sender's display name is used so that
                     // From is not left empty.
@@ -3013,13 +3002,11 @@ namespace TORTEZA.NSFWriter
                     }
                     else if (string.IsNullOrEmpty(p_objMail.Body) && !string.IsNullOrEmpty(p_objMail.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objMail.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
                     if (string.IsNullOrEmpty(p_objMail.SenderEmailAddress))
                     {
@@ -3217,13 +3204,11 @@ namespace TORTEZA.NSFWriter
                     }
                     else if (string.IsNullOrEmpty(p_objCal.Body) && !string.IsNullOrEmpty(p_objCal.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objCal.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = CalDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
 
                     // Busy status 0 and 2 become BusyPriority 0 and 1. The other statuses appear
@@ -3486,23 +3471,19 @@ namespace TORTEZA.NSFWriter
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Subject, p_objJournal.Subject);
                     if (!string.IsNullOrEmpty(p_objJournal.Body))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objJournal.Body, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
                     else if (string.IsNullOrEmpty(p_objJournal.Body) && !string.IsNullOrEmpty(p_objJournal.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objJournal.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
 
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonJournalLiterals.DairyDate, p_objJournal.Start.ToString());
@@ -3676,8 +3657,7 @@ namespace TORTEZA.NSFWriter
 
         private static void ReadCSVFile(string p_StrCSVPath)
         {
-            string csvPath = p_StrCSVPath;
-            StreamReader oStreamReader = new StreamReader(csvPath);
+            StreamReader oStreamReader = new StreamReader(p_StrCSVPath);
             // The first line is a header and is discarded.
             string sLine = oStreamReader.ReadLine();
             sLine = oStreamReader.ReadLine();
