@@ -2626,7 +2626,7 @@ namespace TORTEZA.NSFWriter
             return EmailAddress;
         }
 
-        private string setFieldValue(string p_Data)
+        private string mapAddresses(string p_Data)
         {
             string l_strAddresses = "";
             try
@@ -2670,10 +2670,10 @@ namespace TORTEZA.NSFWriter
         }
 
         /// <summary>
-        /// This is the same mapping as setFieldValue, but without the null guard. A null input
+        /// This is the same mapping as mapAddresses, but without the null guard. A null input
         /// throws, is logged, and returns "".
         /// </summary>
-        private string setCalendarFieldValue(string p_Data)
+        private string mapCalendarAddresses(string p_Data)
         {
             string l_strAddresses = "";
             try
@@ -2721,19 +2721,19 @@ namespace TORTEZA.NSFWriter
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Subject, p_objMail.Subject);
                     if (!string.IsNullOrEmpty(p_objMail.To))
                     {
-                        // Addresses go through setFieldValue and are then split on ';' so that the
+                        // Addresses go through mapAddresses and are then split on ';' so that the
                         // item becomes a multi-value field with one entry per recipient.
-                        string[] SendTo = setFieldValue(p_objMail.To).Split(';');
+                        string[] SendTo = mapAddresses(p_objMail.To).Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.SendTo, SendTo);
                     }
                     if (!string.IsNullOrEmpty(p_objMail.BCC))
                     {
-                        string[] Blind = setFieldValue(p_objMail.BCC).Split(';');
+                        string[] Blind = mapAddresses(p_objMail.BCC).Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.BlindCopyTo, Blind);
                     }
                     if (!string.IsNullOrEmpty(p_objMail.CC))
                     {
-                        string[] CopyTo = setFieldValue(p_objMail.CC).Split(';');
+                        string[] CopyTo = mapAddresses(p_objMail.CC).Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.CopyTo, CopyTo);
                     }
                     // The plain Body is written as an HTML MIME part. When a mail had an HTML
@@ -2763,7 +2763,7 @@ namespace TORTEZA.NSFWriter
                             p_objMail.SenderEmailAddress = p_objMail.SenderName;
                         }
                     }
-                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.From, setFieldValue(p_objMail.SenderEmailAddress));
+                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.From, mapAddresses(p_objMail.SenderEmailAddress));
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Form, CommonMailLiterals.Memo);
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Type, CommonMailLiterals.Memo);
                     // Importance 0, 1 and 2 map to the Notes values 3, 2 and 1, so the order is
@@ -3229,7 +3229,7 @@ namespace TORTEZA.NSFWriter
                     {
                         // The sender goes through the same address mapping as attendees, and is
                         // written as From, Chair and AltChair alike.
-                        string sender = setCalendarFieldValue(p_objCal.SenderEmailAddress);
+                        string sender = mapCalendarAddresses(p_objCal.SenderEmailAddress);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonItemLiterals.From, sender);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltChair, sender);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.Chair, sender);
@@ -3238,14 +3238,14 @@ namespace TORTEZA.NSFWriter
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.InviteeName, " ");
                     }
                     if (!string.IsNullOrEmpty(p_objCal.CC))
-                        CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.CopyTo, setCalendarFieldValue(p_objCal.CC));
+                        CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.CopyTo, mapCalendarAddresses(p_objCal.CC));
                     if (!string.IsNullOrEmpty(p_objCal.BCC))
-                        CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.BlindCopyTo, setCalendarFieldValue(p_objCal.BCC));
+                        CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.BlindCopyTo, mapCalendarAddresses(p_objCal.BCC));
                     CalDoc = assigningPropertiesToMail(CalDoc, CommonItemLiterals.Form, "Appointment");
                     CalDoc = assigningPropertiesToMail(CalDoc, CommonItemLiterals.Type, "Appointment");
                     if (p_objCal.Resources != null && p_objCal.Resources != "")
                     {
-                        string[] ChangedArray = setCalendarFieldValue(p_objCal.Resources).Split(';');
+                        string[] ChangedArray = mapCalendarAddresses(p_objCal.Resources).Split(';');
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltFYINames, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.FYIAttendees, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetFYINames, ChangedArray);
@@ -3258,7 +3258,7 @@ namespace TORTEZA.NSFWriter
                     }
                     if (!string.IsNullOrEmpty(p_objCal.RequiredAttendees))
                     {
-                        string[] ChangedArray = setCalendarFieldValue(p_objCal.RequiredAttendees).Split(';');
+                        string[] ChangedArray = mapCalendarAddresses(p_objCal.RequiredAttendees).Split(';');
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.RequiredAttendees, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltRequiredNames, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetRequiredNames, ChangedArray);
@@ -3266,7 +3266,7 @@ namespace TORTEZA.NSFWriter
                     }
                     if (!string.IsNullOrEmpty(p_objCal.OptionalAttendees))
                     {
-                        string[] ChangedArray = setCalendarFieldValue(p_objCal.OptionalAttendees).Split(';');
+                        string[] ChangedArray = mapCalendarAddresses(p_objCal.OptionalAttendees).Split(';');
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltOptionalNames, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetOptionalNames, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.tmpOptionalAttendees, ChangedArray);
@@ -3614,10 +3614,10 @@ namespace TORTEZA.NSFWriter
                 {
                     throw new NSFWriterException(NSFErrorCode.VersionNull);
                 }
-                string[] strValueNames1 = regVerKey.GetValueNames();
+                string[] strValueNames = regVerKey.GetValueNames();
                 // Only the first value is read. The loop exists because the value name is not
                 // known in advance.
-                foreach (string valueName in strValueNames1)
+                foreach (string valueName in strValueNames)
                 {
                     lotusVersion = regVerKey.GetValue(valueName).ToString();
                     break;
