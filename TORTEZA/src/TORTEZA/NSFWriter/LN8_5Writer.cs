@@ -2966,7 +2966,7 @@ namespace TORTEZA.NSFWriter
             return l_result;
         }
 
-        private bool assigningPropertiesToNotesDoc(Domino.NotesDocument MailDoc, TORTEZA.SysMessagingItems.NoteItem p_objMail, string p_replace, string p_strFolder)
+        private bool assigningPropertiesToNotesDoc(Domino.NotesDocument MailDoc, TORTEZA.SysMessagingItems.NoteItem p_objNote, string p_replace, string p_strFolder)
         {
             bool l_result = true;
             try
@@ -2975,52 +2975,52 @@ namespace TORTEZA.NSFWriter
                 Domino.NotesEmbeddedObject obj = null;
                 if (MailDoc != null && !string.IsNullOrEmpty(p_replace))
                 {
-                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Subject, p_objMail.Subject);
-                    if (!string.IsNullOrEmpty(p_objMail.To))
+                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Subject, p_objNote.Subject);
+                    if (!string.IsNullOrEmpty(p_objNote.To))
                     {
                         // Note recipients are split as given. They are not mapped or
                         // bracket-stripped the way mail addresses are.
-                        string[] SendTo = p_objMail.To.Split(';');
+                        string[] SendTo = p_objNote.To.Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.SendTo, SendTo);
                     }
-                    if (!string.IsNullOrEmpty(p_objMail.BCC))
+                    if (!string.IsNullOrEmpty(p_objNote.BCC))
                     {
-                        string[] Blind = p_objMail.BCC.Split(';');
+                        string[] Blind = p_objNote.BCC.Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.BlindCopyTo, Blind);
                     }
-                    if (!string.IsNullOrEmpty(p_objMail.CC))
+                    if (!string.IsNullOrEmpty(p_objNote.CC))
                     {
-                        string[] CopyTo = p_objMail.CC.Split(';');
+                        string[] CopyTo = p_objNote.CC.Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.CopyTo, CopyTo);
                     }
                     // Plain note bodies go into a rich-text item. Only the HTML-only case uses a
                     // MIME part.
-                    if (!string.IsNullOrEmpty(p_objMail.Body))
+                    if (!string.IsNullOrEmpty(p_objNote.Body))
                     {
                         Domino.NotesRichTextItem rt = MailDoc.CreateRichTextItem(CommonItemLiterals.Body);
-                        rt.AppendText(p_objMail.Body);
+                        rt.AppendText(p_objNote.Body);
                     }
-                    else if (string.IsNullOrEmpty(p_objMail.Body) && !string.IsNullOrEmpty(p_objMail.HTMLBody))
+                    else if (string.IsNullOrEmpty(p_objNote.Body) && !string.IsNullOrEmpty(p_objNote.HTMLBody))
                     {
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
-                        s.WriteText(p_objMail.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
+                        s.WriteText(p_objNote.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
                         mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
-                    if (string.IsNullOrEmpty(p_objMail.SenderEmailAddress))
+                    if (string.IsNullOrEmpty(p_objNote.SenderEmailAddress))
                     {
-                        if (!string.IsNullOrEmpty(p_objMail.SenderName))
+                        if (!string.IsNullOrEmpty(p_objNote.SenderName))
                         {
-                            p_objMail.SenderEmailAddress = p_objMail.SenderName;
+                            p_objNote.SenderEmailAddress = p_objNote.SenderName;
                         }
                     }
-                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.From, p_objMail.SenderEmailAddress);
+                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.From, p_objNote.SenderEmailAddress);
                     // Note importance 0 writes only the low priority item. Importance 1 writes
                     // nothing.
-                    if (p_objMail.Importance >= 0)
+                    if (p_objNote.Importance >= 0)
                     {
-                        switch (p_objMail.Importance)
+                        switch (p_objNote.Importance)
                         {
                             case 0:
                                 MailDoc.AppendItemValue(CommonMailLiterals.DeliveryPriority, CommonMailLiterals.Importance_L);
@@ -3031,9 +3031,9 @@ namespace TORTEZA.NSFWriter
                                 break;
                         }
                     }
-                    if (p_objMail.Sensitivity >= 0)
+                    if (p_objNote.Sensitivity >= 0)
                     {
-                        switch (p_objMail.Sensitivity)
+                        switch (p_objNote.Sensitivity)
                         {
                             case 1:
                                 MailDoc.AppendItemValue(CommonMailLiterals.KeepPrivate, "1");
@@ -3049,9 +3049,9 @@ namespace TORTEZA.NSFWriter
                                 break;
                         }
                     }
-                    if (p_objMail.FlagStatus >= 0)
+                    if (p_objNote.FlagStatus >= 0)
                     {
-                        switch (p_objMail.FlagStatus)
+                        switch (p_objNote.FlagStatus)
                         {
                             case 1:
                                 MailDoc.AppendItemValue("FollowUpStatus", "2");
@@ -3071,22 +3071,22 @@ namespace TORTEZA.NSFWriter
                         switch (parts[parts.Length - 1].ToUpper())
                         {
                             case "SENT":
-                                MailDoc.AppendItemValue(CommonMailLiterals.PostedDate, p_objMail.SentOn);
+                                MailDoc.AppendItemValue(CommonMailLiterals.PostedDate, p_objNote.SentOn);
                                 break;
                             case "DRAFTS":
-                                MailDoc.AppendItemValue(CommonMailLiterals.DocCreatedDate, p_objMail.CreationTime);
-                                MailDoc.AppendItemValue(CommonMailLiterals.DisplayDate, p_objMail.CreationTime);
+                                MailDoc.AppendItemValue(CommonMailLiterals.DocCreatedDate, p_objNote.CreationTime);
+                                MailDoc.AppendItemValue(CommonMailLiterals.DisplayDate, p_objNote.CreationTime);
                                 break;
                             default:
                                 // Notes have no receive time, so the creation time fills the
                                 // delivered-date slot.
-                                MailDoc.AppendItemValue(CommonMailLiterals.DeliveredDate, p_objMail.CreationTime);
-                                if (p_objMail.CreationTime != DateTime.MinValue)
-                                    MailDoc.AppendItemValue(CommonMailLiterals.DocCreatedDate, p_objMail.CreationTime);
+                                MailDoc.AppendItemValue(CommonMailLiterals.DeliveredDate, p_objNote.CreationTime);
+                                if (p_objNote.CreationTime != DateTime.MinValue)
+                                    MailDoc.AppendItemValue(CommonMailLiterals.DocCreatedDate, p_objNote.CreationTime);
                                 break;
                         }
                     }
-                    if (p_objMail.UnRead)
+                    if (p_objNote.UnRead)
                     {
                         try
                         {
