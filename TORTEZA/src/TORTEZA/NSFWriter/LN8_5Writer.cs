@@ -40,8 +40,8 @@ namespace TORTEZA.NSFWriter
         static private Domino.NotesSession m_LotusNotesSession;
         public Domino.NotesDatabase m_MailNotesDatabase;
         private Domino.NotesDatabase m_NamesNotesDatabase = null;
-        private Domino.NotesDatabase m_JornalNotesDatabase = null;
-        string m_DestionationPath;
+        private Domino.NotesDatabase m_JournalNotesDatabase = null;
+        string m_DestinationPath;
         string m_JournalNotesFileName;
         private string m_NSFFile;        
         private bool m_IsHTML;
@@ -79,8 +79,8 @@ namespace TORTEZA.NSFWriter
         {
             m_MailNotesDatabase = null;
             m_NamesNotesDatabase = null;
-            m_JornalNotesDatabase = null;
-            m_DestionationPath = null;
+            m_JournalNotesDatabase = null;
+            m_DestinationPath = null;
             m_JournalNotesFileName = null;
             m_NSFFile = null;
             m_IsHTML = false;
@@ -105,13 +105,13 @@ namespace TORTEZA.NSFWriter
                     m_IsDominoServer = l_objCreateParam.IsDominoServer;
                     m_DominoServerName = l_objCreateParam.DominoServerName;
                     m_DominoClientPassword = l_objCreateParam.DominoClientPassword;
-                    if (m_IsDominoServer && m_objMode == 0)
+                    if (m_IsDominoServer && m_objMode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE)
                     {
                         m_objMode = TORTEZA.Writer.SysWriterCommon.Mode.smtp; 
                     }
                 }
                 m_JournalNotesFileName = p_objCreateParam.JournalFileName;
-                m_DestionationPath = p_objCreateParam.p_strPath;
+                m_DestinationPath = p_objCreateParam.p_strPath;
                 // objMode is assigned after the Domino check, so the value taken from the
                 // parameters is the one that stays.
                 m_objMode = p_objCreateParam.objMode;
@@ -125,11 +125,11 @@ namespace TORTEZA.NSFWriter
                 onExportFileNameChanged += new ExportFileNameChanged(RaiseOnFileNameChanged);
                 m_guid =  Guid.NewGuid();
                 bool isLarge = false;                
-                if (this.m_DestionationPath != null)
+                if (this.m_DestinationPath != null)
                 {
                     // A trailing "(n)" is removed from the base name, so rolled-over files are
                     // numbered from the plain name. For example, "box(3)" becomes "box".
-                    m_NSFFile = Path.GetFileNameWithoutExtension(this.m_DestionationPath);
+                    m_NSFFile = Path.GetFileNameWithoutExtension(this.m_DestinationPath);
 
                     if (m_NSFFile.Contains("("))
                     {
@@ -525,7 +525,7 @@ namespace TORTEZA.NSFWriter
         /// </summary>
         private void Add(string f_Folder, ref bool f_IsValid, ref ItemInfo f_objItemInfo, GenericMessageItem f_objMessageItem)
         {
-            TORTEZA.SysMessagingItems.Mail l_objlMail = null;
+            TORTEZA.SysMessagingItems.Mail l_objMail = null;
             AppointmentItem l_objAppointmentItem = null;
             TaskItem l_objTaskItem = null;
             ContactItem l_objContactItem = null;
@@ -567,29 +567,29 @@ namespace TORTEZA.NSFWriter
                 switch (f_objMessageItem.m_objIPMClassType)
                 {
                     case IPMClassType.MAIL:
-                        l_objlMail = (TORTEZA.SysMessagingItems.Mail)f_objMessageItem;
+                        l_objMail = (TORTEZA.SysMessagingItems.Mail)f_objMessageItem;
                         // The reported folder and reader are taken from the mail itself rather
                         // than from the folder passed in.
                         f_objItemInfo.FolderPath = "";
                         f_objItemInfo.ReaderID = "";
-                        f_objItemInfo.FolderPath = l_objlMail.m_strFolderPath;
-                        f_objItemInfo.ReaderID = l_objlMail.m_objMailID.m_objFolderID.m_objMailboxId.m_strReaderID;
-                        if (l_objlMail.HTMLBody != null)
-                            l_objlMail.Body = l_objlMail.HTMLBody;
+                        f_objItemInfo.FolderPath = l_objMail.m_strFolderPath;
+                        f_objItemInfo.ReaderID = l_objMail.m_objMailID.m_objFolderID.m_objMailboxId.m_strReaderID;
+                        if (l_objMail.HTMLBody != null)
+                            l_objMail.Body = l_objMail.HTMLBody;
                         // Mails without an EML file are written from their fields using the
                         // untrimmed f_Folder. Mails with an EML file use the shortened folder.
-                        if (String.IsNullOrEmpty(l_objlMail.m_strEMLFilePath))
+                        if (String.IsNullOrEmpty(l_objMail.m_strEMLFilePath))
                         {
-                            if (l_objlMail != null && !String.IsNullOrEmpty(f_Folder))
+                            if (l_objMail != null && !String.IsNullOrEmpty(f_Folder))
                             {
                                 // A mail with an empty folder is skipped, and f_IsValid keeps its
                                 // previous value.
-                                f_IsValid = this.writeMailToNsf(l_objlMail, f_Folder);
+                                f_IsValid = this.writeMailToNsf(l_objMail, f_Folder);
                             }
                         }
                         else
                         {
-                            var filePath = l_objlMail.m_strEMLFilePath;
+                            var filePath = l_objMail.m_strEMLFilePath;
 
                             try
                             {
@@ -598,10 +598,10 @@ namespace TORTEZA.NSFWriter
                                 // logged and the original file is used.
                                 using (Chilkat.Email eml = new Chilkat.Email())
                                 {
-                                    eml.LoadEml(l_objlMail.m_strEMLFilePath);
+                                    eml.LoadEml(l_objMail.m_strEMLFilePath);
                                     if (string.IsNullOrEmpty(eml.Charset))
                                         eml.Charset = "utf-8";
-                                    eml.SaveEml(l_objlMail.m_strEMLFilePath);
+                                    eml.SaveEml(l_objMail.m_strEMLFilePath);
                                 }
                             }
                             catch (Exception ex)
@@ -609,12 +609,12 @@ namespace TORTEZA.NSFWriter
                                 m_objLogFile.LogError("LN8_5Writer", "Add()", ex);
                             }
 
-                            filePath = l_objlMail.m_strEMLFilePath;
-                            f_IsValid = this.writeEMLtoNSF(l_objlMail, filePath, l_strFolder);
+                            filePath = l_objMail.m_strEMLFilePath;
+                            f_IsValid = this.writeEMLtoNSF(l_objMail, filePath, l_strFolder);
                         }
-                        f_objItemInfo.Subject = l_objlMail.Subject;
+                        f_objItemInfo.Subject = l_objMail.Subject;
                         f_objItemInfo.Type = ItemType.Email;
-                        f_objItemInfo.EmlPath = l_objlMail.m_strEMLFilePath;
+                        f_objItemInfo.EmlPath = l_objMail.m_strEMLFilePath;
                         break;
                     case IPMClassType.APPOINTMENT:
                         l_objAppointmentItem = (AppointmentItem)f_objMessageItem;
@@ -626,7 +626,7 @@ namespace TORTEZA.NSFWriter
                         break;
                     case IPMClassType.TASK:
                         l_objTaskItem = (TaskItem)f_objMessageItem;
-                        f_IsValid = this.writeTaskToNsf(l_objTaskItem, m_DestionationPath, null, l_strFolder);
+                        f_IsValid = this.writeTaskToNsf(l_objTaskItem, m_DestinationPath, null, l_strFolder);
                         f_objItemInfo.Subject = l_objTaskItem.Subject;
                         f_objItemInfo.Type = ItemType.Tasks;
 
@@ -638,11 +638,11 @@ namespace TORTEZA.NSFWriter
                         // the opposite.
                         if (m_contactNSFCreate)
                         {
-                            f_IsValid = this.writeContactsToNsf(l_objContactItem, m_DestionationPath, null, l_strFolder);
+                            f_IsValid = this.writeContactsToNsf(l_objContactItem, m_DestinationPath, null, l_strFolder);
                         }
                         else
                         {
-                            f_IsValid = this.writeContactsToNsfNew(l_objContactItem, m_DestionationPath, null, l_strFolder);
+                            f_IsValid = this.writeContactsToNsfNew(l_objContactItem, m_DestinationPath, null, l_strFolder);
                         }
                         f_objItemInfo.Subject = l_objContactItem.Subject;
                         f_objItemInfo.Type = ItemType.Contacts;
@@ -652,10 +652,10 @@ namespace TORTEZA.NSFWriter
                         l_objDistListItem = (DistListItem)f_objMessageItem;
                         if (m_contactNSFCreate)
                         {
-                            f_IsValid = this.writeContactsGroupToNsfNew(l_objDistListItem, m_DestionationPath, null, l_strFolder);
+                            f_IsValid = this.writeContactsGroupToNsfNew(l_objDistListItem, m_DestinationPath, null, l_strFolder);
                         }
                         else
-                            f_IsValid = this.writeContactsGroupToNsf(l_objDistListItem, m_DestionationPath, null, l_strFolder);
+                            f_IsValid = this.writeContactsGroupToNsf(l_objDistListItem, m_DestinationPath, null, l_strFolder);
 
                         f_objItemInfo.Subject = l_objDistListItem.Subject;
                         f_objItemInfo.Type = ItemType.ContactGroups;
@@ -663,7 +663,7 @@ namespace TORTEZA.NSFWriter
                         break;
                     case IPMClassType.JOURNAL:
                         l_objJournalItem = (JournalItem)f_objMessageItem;
-                        f_IsValid = this.writeJourToNsf(l_objJournalItem, m_DestionationPath, null, l_strFolder);
+                        f_IsValid = this.writeJourToNsf(l_objJournalItem, m_DestinationPath, null, l_strFolder);
 
                         f_objItemInfo.Subject = l_objJournalItem.Subject;
                         f_objItemInfo.Type = ItemType.Journal;
@@ -693,7 +693,7 @@ namespace TORTEZA.NSFWriter
             }
             finally
             {
-                l_objlMail = null;
+                l_objMail = null;
                 l_objAppointmentItem = null;
                 l_objTaskItem = null;
                 l_objContactItem = null;
@@ -855,10 +855,10 @@ namespace TORTEZA.NSFWriter
                     m_NamesNotesDatabase = null;
                 }
 
-                if (m_JornalNotesDatabase != null)
+                if (m_JournalNotesDatabase != null)
                 {
-                    if (Marshal.IsComObject(m_JornalNotesDatabase)) Marshal.ReleaseComObject(m_JornalNotesDatabase);
-                    m_JornalNotesDatabase = null;
+                    if (Marshal.IsComObject(m_JournalNotesDatabase)) Marshal.ReleaseComObject(m_JournalNotesDatabase);
+                    m_JournalNotesDatabase = null;
                 }
             }
             catch (Exception ex)
@@ -904,8 +904,7 @@ namespace TORTEZA.NSFWriter
                         l_objMailManipulator = new MailManipulator();
                         AttachFilterOptions l_objattachFilterOption = new AttachFilterOptions();
                         l_objMailManipulator.m_objMail.m_objMailID = p_objMail.m_objMailID;
-                        string cwd3 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                        b_result = l_objMailManipulator.MailHeaderPropertiesMapping(p_strEMLPath, p_strFolder, cwd3, l_objattachFilterOption);
+                        b_result = l_objMailManipulator.MailHeaderPropertiesMapping(p_strEMLPath, p_strFolder, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), l_objattachFilterOption);
                         if (b_result)
                         {
                             l_Completemail = l_objMailManipulator.m_objMail;
@@ -991,12 +990,12 @@ namespace TORTEZA.NSFWriter
         }
 
         /// <summary>
-        /// Opens or creates the mail database at m_DestionationPath. When p_IsLarger is set, it
+        /// Opens or creates the mail database at m_DestinationPath. When p_IsLarger is set, it
         /// first moves to the next free "name(n).nsf" path.
         /// </summary>
         private Domino.NotesDatabase createNSF(bool p_IsLarger)
         {
-            Domino.NotesDatabase ws = null;
+            Domino.NotesDatabase copiedDatabase = null;
             Domino.NotesDatabase notesDatabase = null;
             string notesTemplate = null;
             try
@@ -1011,8 +1010,8 @@ namespace TORTEZA.NSFWriter
                         int ictr = 0;
                         m_MailNotesDatabase = null;
 
-                        l_strNSFFilePath = m_DestionationPath;
-                        directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                        l_strNSFFilePath = m_DestinationPath;
+                        directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                         // This probes name(1).nsf, name(2).nsf and so on until a path is free. For
                         // example, with x.nsf and x(1).nsf present, the next file is x(2).nsf.
                         while (System.IO.File.Exists(l_strNSFFilePath))
@@ -1021,7 +1020,7 @@ namespace TORTEZA.NSFWriter
                             // base name from the constructor never carries its own "(n)".
                             l_strNSFFilePath = directory + "\\" + m_NSFFile + "(" + ++ictr + ").nsf";
                         }
-                        m_DestionationPath = l_strNSFFilePath;
+                        m_DestinationPath = l_strNSFFilePath;
 
 
                     }
@@ -1029,21 +1028,21 @@ namespace TORTEZA.NSFWriter
                     // template.
                     if (m_IsDominoServer)
                     {
-                        notesDatabase = m_LotusNotesSession.GetDatabase(m_DominoServerName, m_DestionationPath, false);
+                        notesDatabase = m_LotusNotesSession.GetDatabase(m_DominoServerName, m_DestinationPath, false);
                         m_MailNotesDatabase = notesDatabase;
                     }
                     else
                     {
                         // A missing local file is created by copying the mail template named in
                         // the Notes environment. The title is set to the base file name.
-                        if (!System.IO.File.Exists(m_DestionationPath))
+                        if (!System.IO.File.Exists(m_DestinationPath))
                         {
                             notesTemplate = CommonMessageLiterals.MailTemplate;
                             notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                             notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                            ws = notesDatabase.CreateCopy("", m_DestionationPath, CommonMessageLiterals.Size);
-                            ws.Title = m_NSFFile;
-                            notesDatabase = ws;
+                            copiedDatabase = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
+                            copiedDatabase.Title = m_NSFFile;
+                            notesDatabase = copiedDatabase;
                             m_MailNotesDatabase = notesDatabase;
                         }
                         else
@@ -1057,24 +1056,24 @@ namespace TORTEZA.NSFWriter
                                 string directory = null;
                                 int ictr = 0;
                                 m_MailNotesDatabase = null;
-                                l_strNSFFilePath = m_DestionationPath;
-                                directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                                l_strNSFFilePath = m_DestinationPath;
+                                directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                                 while (System.IO.File.Exists(l_strNSFFilePath))
                                 {
                                     l_strNSFFilePath = directory + "\\" + m_NSFFile + "(" + ++ictr + ").nsf";
                                 }
-                                m_DestionationPath = l_strNSFFilePath;
+                                m_DestinationPath = l_strNSFFilePath;
                                 notesTemplate = CommonMessageLiterals.MailTemplate;
                                 notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                                 notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                                ws = notesDatabase.CreateCopy("", m_DestionationPath, CommonMessageLiterals.Size);
-                                ws.Title = m_NSFFile;
-                                notesDatabase = ws;
+                                copiedDatabase = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
+                                copiedDatabase.Title = m_NSFFile;
+                                notesDatabase = copiedDatabase;
                                 m_MailNotesDatabase = notesDatabase;
                             }
                             else
                             {
-                                notesDatabase = m_LotusNotesSession.GetDatabase("", m_DestionationPath, false);
+                                notesDatabase = m_LotusNotesSession.GetDatabase("", m_DestinationPath, false);
                                 m_MailNotesDatabase = notesDatabase;
                             }
                         }
@@ -1100,7 +1099,7 @@ namespace TORTEZA.NSFWriter
             }
             finally
             {
-                ws = null;
+                copiedDatabase = null;
             }
             return notesDatabase;
         }
@@ -1112,7 +1111,7 @@ namespace TORTEZA.NSFWriter
         private Domino.NotesDatabase createNSF(bool p_IsLarger, TORTEZA.Writer.SysWriterCommon.Mode p_NSFFileMode)
         {
             string l_strMethodName = "createNSF";
-            Domino.NotesDatabase ws = null;
+            Domino.NotesDatabase copiedDatabase = null;
             Domino.NotesDatabase notesDatabase = null;
             string notesTemplate = null;
             try
@@ -1127,13 +1126,13 @@ namespace TORTEZA.NSFWriter
                         int ictr = 0;
                         m_MailNotesDatabase = null;
 
-                        l_strNSFFilePath = m_DestionationPath;
-                        directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                        l_strNSFFilePath = m_DestinationPath;
+                        directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                         while (System.IO.File.Exists(l_strNSFFilePath))
                         {
                             l_strNSFFilePath = directory + "\\" + m_NSFFile + "(" + ++ictr + ").nsf";
                         }
-                        m_DestionationPath = l_strNSFFilePath;
+                        m_DestinationPath = l_strNSFFilePath;
 
 
                     }
@@ -1146,19 +1145,19 @@ namespace TORTEZA.NSFWriter
                         string directory = null;
                         int ictr = 0;
                         m_MailNotesDatabase = null;
-                        l_strNSFFilePath = m_DestionationPath;
-                        directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                        l_strNSFFilePath = m_DestinationPath;
+                        directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                         while (System.IO.File.Exists(l_strNSFFilePath))
                         {
                             l_strNSFFilePath = directory + "\\" + m_NSFFile + "(" + ++ictr + ").nsf";
                         }
-                        m_DestionationPath = l_strNSFFilePath;
+                        m_DestinationPath = l_strNSFFilePath;
                         notesTemplate = CommonMessageLiterals.MailTemplate;
                         notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                         notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                        ws = notesDatabase.CreateCopy("", m_DestionationPath, CommonMessageLiterals.Size);
-                        ws.Title = m_NSFFile;
-                        notesDatabase = ws;
+                        copiedDatabase = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
+                        copiedDatabase.Title = m_NSFFile;
+                        notesDatabase = copiedDatabase;
 
 
                     }
@@ -1166,23 +1165,23 @@ namespace TORTEZA.NSFWriter
                     {
                         if (m_IsDominoServer)
                         {
-                            notesDatabase = m_LotusNotesSession.GetDatabase(m_DominoServerName, m_DestionationPath, false);
+                            notesDatabase = m_LotusNotesSession.GetDatabase(m_DominoServerName, m_DestinationPath, false);
 
                         }
                         else
                         {
-                            if (!System.IO.File.Exists(m_DestionationPath))
+                            if (!System.IO.File.Exists(m_DestinationPath))
                             {
                                 notesTemplate = CommonMessageLiterals.MailTemplate;
                                 notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                                 notesDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
-                                ws = notesDatabase.CreateCopy("", m_DestionationPath, CommonMessageLiterals.Size);
-                                ws.Title = m_NSFFile;
-                                notesDatabase = ws;
+                                copiedDatabase = notesDatabase.CreateCopy("", m_DestinationPath, CommonMessageLiterals.Size);
+                                copiedDatabase.Title = m_NSFFile;
+                                notesDatabase = copiedDatabase;
                             }
                             else
                             {
-                                notesDatabase = m_LotusNotesSession.GetDatabase("", m_DestionationPath, false);
+                                notesDatabase = m_LotusNotesSession.GetDatabase("", m_DestinationPath, false);
                             }
                         }
 
@@ -1211,7 +1210,7 @@ namespace TORTEZA.NSFWriter
             // Tasks, Calendar, $Trash, ($Drafts) and ($All) are removed from a new copy only, not
             // from an existing database. Folders with those names can then be created by
             // EnableFolder without clashing with template views.
-            if (notesDatabase != null && notesDatabase == ws)
+            if (notesDatabase != null && notesDatabase == copiedDatabase)
             {
                 try
                 {
@@ -1241,7 +1240,7 @@ namespace TORTEZA.NSFWriter
         /// </summary>
         private Domino.NotesDatabase createNameNSF(bool p_IsLarger)
         {
-            Domino.NotesDatabase ws = null;
+            Domino.NotesDatabase copiedDatabase = null;
             Domino.NotesDatabase notesDatabase = null;
             string notesTemplate = null;
             string pernames = null;
@@ -1251,8 +1250,8 @@ namespace TORTEZA.NSFWriter
 
             try
             {
-                l_destinationPath = m_DestionationPath;
-                directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                l_destinationPath = m_DestinationPath;
+                directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                 l_destinationPath = directory + "\\" + m_NSFFile + "_Names.nsf";
                 if (m_LotusNotesSession != null)
                 {
@@ -1273,9 +1272,9 @@ namespace TORTEZA.NSFWriter
                         notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                         pernames = "pernames.ntf";
                         notesDatabase = m_LotusNotesSession.GetDatabase("", pernames, false);
-                        ws = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
-                        ws.Title = CommonMessageLiterals.NSFNamesTittle;
-                        notesDatabase = ws;
+                        copiedDatabase = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
+                        copiedDatabase.Title = CommonMessageLiterals.NSFNamesTitle;
+                        notesDatabase = copiedDatabase;
                     }
                     else
                     {
@@ -1299,7 +1298,7 @@ namespace TORTEZA.NSFWriter
             }
             finally
             {
-                ws = null;
+                copiedDatabase = null;
             }
             return notesDatabase;
         }
@@ -1310,15 +1309,15 @@ namespace TORTEZA.NSFWriter
         /// </summary>
         private Domino.NotesDatabase createJournalNSF(bool p_IsLarger)
         {
-            Domino.NotesDatabase ws = null;
+            Domino.NotesDatabase copiedDatabase = null;
             Domino.NotesDatabase notesDatabase = null;
             string notesTemplate = "";
             string l_destinationPath = null;
             string directory = null;
             try
             {
-                l_destinationPath = m_DestionationPath;
-                directory = System.IO.Path.GetDirectoryName(m_DestionationPath);
+                l_destinationPath = m_DestinationPath;
+                directory = System.IO.Path.GetDirectoryName(m_DestinationPath);
                 l_destinationPath = directory + "\\" + m_NSFFile + "_Journal.nsf";
                 if (m_LotusNotesSession != null)
                 {
@@ -1344,9 +1343,9 @@ namespace TORTEZA.NSFWriter
 
                         try
                         {
-                            ws = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
-                            ws.Title = CommonMessageLiterals.NSFJournalTittle;
-                            notesDatabase = ws;
+                            copiedDatabase = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
+                            copiedDatabase.Title = CommonMessageLiterals.NSFJournalTitle;
+                            notesDatabase = copiedDatabase;
                         }
                         catch (Exception ex)
                         {
@@ -1354,9 +1353,9 @@ namespace TORTEZA.NSFWriter
                             {
                                 TempJournalNSFPath = "notebook9.ntf";
                                 notesDatabase = m_LotusNotesSession.GetDatabase("", TempJournalNSFPath, false);
-                                ws = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
-                                ws.Title = CommonMessageLiterals.NSFJournalTittle;
-                                notesDatabase = ws;
+                                copiedDatabase = notesDatabase.CreateCopy("", l_destinationPath, CommonMessageLiterals.Size);
+                                copiedDatabase.Title = CommonMessageLiterals.NSFJournalTitle;
+                                notesDatabase = copiedDatabase;
                             }
                             catch (Exception)
                             {
@@ -1385,14 +1384,14 @@ namespace TORTEZA.NSFWriter
             }
             finally
             {
-                ws = null;
+                copiedDatabase = null;
             }
             return notesDatabase;
         }
 
         private bool writeContactsToNsf(ContactItem p_objContacts, string p_strDestinationPath, string p_strContactsCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             string l_strFolderPath = null;
             bool l_result = true;
@@ -1423,8 +1422,8 @@ namespace TORTEZA.NSFWriter
 
                     if (!string.IsNullOrEmpty(l_strFolderPath))
                     {
-                        l_strRecepientFolder = l_strFolderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_strFolderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1458,7 +1457,7 @@ namespace TORTEZA.NSFWriter
         }
         private bool writeContactsToNsfNew(ContactItem p_objContacts, string p_strDestinationPath, string p_strContactsCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             string l_strFolderPath = null;
             bool l_result = true;
@@ -1486,8 +1485,8 @@ namespace TORTEZA.NSFWriter
                     l_strFolderPath = p_strFolder;
                     if (!string.IsNullOrEmpty(l_strFolderPath))
                     {
-                        l_strRecepientFolder = l_strFolderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_strFolderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1525,7 +1524,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeContactsGroupToNsf(DistListItem p_objContacts, string p_strDestinationPath, string p_strContactsCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             bool l_result = true;
             string l_folder = null;
@@ -1554,8 +1553,8 @@ namespace TORTEZA.NSFWriter
                     l_folder = p_strFolder;
                     if (!string.IsNullOrEmpty(l_folder))
                     {
-                        l_strRecepientFolder = l_folder.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folder.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1588,7 +1587,7 @@ namespace TORTEZA.NSFWriter
         }
         private bool writeContactsGroupToNsfNew(DistListItem p_objContacts, string p_strDestinationPath, string p_strContactsCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             bool l_result = true;
             string l_folder = null;
@@ -1615,8 +1614,8 @@ namespace TORTEZA.NSFWriter
                     l_folder = p_strFolder;
                     if (!string.IsNullOrEmpty(l_folder))
                     {
-                        l_strRecepientFolder = l_folder.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folder.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1650,7 +1649,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeTaskToNsf(TORTEZA.SysMessagingItems.TaskItem obj_Task, string p_strDestinationPath, string p_strTaskCount, string p_strFolderName)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             bool l_result = true;
             string l_folderName = null;
@@ -1671,8 +1670,8 @@ namespace TORTEZA.NSFWriter
                     l_folderName = p_strFolderName;
                     if (!string.IsNullOrEmpty(l_folderName))
                     {
-                        l_strRecepientFolder = l_folderName.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderName.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1706,7 +1705,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeCalsToNsf(AppointmentItem p_objCal, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             string l_strPath = null;
             bool l_result = true;
@@ -1728,8 +1727,8 @@ namespace TORTEZA.NSFWriter
                     l_folderPath = p_strFolder;
                     if (!string.IsNullOrEmpty(l_folderPath))
                     {
-                        l_strRecepientFolder = l_folderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
@@ -1763,7 +1762,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeJourToNsf(JournalItem p_objJournal, string p_strDestinationPath, string p_strJourCount, string p_strFolder)
         {
-            string l_strRecepientFolder = "";
+            string l_strRecipientFolder = "";
             string l_replace = "";
             bool l_Result = true;
             string l_folderPath = null;
@@ -1774,28 +1773,28 @@ namespace TORTEZA.NSFWriter
                 {
                     l_IsLarger = checkSize();
                 }
-                if (m_JornalNotesDatabase == null | l_IsLarger)
+                if (m_JournalNotesDatabase == null | l_IsLarger)
                 {
                     if (m_IsDominoServer)
-                        m_JornalNotesDatabase = createNSF(l_IsLarger);
+                        m_JournalNotesDatabase = createNSF(l_IsLarger);
                     else
-                        m_JornalNotesDatabase = createJournalNSF(l_IsLarger);
+                        m_JournalNotesDatabase = createJournalNSF(l_IsLarger);
                 }
-                if (m_JornalNotesDatabase != null)
+                if (m_JournalNotesDatabase != null)
                 {
                     p_strFolder = p_strFolder.TrimStart('\\').TrimEnd('\\');
                     l_folderPath = p_strFolder;
                     if (!string.IsNullOrEmpty(l_folderPath))
                     {
-                        l_strRecepientFolder = l_folderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
                     else
                     {
                         l_Result = false;
                         return l_Result;
                     }
-                    Domino.NotesDocument JourDoc = m_JornalNotesDatabase.CreateDocument();
+                    Domino.NotesDocument JourDoc = m_JournalNotesDatabase.CreateDocument();
                     if (JourDoc != null)
                         l_Result = assigningPropertiesToJourDoc(JourDoc, p_objJournal, l_replace);
                     else
@@ -1822,7 +1821,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeMailToNsf(TORTEZA.SysMessagingItems.Mail p_objMail, string p_FolderPath)
         {
-            string l_strRecepientFolder = string.Empty;
+            string l_strRecipientFolder = string.Empty;
             string l_replace = string.Empty;
             bool l_bResult = true;
             string l_folderPath = null;
@@ -1851,8 +1850,8 @@ namespace TORTEZA.NSFWriter
                     l_folderPath = p_FolderPath;
                     if (!string.IsNullOrEmpty(l_folderPath))
                     {
-                        l_strRecepientFolder = l_folderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
 
                     else
@@ -1887,7 +1886,7 @@ namespace TORTEZA.NSFWriter
 
         private bool writeNotesToNsf(TORTEZA.SysMessagingItems.NoteItem p_objNote, string p_FolderPath)
         {
-            string l_strRecepientFolder = string.Empty;
+            string l_strRecipientFolder = string.Empty;
             string l_replace = string.Empty;
             bool l_bResult = true;
             string l_folderPath = null;
@@ -1909,8 +1908,8 @@ namespace TORTEZA.NSFWriter
                     l_folderPath = p_FolderPath;
                     if (!string.IsNullOrEmpty(l_folderPath))
                     {
-                        l_strRecepientFolder = l_folderPath.Trim('\\');
-                        l_replace = replaceCharacters(l_strRecepientFolder);
+                        l_strRecipientFolder = l_folderPath.Trim('\\');
+                        l_replace = replaceCharacters(l_strRecipientFolder);
                     }
 
                     else
@@ -1952,10 +1951,10 @@ namespace TORTEZA.NSFWriter
             try
             {
                 long dFileSize = 0;
-                if (!File.Exists(m_DestionationPath))
+                if (!File.Exists(m_DestinationPath))
                     return false;
 
-                FileInfo info = new FileInfo(m_DestionationPath);
+                FileInfo info = new FileInfo(m_DestinationPath);
                 dFileSize = info.Length;
                 // For example, with m_Size = 2147483648 and a file of that size or larger, the
                 // next write starts a new numbered file.
@@ -2120,7 +2119,7 @@ namespace TORTEZA.NSFWriter
                     if (p_objContacts.Birthday != DateTime.MinValue)
                         MailDoc.AppendItemValue(CommonContactsLiterals.BirthdayDate, p_objContacts.Birthday);
                     if (p_objContacts.Anniversary != DateTime.MinValue)
-                        MailDoc.AppendItemValue(CommonContactsLiterals.AniversryDate, p_objContacts.Anniversary);
+                        MailDoc.AppendItemValue(CommonContactsLiterals.AnniversaryDate, p_objContacts.Anniversary);
                     if (p_objContacts.Attachments != null)
                     {
                         if (p_objContacts.Attachments.Count > 0)
@@ -2130,7 +2129,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)p_objContacts.Attachments[i];
+                                    Attachment file = p_objContacts.Attachments[i];
                                     // Attachments are staged in a fixed folder under the user's
                                     // application data, embedded from there, and then deleted.
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
@@ -2321,7 +2320,7 @@ namespace TORTEZA.NSFWriter
 
         #region Task
 
-        private void setReccurringEntriesForTask(ref Domino.NotesDocument TaskDoc, TORTEZA.SysMessagingItems.TaskItem obj_Task)
+        private void setRecurringEntriesForTask(ref Domino.NotesDocument TaskDoc, TORTEZA.SysMessagingItems.TaskItem obj_Task)
         {
             try
             {
@@ -2463,13 +2462,11 @@ namespace TORTEZA.NSFWriter
                     }
                     else if (string.IsNullOrEmpty(obj_Task.Body) && !string.IsNullOrEmpty(obj_Task.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(obj_Task.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = TaskDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
 
                     TaskDoc = assigningPropertiesToMail(TaskDoc, CommonItemLiterals.Form, "Task");
@@ -2490,20 +2487,16 @@ namespace TORTEZA.NSFWriter
                     TaskDoc.AppendItemValue(CommonTaskLiterals.Owner, obj_Task.Owner);
                     // Task status 0 becomes DueState 2, status 2 becomes 9, and every other status
                     // becomes 1.
-                    int status =Convert.ToInt32(obj_Task.Status);
-                    switch (status)
+                    switch (obj_Task.Status)
                     {
                         case 0:
-                            int dueState = 2;
-                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, dueState);
+                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, 2);
                             break;
                         case 2:
-                            int dueState1 = 9;
-                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, dueState1);
+                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, 9);
                             break;
                         default:
-                            int dueState2 = 1;
-                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, dueState2);
+                            TaskDoc.AppendItemValue(CommonItemLiterals.DueState, 1);
                             break;
 
                     }
@@ -2536,7 +2529,7 @@ namespace TORTEZA.NSFWriter
                         TaskDoc.AppendItemValue(CommonCalLiterals.AlarmUnit, "M");
                     }
                     // Repeat items are written only for a task with a recurrence object.
-                    setReccurringEntriesForTask(ref TaskDoc, obj_Task);
+                    setRecurringEntriesForTask(ref TaskDoc, obj_Task);
                     if (obj_Task.Attachments != null)
                     {
                         if (obj_Task.Attachments.Count > 0)
@@ -2546,7 +2539,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)obj_Task.Attachments[i];
+                                    Attachment file = obj_Task.Attachments[i];
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
                                     if (!Directory.Exists(file_path))
                                     {
@@ -2633,7 +2626,7 @@ namespace TORTEZA.NSFWriter
             return EmailAddress;
         }
 
-        private string setFieldValue(string p_Data)
+        private string mapAddresses(string p_Data)
         {
             string l_strAddresses = "";
             try
@@ -2677,10 +2670,10 @@ namespace TORTEZA.NSFWriter
         }
 
         /// <summary>
-        /// This is the same mapping as setFieldValue, but without the null guard. A null input
+        /// This is the same mapping as mapAddresses, but without the null guard. A null input
         /// throws, is logged, and returns "".
         /// </summary>
-        private string setCalendarFieldValue(string p_Data)
+        private string mapCalendarAddresses(string p_Data)
         {
             string l_strAddresses = "";
             try
@@ -2728,42 +2721,38 @@ namespace TORTEZA.NSFWriter
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Subject, p_objMail.Subject);
                     if (!string.IsNullOrEmpty(p_objMail.To))
                     {
-                        // Addresses go through setFieldValue and are then split on ';' so that the
+                        // Addresses go through mapAddresses and are then split on ';' so that the
                         // item becomes a multi-value field with one entry per recipient.
-                        string[] SendTo = setFieldValue(p_objMail.To).Split(';');
+                        string[] SendTo = mapAddresses(p_objMail.To).Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.SendTo, SendTo);
                     }
                     if (!string.IsNullOrEmpty(p_objMail.BCC))
                     {
-                        string[] Blind = setFieldValue(p_objMail.BCC).Split(';');
+                        string[] Blind = mapAddresses(p_objMail.BCC).Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.BlindCopyTo, Blind);
                     }
                     if (!string.IsNullOrEmpty(p_objMail.CC))
                     {
-                        string[] CopyTo = setFieldValue(p_objMail.CC).Split(';');
+                        string[] CopyTo = mapAddresses(p_objMail.CC).Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.CopyTo, CopyTo);
                     }
                     // The plain Body is written as an HTML MIME part. When a mail had an HTML
                     // body, Add has already copied it into Body.
                     if (!string.IsNullOrEmpty(p_objMail.Body))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objMail.Body, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
                     else if (string.IsNullOrEmpty(p_objMail.Body) && !string.IsNullOrEmpty(p_objMail.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objMail.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
                     // When there is no sender address, the sender's display name is used so that
                     // From is not left empty.
@@ -2774,7 +2763,7 @@ namespace TORTEZA.NSFWriter
                             p_objMail.SenderEmailAddress = p_objMail.SenderName;
                         }
                     }
-                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.From, setFieldValue(p_objMail.SenderEmailAddress));
+                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.From, mapAddresses(p_objMail.SenderEmailAddress));
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Form, CommonMailLiterals.Memo);
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Type, CommonMailLiterals.Memo);
                     // Importance 0, 1 and 2 map to the Notes values 3, 2 and 1, so the order is
@@ -2871,7 +2860,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)p_objMail.Attachments[i];
+                                    Attachment file = p_objMail.Attachments[i];
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
                                     if (!Directory.Exists(file_path))
                                     {
@@ -2977,7 +2966,7 @@ namespace TORTEZA.NSFWriter
             return l_result;
         }
 
-        private bool assigningPropertiesToNotesDoc(Domino.NotesDocument MailDoc, TORTEZA.SysMessagingItems.NoteItem p_objMail, string p_replace, string p_strFolder)
+        private bool assigningPropertiesToNotesDoc(Domino.NotesDocument MailDoc, TORTEZA.SysMessagingItems.NoteItem p_objNote, string p_replace, string p_strFolder)
         {
             bool l_result = true;
             try
@@ -2986,54 +2975,52 @@ namespace TORTEZA.NSFWriter
                 Domino.NotesEmbeddedObject obj = null;
                 if (MailDoc != null && !string.IsNullOrEmpty(p_replace))
                 {
-                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Subject, p_objMail.Subject);
-                    if (!string.IsNullOrEmpty(p_objMail.To))
+                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Subject, p_objNote.Subject);
+                    if (!string.IsNullOrEmpty(p_objNote.To))
                     {
                         // Note recipients are split as given. They are not mapped or
                         // bracket-stripped the way mail addresses are.
-                        string[] SendTo = p_objMail.To.Split(';');
+                        string[] SendTo = p_objNote.To.Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.SendTo, SendTo);
                     }
-                    if (!string.IsNullOrEmpty(p_objMail.BCC))
+                    if (!string.IsNullOrEmpty(p_objNote.BCC))
                     {
-                        string[] Blind = p_objMail.BCC.Split(';');
+                        string[] Blind = p_objNote.BCC.Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.BlindCopyTo, Blind);
                     }
-                    if (!string.IsNullOrEmpty(p_objMail.CC))
+                    if (!string.IsNullOrEmpty(p_objNote.CC))
                     {
-                        string[] CopyTo = p_objMail.CC.Split(';');
+                        string[] CopyTo = p_objNote.CC.Split(';');
                         MailDoc = assigningPropertiesToMail(MailDoc, CommonMailLiterals.CopyTo, CopyTo);
                     }
                     // Plain note bodies go into a rich-text item. Only the HTML-only case uses a
                     // MIME part.
-                    if (!string.IsNullOrEmpty(p_objMail.Body))
+                    if (!string.IsNullOrEmpty(p_objNote.Body))
                     {
                         Domino.NotesRichTextItem rt = MailDoc.CreateRichTextItem(CommonItemLiterals.Body);
-                        rt.AppendText(p_objMail.Body);
+                        rt.AppendText(p_objNote.Body);
                     }
-                    else if (string.IsNullOrEmpty(p_objMail.Body) && !string.IsNullOrEmpty(p_objMail.HTMLBody))
+                    else if (string.IsNullOrEmpty(p_objNote.Body) && !string.IsNullOrEmpty(p_objNote.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
-                        s.WriteText(p_objMail.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
+                        s.WriteText(p_objNote.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
-                    if (string.IsNullOrEmpty(p_objMail.SenderEmailAddress))
+                    if (string.IsNullOrEmpty(p_objNote.SenderEmailAddress))
                     {
-                        if (!string.IsNullOrEmpty(p_objMail.SenderName))
+                        if (!string.IsNullOrEmpty(p_objNote.SenderName))
                         {
-                            p_objMail.SenderEmailAddress = p_objMail.SenderName;
+                            p_objNote.SenderEmailAddress = p_objNote.SenderName;
                         }
                     }
-                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.From, p_objMail.SenderEmailAddress);
+                    MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.From, p_objNote.SenderEmailAddress);
                     // Note importance 0 writes only the low priority item. Importance 1 writes
                     // nothing.
-                    if (p_objMail.Importance >= 0)
+                    if (p_objNote.Importance >= 0)
                     {
-                        switch (p_objMail.Importance)
+                        switch (p_objNote.Importance)
                         {
                             case 0:
                                 MailDoc.AppendItemValue(CommonMailLiterals.DeliveryPriority, CommonMailLiterals.Importance_L);
@@ -3044,9 +3031,9 @@ namespace TORTEZA.NSFWriter
                                 break;
                         }
                     }
-                    if (p_objMail.Sensitivity >= 0)
+                    if (p_objNote.Sensitivity >= 0)
                     {
-                        switch (p_objMail.Sensitivity)
+                        switch (p_objNote.Sensitivity)
                         {
                             case 1:
                                 MailDoc.AppendItemValue(CommonMailLiterals.KeepPrivate, "1");
@@ -3062,9 +3049,9 @@ namespace TORTEZA.NSFWriter
                                 break;
                         }
                     }
-                    if (p_objMail.FlagStatus >= 0)
+                    if (p_objNote.FlagStatus >= 0)
                     {
-                        switch (p_objMail.FlagStatus)
+                        switch (p_objNote.FlagStatus)
                         {
                             case 1:
                                 MailDoc.AppendItemValue("FollowUpStatus", "2");
@@ -3084,22 +3071,22 @@ namespace TORTEZA.NSFWriter
                         switch (parts[parts.Length - 1].ToUpper())
                         {
                             case "SENT":
-                                MailDoc.AppendItemValue(CommonMailLiterals.PostedDate, p_objMail.SentOn);
+                                MailDoc.AppendItemValue(CommonMailLiterals.PostedDate, p_objNote.SentOn);
                                 break;
                             case "DRAFTS":
-                                MailDoc.AppendItemValue(CommonMailLiterals.DocCreatedDate, p_objMail.CreationTime);
-                                MailDoc.AppendItemValue(CommonMailLiterals.DisplayDate, p_objMail.CreationTime);
+                                MailDoc.AppendItemValue(CommonMailLiterals.DocCreatedDate, p_objNote.CreationTime);
+                                MailDoc.AppendItemValue(CommonMailLiterals.DisplayDate, p_objNote.CreationTime);
                                 break;
                             default:
                                 // Notes have no receive time, so the creation time fills the
                                 // delivered-date slot.
-                                MailDoc.AppendItemValue(CommonMailLiterals.DeliveredDate, p_objMail.CreationTime);
-                                if (p_objMail.CreationTime != DateTime.MinValue)
-                                    MailDoc.AppendItemValue(CommonMailLiterals.DocCreatedDate, p_objMail.CreationTime);
+                                MailDoc.AppendItemValue(CommonMailLiterals.DeliveredDate, p_objNote.CreationTime);
+                                if (p_objNote.CreationTime != DateTime.MinValue)
+                                    MailDoc.AppendItemValue(CommonMailLiterals.DocCreatedDate, p_objNote.CreationTime);
                                 break;
                         }
                     }
-                    if (p_objMail.UnRead)
+                    if (p_objNote.UnRead)
                     {
                         try
                         {
@@ -3161,11 +3148,11 @@ namespace TORTEZA.NSFWriter
         private bool assigningPropertiesToCalDoc(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, string p_replace)
         {
             bool l_result = true;
-            string oldMessageId = "";
+            string originalFolder = "";
             try
             {
                 TORTEZA.Writer.ExportFileInfo fileInfo = null;
-                oldMessageId = p_replace;
+                originalFolder = p_replace;
                 Domino.NotesRichTextItem item = null;
                 Domino.NotesEmbeddedObject obj = null;
                 if (!string.IsNullOrEmpty(p_replace))
@@ -3180,7 +3167,7 @@ namespace TORTEZA.NSFWriter
                 {
                     // The rename notice pairs the source folder and the subject with "___" so the
                     // caller can report where the item actually went.
-                    fileInfo.OriginalFileName = oldMessageId + "___" + p_objCal.Subject;
+                    fileInfo.OriginalFileName = originalFolder + "___" + p_objCal.Subject;
                     fileInfo.ChangedFileName = p_replace + "___" + p_objCal.Subject;
                 }
                 // This check can only fail on a null document, because p_replace has just been
@@ -3217,13 +3204,11 @@ namespace TORTEZA.NSFWriter
                     }
                     else if (string.IsNullOrEmpty(p_objCal.Body) && !string.IsNullOrEmpty(p_objCal.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objCal.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = CalDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
 
                     // Busy status 0 and 2 become BusyPriority 0 and 1. The other statuses appear
@@ -3244,7 +3229,7 @@ namespace TORTEZA.NSFWriter
                     {
                         // The sender goes through the same address mapping as attendees, and is
                         // written as From, Chair and AltChair alike.
-                        string sender = setCalendarFieldValue(p_objCal.SenderEmailAddress);
+                        string sender = mapCalendarAddresses(p_objCal.SenderEmailAddress);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonItemLiterals.From, sender);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltChair, sender);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.Chair, sender);
@@ -3253,14 +3238,14 @@ namespace TORTEZA.NSFWriter
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.InviteeName, " ");
                     }
                     if (!string.IsNullOrEmpty(p_objCal.CC))
-                        CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.CopyTo, setCalendarFieldValue(p_objCal.CC));
+                        CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.CopyTo, mapCalendarAddresses(p_objCal.CC));
                     if (!string.IsNullOrEmpty(p_objCal.BCC))
-                        CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.BlindCopyTo, setCalendarFieldValue(p_objCal.BCC));
+                        CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.BlindCopyTo, mapCalendarAddresses(p_objCal.BCC));
                     CalDoc = assigningPropertiesToMail(CalDoc, CommonItemLiterals.Form, "Appointment");
                     CalDoc = assigningPropertiesToMail(CalDoc, CommonItemLiterals.Type, "Appointment");
                     if (p_objCal.Resources != null && p_objCal.Resources != "")
                     {
-                        string[] ChangedArray = setCalendarFieldValue(p_objCal.Resources).Split(';');
+                        string[] ChangedArray = mapCalendarAddresses(p_objCal.Resources).Split(';');
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltFYINames, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.FYIAttendees, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetFYINames, ChangedArray);
@@ -3273,7 +3258,7 @@ namespace TORTEZA.NSFWriter
                     }
                     if (!string.IsNullOrEmpty(p_objCal.RequiredAttendees))
                     {
-                        string[] ChangedArray = setCalendarFieldValue(p_objCal.RequiredAttendees).Split(';');
+                        string[] ChangedArray = mapCalendarAddresses(p_objCal.RequiredAttendees).Split(';');
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.RequiredAttendees, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltRequiredNames, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetRequiredNames, ChangedArray);
@@ -3281,7 +3266,7 @@ namespace TORTEZA.NSFWriter
                     }
                     if (!string.IsNullOrEmpty(p_objCal.OptionalAttendees))
                     {
-                        string[] ChangedArray = setCalendarFieldValue(p_objCal.OptionalAttendees).Split(';');
+                        string[] ChangedArray = mapCalendarAddresses(p_objCal.OptionalAttendees).Split(';');
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltOptionalNames, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetOptionalNames, ChangedArray);
                         CalDoc = assigningPropertiesToMail(CalDoc, CommonCalLiterals.tmpOptionalAttendees, ChangedArray);
@@ -3385,7 +3370,7 @@ namespace TORTEZA.NSFWriter
                             CalDoc.AppendItemValue(CommonCalLiterals.IsPrivate, "1");
                         CalDoc.AppendItemValue(CommonCalLiterals.PublicAccess, "1");
                     }
-                    setReccurringEntries(ref CalDoc, p_objCal);
+                    setRecurringEntries(ref CalDoc, p_objCal);
                     if (p_objCal.Attachments != null)
                     {
                         if (p_objCal.Attachments.Count > 0)
@@ -3395,7 +3380,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)p_objCal.Attachments[i];
+                                    Attachment file = p_objCal.Attachments[i];
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
                                     if (!Directory.Exists(file_path))
                                     {
@@ -3486,23 +3471,19 @@ namespace TORTEZA.NSFWriter
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonItemLiterals.Subject, p_objJournal.Subject);
                     if (!string.IsNullOrEmpty(p_objJournal.Body))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objJournal.Body, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
                     else if (string.IsNullOrEmpty(p_objJournal.Body) && !string.IsNullOrEmpty(p_objJournal.HTMLBody))
                     {
-                        Domino.NotesStream streamBody = null;
                         Domino.NotesStream s = m_LotusNotesSession.CreateStream();
                         s.WriteText(p_objJournal.HTMLBody, Domino.EOL_TYPE.EOL_NONE);
                         Domino.NotesMIMEEntity mimeEntityBody = MailDoc.CreateMIMEEntity("Body");
                         string strMimeTypeBody = "text/html;charset=UTF-8";
-                        streamBody = s;
-                        mimeEntityBody.SetContentFromText(streamBody, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
+                        mimeEntityBody.SetContentFromText(s, strMimeTypeBody, Domino.MIME_ENCODING.ENC_NONE);
                     }
 
                     MailDoc = assigningPropertiesToMail(MailDoc, CommonJournalLiterals.DairyDate, p_objJournal.Start.ToString());
@@ -3521,7 +3502,7 @@ namespace TORTEZA.NSFWriter
                             {
                                 try
                                 {
-                                    Attachment file = (Attachment)p_objJournal.Attachments[i];
+                                    Attachment file = p_objJournal.Attachments[i];
                                     string file_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\BRASATRO\\Attach";
                                     if (!Directory.Exists(file_path))
                                     {
@@ -3560,7 +3541,7 @@ namespace TORTEZA.NSFWriter
 
                     }
                     MailDoc.Save(false, false, true);
-                    m_JornalNotesDatabase.EnableFolder(p_replace);
+                    m_JournalNotesDatabase.EnableFolder(p_replace);
                     MailDoc.PutInFolder(p_replace, true);
 
                 }
@@ -3633,10 +3614,10 @@ namespace TORTEZA.NSFWriter
                 {
                     throw new NSFWriterException(NSFErrorCode.VersionNull);
                 }
-                string[] strValueNames1 = regVerKey.GetValueNames();
+                string[] strValueNames = regVerKey.GetValueNames();
                 // Only the first value is read. The loop exists because the value name is not
                 // known in advance.
-                foreach (string valueName in strValueNames1)
+                foreach (string valueName in strValueNames)
                 {
                     lotusVersion = regVerKey.GetValue(valueName).ToString();
                     break;
@@ -3659,14 +3640,14 @@ namespace TORTEZA.NSFWriter
         /// </summary>
         internal static void loadCSVData()
         {
-            string p_objFilepath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"CSVFolder\Sample.csv");
+            string csvFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"CSVFolder\Sample.csv");
             try
             {
-                if (!File.Exists(p_objFilepath))
+                if (!File.Exists(csvFilePath))
                 {
                     return;
                 }
-                ReadCSVFile(p_objFilepath);
+                ReadCSVFile(csvFilePath);
             }
             catch (Exception ex)
             {
@@ -3676,8 +3657,7 @@ namespace TORTEZA.NSFWriter
 
         private static void ReadCSVFile(string p_StrCSVPath)
         {
-            string csvPath = p_StrCSVPath;
-            StreamReader oStreamReader = new StreamReader(csvPath);
+            StreamReader oStreamReader = new StreamReader(p_StrCSVPath);
             // The first line is a header and is discarded.
             string sLine = oStreamReader.ReadLine();
             sLine = oStreamReader.ReadLine();
@@ -3728,13 +3708,13 @@ namespace TORTEZA.NSFWriter
                             return;
                         }
                         Type[] allTypes = assemblyInstance.GetTypes();
-                        Type flagWhichImplementsInterface = null;
-                        string flagPassword = null;
+                        Type sessionType = null;
+                        string password = null;
                         foreach (Type tp in allTypes)
                         {
                             if (tp.Name == "NotesSessionClass")
                             {
-                                flagWhichImplementsInterface = tp;
+                                sessionType = tp;
                                 break;
                             }
                         }
@@ -3742,14 +3722,14 @@ namespace TORTEZA.NSFWriter
                         {
                             // Initialize is called with a null password, so the client's own login
                             // is used.
-                            m_LotusNotesSession = (Domino.NotesSession)Activator.CreateInstance(flagWhichImplementsInterface);
-                            m_LotusNotesSession.Initialize(flagPassword);
+                            m_LotusNotesSession = (Domino.NotesSession)Activator.CreateInstance(sessionType);
+                            m_LotusNotesSession.Initialize(password);
                             string notesTemplate = CommonMessageLiterals.MailTemplate;
                             notesTemplate = m_LotusNotesSession.GetEnvironmentString(notesTemplate, true);
                             // Opening the mail template here checks that the session can reach it.
                             // Any failure is logged and leaves the session null, so the writer's
                             // constructor throws SessionNull.
-                            Domino.NotesDatabase ws32 = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
+                            Domino.NotesDatabase templateDatabase = m_LotusNotesSession.GetDatabase("", notesTemplate.Trim(), false);
                         }
                         catch (Exception ex)
                         {
@@ -3871,20 +3851,20 @@ namespace TORTEZA.NSFWriter
             }
         }
 
-        private void createRepeatesDates(ref Domino.NotesDocument CalDoc, int Occurances, DateTime recStartDate, int interval, TORTEZA.SysMessagingItems.RecType recType, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void createRepeatDates(ref Domino.NotesDocument CalDoc, int Occurrences, DateTime recStartDate, int interval, TORTEZA.SysMessagingItems.RecType recType, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             string l_strMethodName = "createRepeatesDates";
             try
             {
                 DateTime calStartDate = recStartDate;
-                // The array is sized by Occurances. A count of zero makes the store of index 0
+                // The array is sized by Occurrences. A count of zero makes the store of index 0
                 // throw, and a negative count throws at allocation. Either exception is caught
                 // below, and no repeat-date items are written.
-                DateTime[] RepeatDatesArr = new DateTime[Occurances];
+                DateTime[] RepeatDatesArr = new DateTime[Occurrences];
                 // The first date is always the recurrence start itself. Later entries step from it
                 // by the interval for each pattern.
                 RepeatDatesArr[0] = recStartDate;
-                for (int i = 1; i < Occurances; i++)
+                for (int i = 1; i < Occurrences; i++)
                 {
                     switch (recType)
                     {
@@ -3895,13 +3875,13 @@ namespace TORTEZA.NSFWriter
                             calStartDate = calStartDate.AddDays(interval * 7);
                             break;
                         case RecType.MONTHLY:
-                            if (f_objReccurence.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
+                            if (f_objRecurrence.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
                             {
                                 // For by-date monthly recurrences, the month is advanced and the
                                 // day is then pinned to DayOfMonth, or to the month's last day
                                 // when the month is shorter. For example, day 31 gives Jan 31,
                                 // Feb 29, Mar 31 and Apr 30.
-                                int day = Convert.ToInt32(f_objReccurence.MonthlyRecurrence.DayOfMonth);
+                                int day = f_objRecurrence.MonthlyRecurrence.DayOfMonth;
                                 calStartDate = calStartDate.AddMonths(interval);
                                 calStartDate = new DateTime(calStartDate.Year, calStartDate.Month, Math.Min(day, DateTime.DaysInMonth(calStartDate.Year, calStartDate.Month)), calStartDate.Hour, calStartDate.Minute, calStartDate.Second, calStartDate.Kind);
                             }
@@ -3911,10 +3891,10 @@ namespace TORTEZA.NSFWriter
                             }
                             break;
                         case RecType.YEARLY:
-                            if (f_objReccurence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
+                            if (f_objRecurrence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
                             {
-                                int weekday = Convert.ToInt32(f_objReccurence.YearlyRecurrence.WeekDaysEnum);
-                                int weekno = Convert.ToInt32(f_objReccurence.YearlyRecurrence.WeekEnum);
+                                int weekday = f_objRecurrence.YearlyRecurrence.WeekDaysEnum;
+                                int weekno = f_objRecurrence.YearlyRecurrence.WeekEnum;
                                 // The year is advanced first, and the date is then moved to the
                                 // start of the chosen week of the same month. Changing this order
                                 // would shift dates across years.
@@ -4005,15 +3985,15 @@ namespace TORTEZA.NSFWriter
             }
         }
 
-        private void setReccurringEntries(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal)
+        private void setRecurringEntries(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal)
         {
             try
             {
-                TORTEZA.SysMessagingItems.Recurrence f_objReccurence = p_objCal.RecurrenceObject;
+                TORTEZA.SysMessagingItems.Recurrence f_objRecurrence = p_objCal.RecurrenceObject;
                 // Recurrence items are written only when the item is marked recurring and also
                 // carries a recurrence object. Otherwise the appointment is saved as a single
                 // instance.
-                if (p_objCal.IsRecurring && f_objReccurence != null)
+                if (p_objCal.IsRecurring && f_objRecurrence != null)
                 {
                     CalDoc.AppendItemValue(CommonCalLiterals.Repeats, "1");
                     CalDoc.AppendItemValue(CommonCalLiterals.OrgRepeats, "1");
@@ -4037,24 +4017,24 @@ namespace TORTEZA.NSFWriter
                     }
                     // Each pattern writes its own unit, interval and count items, and then builds
                     // the explicit list of instance dates.
-                    switch (f_objReccurence.RecurrencePattern)
+                    switch (f_objRecurrence.RecurrencePattern)
                     {
                         case TORTEZA.SysMessagingItems.RecType.DAILY:
-                            Daily(ref CalDoc, p_objCal, f_objReccurence);
+                            Daily(ref CalDoc, p_objCal, f_objRecurrence);
                             break;
                         case TORTEZA.SysMessagingItems.RecType.WEEKLY:
-                            Weekly(CalDoc, p_objCal, f_objReccurence);
+                            Weekly(CalDoc, p_objCal, f_objRecurrence);
                             break;
                         case TORTEZA.SysMessagingItems.RecType.MONTHLY:
-                            Monthly(ref CalDoc, p_objCal, f_objReccurence);
+                            Monthly(ref CalDoc, p_objCal, f_objRecurrence);
                             break;
                         case TORTEZA.SysMessagingItems.RecType.YEARLY:
-                            Yearly(CalDoc, p_objCal, f_objReccurence);
+                            Yearly(CalDoc, p_objCal, f_objRecurrence);
                             break;
                     }
                     // The weekend-move codes D, F, M and N are stored as given. Patterns not
                     // listed here write no RepeatWeekends item.
-                    switch (f_objReccurence.MoveRecurrence)
+                    switch (f_objRecurrence.MoveRecurrence)
                     {
                         case TORTEZA.SysMessagingItems.MoveRecurrence.DEFAULT:
                             CalDoc.AppendItemValue(CommonCalLiterals.RepeatWeekends, "D");
@@ -4071,10 +4051,10 @@ namespace TORTEZA.NSFWriter
                     }
                     // The repeat start date is written only when a start was supplied, after the
                     // sentinel check has replaced any unset value.
-                    if (f_objReccurence.RecurrenceStartDate != DateTime.MinValue)
+                    if (f_objRecurrence.RecurrenceStartDate != DateTime.MinValue)
                     {
-                        DateTime recStartDate = f_objReccurence.RecurrenceStartDate;
-                        ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
+                        DateTime recStartDate = f_objRecurrence.RecurrenceStartDate;
+                        ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
                         // The UTC conversion applies only when both time-zone names are present.
                         // This mirrors the handling of the appointment's own start and end.
                         if (!String.IsNullOrEmpty(p_objCal.StartTimeZone) && !String.IsNullOrEmpty(p_objCal.EndTimeZone))
@@ -4097,17 +4077,17 @@ namespace TORTEZA.NSFWriter
             }
         }
 
-        private void Yearly(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void Yearly(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             int interval = 1;
-            int Occurances = 0;
+            int Occurrences = 0;
 
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objReccurence.YearlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objReccurence.YearlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objReccurence.YearlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objReccurence.YearlyRecurrence.Interval);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objRecurrence.YearlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objRecurrence.YearlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objRecurrence.YearlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objRecurrence.YearlyRecurrence.Interval);
 
-            if (f_objReccurence.YearlyRecurrence.NoEndDate)
+            if (f_objRecurrence.YearlyRecurrence.NoEndDate)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_U);
             }
@@ -4116,85 +4096,85 @@ namespace TORTEZA.NSFWriter
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_F);
             }
 
-            if (string.IsNullOrEmpty(f_objReccurence.YearlyRecurrence.RepeatforUnit))
+            if (string.IsNullOrEmpty(f_objRecurrence.YearlyRecurrence.RepeatforUnit))
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "Y");
             else
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.YearlyRecurrence.RepeatforUnit);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.YearlyRecurrence.RepeatforUnit);
 
-            if (f_objReccurence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
+            if (f_objRecurrence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
             {
                 // By-day yearly recurrences use RepeatUnit YP, and by-date ones YD.
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "YP");
-                CalDoc.AppendItemValue("RepeatAdjust", f_objReccurence.YearlyRecurrence.WeekDaysEnum);
+                CalDoc.AppendItemValue("RepeatAdjust", f_objRecurrence.YearlyRecurrence.WeekDaysEnum);
             }
-            if (f_objReccurence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
+            if (f_objRecurrence.YearlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDATE)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "YD");
-                CalDoc.AppendItemValue("RepeatAdjust", f_objReccurence.YearlyRecurrence.DayOfMonth);
+                CalDoc.AppendItemValue("RepeatAdjust", f_objRecurrence.YearlyRecurrence.DayOfMonth);
             }
-            if (f_objReccurence.YearlyRecurrence.EndBy)
+            if (f_objRecurrence.YearlyRecurrence.EndBy)
             {
                 // The yearly branch converts to UTC whenever EndTimeZone is present, whereas the
                 // other patterns check both names.
                 if (!String.IsNullOrEmpty(p_objCal.EndTimeZone) && !String.IsNullOrEmpty(p_objCal.EndTimeZone))
                 {
-                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objReccurence.RecurrenceEndDate);
+                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objRecurrence.RecurrenceEndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, l_EndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, l_EndDate);
                 }
                 else
                 {
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objReccurence.RecurrenceEndDate);
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objReccurence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objRecurrence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objRecurrence.RecurrenceEndDate);
                 }
             }
-            DateTime recStartDate = f_objReccurence.RecurrenceStartDate;
-            ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
+            DateTime recStartDate = f_objRecurrence.RecurrenceStartDate;
+            ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
 
-            if (f_objReccurence.YearlyRecurrence.EndBy)
+            if (f_objRecurrence.YearlyRecurrence.EndBy)
             {
                 // Only whole years are counted, plus one. For example, a start in 2019 and an end
                 // in 2023 gives 4 + 1 = 5 dates, whatever the months are.
-                Occurances = Convert.ToInt32(f_objReccurence.RecurrenceEndDate.Year - recStartDate.Year);
-                Occurances++;
-                interval = f_objReccurence.YearlyRecurrence.Interval;
+                Occurrences = f_objRecurrence.RecurrenceEndDate.Year - recStartDate.Year;
+                Occurrences++;
+                interval = f_objRecurrence.YearlyRecurrence.Interval;
             }
-            else if (f_objReccurence.YearlyRecurrence.Occurrence > 0)
+            else if (f_objRecurrence.YearlyRecurrence.Occurrence > 0)
             {
-                Occurances = f_objReccurence.YearlyRecurrence.Occurrence;
-                interval = f_objReccurence.YearlyRecurrence.Interval;
+                Occurrences = f_objRecurrence.YearlyRecurrence.Occurrence;
+                interval = f_objRecurrence.YearlyRecurrence.Interval;
             }
-            createRepeatesDates(ref CalDoc, Occurances, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.YEARLY, f_objReccurence);
+            createRepeatDates(ref CalDoc, Occurrences, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.YEARLY, f_objRecurrence);
         }
 
-        private void Monthly(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void Monthly(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             DateTime recStartDate;
             int interval = 1;
-            int Occurances = 0;
+            int Occurrences = 0;
             // By-day monthly recurrences use MP, and all other subtypes use MD.
-            if (f_objReccurence.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
+            if (f_objRecurrence.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.BYDAY)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MP");
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objReccurence.MonthlyRecurrence.DayOfMonth);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objRecurrence.MonthlyRecurrence.DayOfMonth);
             }
             else
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MD");
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objReccurence.MonthlyRecurrence.Week_Day);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objRecurrence.MonthlyRecurrence.Week_Day);
             }
 
-            if (string.IsNullOrEmpty(f_objReccurence.MonthlyRecurrence.RepeatforUnit))
+            if (string.IsNullOrEmpty(f_objRecurrence.MonthlyRecurrence.RepeatforUnit))
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "M");
             else
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.MonthlyRecurrence.RepeatforUnit);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objReccurence.MonthlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objReccurence.MonthlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objReccurence.MonthlyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.MonthlyRecurrence.RepeatforUnit);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objReccurence.MonthlyRecurrence.Interval);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.MonthlyRecurrence.RepeatforUnit);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objRecurrence.MonthlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objRecurrence.MonthlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objRecurrence.MonthlyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.MonthlyRecurrence.RepeatforUnit);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objRecurrence.MonthlyRecurrence.Interval);
 
-            if (f_objReccurence.MonthlyRecurrence.NoEndDate)
+            if (f_objRecurrence.MonthlyRecurrence.NoEndDate)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_U);
             }
@@ -4203,119 +4183,119 @@ namespace TORTEZA.NSFWriter
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_F);
             }
 
-            if (f_objReccurence.MonthlyRecurrence.EndBy)
+            if (f_objRecurrence.MonthlyRecurrence.EndBy)
             {
                 if (!string.IsNullOrEmpty(p_objCal.EndTimeZone) && !string.IsNullOrEmpty(p_objCal.StartTimeZone))
                 {
-                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objReccurence.RecurrenceEndDate);
+                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objRecurrence.RecurrenceEndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, l_EndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, l_EndDate);
                 }
                 else
                 {
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objReccurence.RecurrenceEndDate);
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objReccurence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objRecurrence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objRecurrence.RecurrenceEndDate);
                 }
             }
-            recStartDate = f_objReccurence.RecurrenceStartDate;
-            ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
+            recStartDate = f_objRecurrence.RecurrenceStartDate;
+            ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
 
-            if (f_objReccurence.MonthlyRecurrence.EndBy)
+            if (f_objRecurrence.MonthlyRecurrence.EndBy)
             {
                 // The occurrence count is the month difference plus one. For example, a start in
                 // 2020-11 and an end in 2021-02 gives (1 * 12 + 2 - 11) + 1 = 4 dates.
-                Occurances = (f_objReccurence.RecurrenceEndDate.Year - recStartDate.Year) * 12 + f_objReccurence.RecurrenceEndDate.Month - recStartDate.Month;
-                Occurances++;
-                interval = f_objReccurence.MonthlyRecurrence.Interval;
+                Occurrences = (f_objRecurrence.RecurrenceEndDate.Year - recStartDate.Year) * 12 + f_objRecurrence.RecurrenceEndDate.Month - recStartDate.Month;
+                Occurrences++;
+                interval = f_objRecurrence.MonthlyRecurrence.Interval;
             }
-            else if (f_objReccurence.MonthlyRecurrence.Occurrence > 0)
+            else if (f_objRecurrence.MonthlyRecurrence.Occurrence > 0)
             {
-                Occurances = f_objReccurence.MonthlyRecurrence.Occurrence;
-                interval = f_objReccurence.MonthlyRecurrence.Interval;
+                Occurrences = f_objRecurrence.MonthlyRecurrence.Occurrence;
+                interval = f_objRecurrence.MonthlyRecurrence.Interval;
             }
-            createRepeatesDates(ref CalDoc, Occurances, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.MONTHLY, f_objReccurence);
+            createRepeatDates(ref CalDoc, Occurrences, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.MONTHLY, f_objRecurrence);
         }
 
-        private void Weekly(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void Weekly(Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             int interval = 1;
             DateTime recStartDate;
-            int Occurances = 0;
+            int Occurrences = 0;
             CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "W");
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objReccurence.WeeklyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objReccurence.WeeklyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objReccurence.WeeklyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objReccurence.WeeklyRecurrence.Interval);
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objReccurence.WeeklyRecurrence.WeekDays);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objRecurrence.WeeklyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objRecurrence.WeeklyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objRecurrence.WeeklyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objRecurrence.WeeklyRecurrence.Interval);
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, f_objRecurrence.WeeklyRecurrence.WeekDays);
 
-            if (string.IsNullOrEmpty(f_objReccurence.WeeklyRecurrence.RepeatforUnit))
+            if (string.IsNullOrEmpty(f_objRecurrence.WeeklyRecurrence.RepeatforUnit))
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "W");
             else
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.WeeklyRecurrence.RepeatforUnit);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.WeeklyRecurrence.RepeatforUnit);
             // For weekly recurrences, EndAfter takes precedence over EndBy. End dates are written
             // only in the EndBy branch.
-            if (f_objReccurence.WeeklyRecurrence.EndAfter)
+            if (f_objRecurrence.WeeklyRecurrence.EndAfter)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_F);
             }
             else
             {
-                if (f_objReccurence.WeeklyRecurrence.EndBy)
+                if (f_objRecurrence.WeeklyRecurrence.EndBy)
                 {
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_U);
 
                     if (!string.IsNullOrEmpty(p_objCal.EndTimeZone) && !string.IsNullOrEmpty(p_objCal.StartTimeZone))
                     {
-                        DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objReccurence.RecurrenceEndDate);
+                        DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objRecurrence.RecurrenceEndDate);
                         CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, l_EndDate);
                         CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, l_EndDate);
                     }
                     else
                     {
-                        CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objReccurence.RecurrenceEndDate);
-                        CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objReccurence.RecurrenceEndDate);
+                        CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objRecurrence.RecurrenceEndDate);
+                        CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objRecurrence.RecurrenceEndDate);
                     }
                 }
             }
-            recStartDate = f_objReccurence.RecurrenceStartDate;
-            ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
-            interval = f_objReccurence.WeeklyRecurrence.Interval;
-            if (f_objReccurence.WeeklyRecurrence.EndBy)
+            recStartDate = f_objRecurrence.RecurrenceStartDate;
+            ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
+            interval = f_objRecurrence.WeeklyRecurrence.Interval;
+            if (f_objRecurrence.WeeklyRecurrence.EndBy)
             {
                 // The count is the whole weeks between start and end plus one. For example, 20
                 // days gives 20 / 7 + 1 = 3 dates, and under 7 days gives 1. A negative span
                 // leaves the count below zero.
-                Occurances = Convert.ToInt32((f_objReccurence.RecurrenceEndDate - recStartDate).TotalDays);
-                if (Occurances >= 0)
-                    Occurances = Occurances / 7 + 1;
+                Occurrences = Convert.ToInt32((f_objRecurrence.RecurrenceEndDate - recStartDate).TotalDays);
+                if (Occurrences >= 0)
+                    Occurrences = Occurrences / 7 + 1;
             }
-            else if (f_objReccurence.WeeklyRecurrence.Occurrence > 0)
+            else if (f_objRecurrence.WeeklyRecurrence.Occurrence > 0)
             {
-                Occurances = f_objReccurence.WeeklyRecurrence.Occurrence;
+                Occurrences = f_objRecurrence.WeeklyRecurrence.Occurrence;
             }
-            createRepeatesDates(ref CalDoc, Occurances, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.WEEKLY, f_objReccurence);
+            createRepeatDates(ref CalDoc, Occurrences, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.WEEKLY, f_objRecurrence);
         }
 
-        private void Daily(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objReccurence)
+        private void Daily(ref Domino.NotesDocument CalDoc, TORTEZA.SysMessagingItems.AppointmentItem p_objCal, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
             int interval = 1;
             DateTime recStartDate;
-            int Occurances = 0;
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objReccurence.DailyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objReccurence.DailyRecurrence.Occurrence);
-            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objReccurence.DailyRecurrence.Occurrence);
+            int Occurrences = 0;
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, f_objRecurrence.DailyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.dspNum, f_objRecurrence.DailyRecurrence.Occurrence);
+            CalDoc.AppendItemValue(CommonCalLiterals.txtNum, f_objRecurrence.DailyRecurrence.Occurrence);
             CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "D");
-            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objReccurence.DailyRecurrence.Interval.ToString());
-            CalDoc.AppendItemValue(CommonCalLiterals.tmpRepeatInterval_1, f_objReccurence.DailyRecurrence.Interval.ToString());
-            if (string.IsNullOrEmpty(f_objReccurence.DailyRecurrence.RepeatforUnit))
+            CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, f_objRecurrence.DailyRecurrence.Interval.ToString());
+            CalDoc.AppendItemValue(CommonCalLiterals.tmpRepeatInterval_1, f_objRecurrence.DailyRecurrence.Interval.ToString());
+            if (string.IsNullOrEmpty(f_objRecurrence.DailyRecurrence.RepeatforUnit))
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, "D");
                 CalDoc.AppendItemValue(CommonCalLiterals.tmpRepeatUnit_1, "D");
             }
             else
-                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objReccurence.DailyRecurrence.RepeatforUnit);
+                CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, f_objRecurrence.DailyRecurrence.RepeatforUnit);
 
-            if (f_objReccurence.DailyRecurrence.NoEndDate)
+            if (f_objRecurrence.DailyRecurrence.NoEndDate)
             {
                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatHow, CommonCalLiterals.RepeatHow_U);
                 CalDoc.AppendItemValue(CommonCalLiterals.tmpRepeatHow_1, "U");
@@ -4327,53 +4307,53 @@ namespace TORTEZA.NSFWriter
             }
 
 
-            if (f_objReccurence.DailyRecurrence.EndBy)
+            if (f_objRecurrence.DailyRecurrence.EndBy)
             {
                 if (!string.IsNullOrEmpty(p_objCal.EndTimeZone) && !string.IsNullOrEmpty(p_objCal.StartTimeZone))
                 {
-                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objReccurence.RecurrenceEndDate);
+                    DateTime l_EndDate = System.TimeZoneInfo.ConvertTimeToUtc(f_objRecurrence.RecurrenceEndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, l_EndDate);
                     CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, l_EndDate);
                 }
                 else
                 {
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objReccurence.RecurrenceEndDate);
-                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objReccurence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatEndDates, f_objRecurrence.RecurrenceEndDate);
+                    CalDoc.AppendItemValue(CommonCalLiterals.RepeatUntil, f_objRecurrence.RecurrenceEndDate);
                 }
             }
-            recStartDate = f_objReccurence.RecurrenceStartDate;
-            ValidRecurranceStartDate(ref recStartDate, p_objCal.Start);
+            recStartDate = f_objRecurrence.RecurrenceStartDate;
+            ValidRecurrenceStartDate(ref recStartDate, p_objCal.Start);
 
-            if (f_objReccurence.DailyRecurrence.EndBy)
+            if (f_objRecurrence.DailyRecurrence.EndBy)
             {
                 // The count is whole days between start and end plus one. For example, a span of 9
                 // days gives 10 dates. Convert.ToInt32 rounds a fractional TotalDays, so a span of
                 // 2.6 days counts as 3 + 1 = 4.
-                Occurances = Convert.ToInt32((f_objReccurence.RecurrenceEndDate - recStartDate).TotalDays);
-                Occurances++;
+                Occurrences = Convert.ToInt32((f_objRecurrence.RecurrenceEndDate - recStartDate).TotalDays);
+                Occurrences++;
                 // For every-weekday patterns the interval stays at 1, so one date is produced per
                 // calendar day and weekends are not skipped here.
-                if (!f_objReccurence.DailyRecurrence.EveryWeekDay)
+                if (!f_objRecurrence.DailyRecurrence.EveryWeekDay)
                 {
-                    interval = f_objReccurence.DailyRecurrence.Interval;
+                    interval = f_objRecurrence.DailyRecurrence.Interval;
                 }
             }
-            else if (f_objReccurence.DailyRecurrence.Occurrence > 0)
+            else if (f_objRecurrence.DailyRecurrence.Occurrence > 0)
             {
-                Occurances = f_objReccurence.DailyRecurrence.Occurrence;
-                if (!f_objReccurence.DailyRecurrence.EveryWeekDay)
+                Occurrences = f_objRecurrence.DailyRecurrence.Occurrence;
+                if (!f_objRecurrence.DailyRecurrence.EveryWeekDay)
                 {
-                    interval = f_objReccurence.DailyRecurrence.Interval;
+                    interval = f_objRecurrence.DailyRecurrence.Interval;
                 }
             }
-            createRepeatesDates(ref CalDoc, Occurances, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.DAILY, f_objReccurence);
+            createRepeatDates(ref CalDoc, Occurrences, recStartDate, interval, TORTEZA.SysMessagingItems.RecType.DAILY, f_objRecurrence);
         }
 
         /// <summary>
         /// A start that is MinValue, MaxValue, or in year 4501 or 1601 is treated as unset, and the
         /// appointment's own Start is used instead.
         /// </summary>
-        private void ValidRecurranceStartDate(ref DateTime recStartDate, DateTime Start)
+        private void ValidRecurrenceStartDate(ref DateTime recStartDate, DateTime Start)
         {
             // Any of these sentinel values is replaced, so later date arithmetic always starts
             // from a real appointment date.
