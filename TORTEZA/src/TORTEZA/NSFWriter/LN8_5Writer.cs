@@ -2440,7 +2440,7 @@ namespace TORTEZA.NSFWriter
             }
             catch (Exception ex)
             {
-                m_objLogFile.LogError("LN8_5Writer", "setReccurringEntries", ex);
+                m_objLogFile.LogError("LN8_5Writer", "setRecurringEntries", ex);
             }
         }
         private bool assigningPropertiesToTaskDoc(Domino.NotesDocument TaskDoc, TORTEZA.SysMessagingItems.TaskItem obj_Task, string p_replace)
@@ -2664,7 +2664,7 @@ namespace TORTEZA.NSFWriter
             }
             catch (Exception ex)
             {
-                m_objLogFile.LogError("LN8_5Writer", "setFieldValue", ex);
+                m_objLogFile.LogError("LN8_5Writer", "mapAddresses", ex);
             }
             return l_strAddresses;
         }
@@ -2704,7 +2704,7 @@ namespace TORTEZA.NSFWriter
             }
             catch (Exception ex)
             {
-                m_objLogFile.LogError("LN8_5Writer", "setCalendarFieldValue", ex);
+                m_objLogFile.LogError("LN8_5Writer", "mapCalendarAddresses", ex);
             }
             return l_strAddresses;
         }
@@ -3853,7 +3853,7 @@ namespace TORTEZA.NSFWriter
 
         private void createRepeatDates(ref Domino.NotesDocument CalDoc, int Occurrences, DateTime recStartDate, int interval, TORTEZA.SysMessagingItems.RecType recType, TORTEZA.SysMessagingItems.Recurrence f_objRecurrence)
         {
-            string l_strMethodName = "createRepeatesDates";
+            string l_strMethodName = "createRepeatDates";
             try
             {
                 DateTime calStartDate = recStartDate;
@@ -4073,7 +4073,7 @@ namespace TORTEZA.NSFWriter
             }
             catch (Exception ex)
             {
-                m_objLogFile.LogError("LN8_5Writer", "setReccurringEntries", ex);
+                m_objLogFile.LogError("LN8_5Writer", "setRecurringEntries", ex);
             }
         }
 
